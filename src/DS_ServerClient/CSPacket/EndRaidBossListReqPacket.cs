@@ -1,0 +1,9 @@
+namespace DS_ServerClient.CSPacket
+{
+    public class EndRaidBossListReqPacket : RaidPacketBase
+    {
+        public int ReceivedCount;        
+
+        public EndRaidBossListReqPacket() : base( RaidPacketIdEnum.CS_EndRaidBossListReqId ) { }
+    }
+}
