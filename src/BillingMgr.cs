@@ -328,7 +328,7 @@ public class BillingMgr : MonoBehaviour {
 	/// late duplicate replies do not cancel a live purchase.
 	/// </summary>
 	public void SetServerAnswerPacket(DS_ServerClient.SCPacket.ChangeCashShopStateAnsPacket p_Packet) {
-		if (p_Packet.ErrorCode != ContentsErrorCode.OK) {
+		if (p_Packet.ErrorCode != ContentsErrorCode.SUCCESS) {
 			// 클라이언트에서 반복호출에 의한 오류발생시.
 			if (BillingShop.ProgressState == CashProgressState.NONE && p_Packet.State == CashProgressState.CONSUME_ITEM_RESPONSE && p_Packet.ErrorCode == ContentsErrorCode.INVALID_CASH_STATE) {
 				return;

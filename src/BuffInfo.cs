@@ -99,7 +99,7 @@ public class BuffInfo
         return false;
     }
 
-    public void ApplyBuff(ref UnitBase stat, bool absolute)
+    public void ApplyBuff(ref UnitBase stat, bool absolute = false)
     {
         foreach (BuffEffectInfo buffeffect in m_effectlist)
         {            

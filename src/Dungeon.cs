@@ -15,14 +15,8 @@ public enum InputDirection {
   LEFT,
   RIGHT,
   UP,
-  DOWN
-}
-public class StageChat_Data
-{
-	public StageChatType TYPE;
-  public int TICK;
-  public string NAME;
-  public string DATA;
+  DOWN,
+  None
 }
 public class Dungeon : MonoBehaviour {
   #region singleton
@@ -462,7 +456,7 @@ public class Dungeon : MonoBehaviour {
       return;
     DungeonManager.Instance.IsGameEnd = true;
 
-    DungeonManager.Instance.SetAuto(eAUTO.OFF);
+    DungeonManager.Instance.SetAuto(AutoType.OFF);
 
     if(DungeonManager.Instance.IsArena){
       DungeonManager.Instance.m_arenaresult.AddResult(DungeonManager.Instance.m_duelopponent,false);

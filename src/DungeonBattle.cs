@@ -1767,7 +1767,7 @@ public class DungeonBattle : iDungeonState
                 // message resumes.
                 AddBattleMsg(0, BattleMsg.EndPlayerCounterSkill, 0);
             }
-            if (m_playerskillinfo.m_skilldata.TARGET == SkillTaget.SINGLE) //単体攻撃
+            if (m_playerskillinfo.m_skilldata.TARGET == SkillTaget.TARGET_SINGLE) //単体攻撃
             {
                 if (m_playerskillinfo.m_skilldata.SKILL_TYPE == SkillType.COUNTER)
                 {
@@ -1964,7 +1964,7 @@ public class DungeonBattle : iDungeonState
                     {
                         m_playerskillpet.PlayVoice(VoiceType.BuffSkill);
                     }
-                    else if (m_playerskillinfo.m_skilldata.TARGET == SkillTaget.TARGET_AREA || m_playerskillinfo.m_skilldata.TARGET == SkillTaget.SINGLE)
+                    else if (m_playerskillinfo.m_skilldata.TARGET == SkillTaget.TARGET_AREA || m_playerskillinfo.m_skilldata.TARGET == SkillTaget.TARGET_SINGLE)
                     {
                         m_playerskillpet.PlayVoice(VoiceType.AttackSkill);
                     }

@@ -168,15 +168,15 @@ public class DungeonManager : MonoBehaviour
     
    
     public SpotData m_spotdata = new SpotData();
-    public List<SCPacket.PartyMemberData> m_partylist = new List<SCPacket.PartyMemberData>();
+    public List<PartyMemberData> m_partylist = new List<PartyMemberData>();
 
     public List<PartyMember> m_partymember = new List<PartyMember>();
-    public List<SCPacket.FriendData> m_strangerlist = new List<SCPacket.FriendData>();
+    public List<FriendData> m_strangerlist = new List<FriendData>();
 
-    public List<SCPacket.OpenGambleData> m_gachalist = new List<SCPacket.OpenGambleData>();
+    public List<OpenGambleData> m_gachalist = new List<OpenGambleData>();
     public DateTime m_gachaupdated = DateTime.MinValue;
 
-    public void SetGachaData(List<SCPacket.OpenGambleData> gamblelist)
+    public void SetGachaData(List<OpenGambleData> gamblelist)
     {
         m_gachaupdated = DateTime.Now;
         m_gachalist = gamblelist;
@@ -209,7 +209,7 @@ public class DungeonManager : MonoBehaviour
         return false;
     }
 
-    public SCPacket.OpenGambleData GetAdvGachaData()
+    public OpenGambleData GetAdvGachaData()
     {
         foreach (var gacha in m_gachalist)
         {
@@ -640,7 +640,7 @@ public class DungeonManager : MonoBehaviour
     {
         if (Instance.StageFinishResult != null)
         {
-           if (Instance.StageFinishResult.RewardItem != null && Instance.StageFinishResult.RewardItem.Type != DungeonRewardItemType.NONE)
+           if (Instance.StageFinishResult.RewardItem != null && Instance.StageFinishResult.RewardItem.Type != DropItemType.NONE)
            {
                return true;
            }
@@ -652,7 +652,7 @@ public class DungeonManager : MonoBehaviour
     {
         if (Instance.StageFinishResult != null)
         {
-            if (Instance.StageFinishResult.SpotRewardItem != null && Instance.StageFinishResult.SpotRewardItem.Type != DungeonRewardItemType.NONE)
+            if (Instance.StageFinishResult.SpotRewardItem != null && Instance.StageFinishResult.SpotRewardItem.Type != DropItemType.NONE)
             {
                 return true;
             }
@@ -1202,7 +1202,7 @@ public class DungeonManager : MonoBehaviour
         CachingPlayerResources();
     }
 
-    Dictionary<int, SCPacket.SpotInfo> m_spotinfomap = new Dictionary<int, SCPacket.SpotInfo>();
+    Dictionary<int, SpotInfo> m_spotinfomap = new Dictionary<int, SpotInfo>();
 
     /// <summary>
     /// スポット情報をクリア
@@ -1213,7 +1213,7 @@ public class DungeonManager : MonoBehaviour
         m_spotstageinfo.Clear();
     }
 
-    public void SetSpotInfo(SCPacket.SpotInfo spotinfo)
+    public void SetSpotInfo(SpotInfo spotinfo)
     {
         if (m_spotinfomap.ContainsKey(spotinfo.SpotId) == false)
         {
@@ -1225,7 +1225,7 @@ public class DungeonManager : MonoBehaviour
         }
     }
 
-    public SCPacket.SpotInfo GetSpotInfo(int spotid)
+    public SpotInfo GetSpotInfo(int spotid)
     {
         if (m_spotinfomap.ContainsKey(spotid))
         {
@@ -1234,7 +1234,7 @@ public class DungeonManager : MonoBehaviour
         return null;
     }
 
-    public IEnumerator GetSpotInfo(int spotid, System.Action<SCPacket.SpotInfo> result)
+    public IEnumerator GetSpotInfo(int spotid, System.Action<SpotInfo> result)
     {
         if (m_spotinfomap.ContainsKey(spotid) == false)
         {
@@ -1249,7 +1249,7 @@ public class DungeonManager : MonoBehaviour
             }
 
             var ans = ansobj.ToObject<SCPacket.SpotInfoPacket>();
-            if (ans.ErrorCode != StatusCode.OK)
+            if (ans.ErrorCode != ContentsErrorCode.SUCCESS)
             {
                 string msg = DSUtil.OuputShareErrorString(ans.ErrorCode);
                 GALRALIX.UI.ShowDialog(UIDialog.Type.OK,msg,true);
@@ -1281,7 +1281,7 @@ public class DungeonManager : MonoBehaviour
 
         // This needs the current spot to be in m_spotinfomap, and it marks the stage cleared
         // locally without asking the server.
-        SCPacket.SpotInfo spotinfo = m_spotinfomap[m_spotdata.ID];
+        SpotInfo spotinfo = m_spotinfomap[m_spotdata.ID];
         spotinfo.MarkUpStageCleared((int)m_stagetabledata.ID);
 
         // スポットが消えたら再取得するようスポット情報を消す
@@ -1320,7 +1320,7 @@ public class DungeonManager : MonoBehaviour
 
     public void SetLastStageIndex(int spotid, int stageid)
     {
-        SCPacket.SpotInfo spotinfo = m_spotinfomap[spotid];
+        SpotInfo spotinfo = m_spotinfomap[spotid];
         // ステージIDからステージインデックスを決定する
         int index = spotinfo.GetStageIndex(stageid);
 

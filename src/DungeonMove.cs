@@ -5,14 +5,14 @@ using DS_ServerClient;
 
 public class RaidInfo
 {
-    public DSInt m_id = null;
+    public DSInt m_id;
     public Raid_Data m_raidtabledata = null;
-    public DSInt m_point = null;
-    public DSInt m_ranking = null;
-    public DSInt m_killcount = null;
-    public DSInt m_supportcount = null;
-    public DSInt m_bosscount = null;
-    public DSInt m_pastcount = null;
+    public DSInt m_point;
+    public DSInt m_ranking;
+    public DSInt m_killcount;
+    public DSInt m_supportcount;
+    public DSInt m_bosscount;
+    public DSInt m_pastcount;
     public int m_bosstableid = 0;
     public string m_bossname = null;
     public int m_bossdialogid = 0;
@@ -530,7 +530,7 @@ public class DungeonMove : iDungeonState
                         dir = InputDirection.RIGHT;
                     }
                     // The evade voice only plays when the camera is not already turning.
-                    if (CameraController.Instance.MoveDir == TurnCameraDirection.Straight)
+                    if (CameraController.Instance.MoveDir == InputDirection.None)
                     {
                         if (dir == InputDirection.DOWN)
                         {
@@ -657,7 +657,7 @@ public class DungeonMove : iDungeonState
                 {
                     Dungeon.Instance.EndDungeon();
                 }
-                else if (CameraController.Instance.MoveDir == TurnCameraDirection.Straight)
+                else if (CameraController.Instance.MoveDir == InputDirection.None)
                 {
                     if (nextstate != DungeonState.Move)
                     {

@@ -96,15 +96,15 @@ public class DungeonStart : iDungeonState
 				SoundMgr.Instance.PlayBGM("BGM_Brick_01");
 			}
 		}
-		UIDungeon.ShowUI(isView: true);
+		UIDungeon.ShowUI(true);
 		// The UI is shown first and given a frame before its panels are configured.
 		yield return null;
-		UIDungeon.SetPlayerUI(active: false);
-		UIDungeon.UpdatePartyUI(enable: false);
-		UIDungeon.UpdatePetUI(enable: false);
-		UIDungeon.UpdateItemUI(enable: true);
+		UIDungeon.SetPlayerUI(false, false);
+		UIDungeon.UpdatePartyUI(false);
+		UIDungeon.UpdatePetUI(false, false, false);
+		UIDungeon.UpdateItemUI(true);
 		UIDungeon.SetPVPEnemyUI(null);
-		UIDungeon.UpdateEnemyPetUI(enableAll: false);
+		UIDungeon.UpdateEnemyPetUI(false, false);
 		yield return null;
 		Dungeon.Instance.InitStageChat();
 		StageChat_Data stagechat = Dungeon.Instance.GetTutorialData(0);
@@ -125,7 +125,7 @@ public class DungeonStart : iDungeonState
 			}
 		}
 		DungeonBattle.Instance.m_dpreserved = false;
-		UIDungeon.ShowDPButton(isView: true);
+		UIDungeon.ShowDPButton(true);
 		UIDungeon.instance.GetComponent<UIPage>().isReady = true;
 		// Loading is only marked complete after the scene transition ends, so the state change
 		// never fires mid-transition.
@@ -153,8 +153,8 @@ public class DungeonStart : iDungeonState
 			{
 				Dungeon.Instance.ChangeState(DungeonState.Move);
 			}
-			UIDungeon.UpdatePetUI(enable: false);
-			UIDungeon.UpdatePartyUI(enable: false);
+			UIDungeon.UpdatePetUI(false, false, false);
+			UIDungeon.UpdatePartyUI(false);
 			UIDungeon.SetMoveProgress(0);
 		}
 	}

@@ -92,7 +92,7 @@ public class DungeonTrap : MonoBehaviour
 		}
 		// Auto evade is forced off here, so the branch below never moves the camera.
 		autoEvade = false;
-		if (z < m_trapz + 4f && autoEvade && CameraController.Instance.MoveDir == InputDirection.NONE)
+		if (z < m_trapz + 4f && autoEvade && CameraController.Instance.MoveDir == InputDirection.None)
 		{
 			CameraController.Instance.MoveCamera(m_dir);
 		}

@@ -106,7 +106,7 @@ public class EffectLayer : MonoBehaviour
 		}
 	}
 
-	public void AddEffect(string name, float x, float y, float angle)
+	public void AddEffect(string name, float x, float y, float angle = 0f)
 	{
         AddEffect(name, x, y, angle, Vector3.one);
     }

@@ -728,7 +728,7 @@ public class Enemy : Unit
 		}
 	}
 
-	public override void AttackedByMelee(DamageInfo damageinfo, BattleEvent battleevent, ItemData weapon, bool guard)
+	public override void AttackedByMelee(DamageInfo damageinfo, BattleEvent battleevent, ItemData weapon = null, bool guard = false)
 	{
 		if (IsNontarget)
 		{

@@ -321,7 +321,7 @@ public class FriendManager : MonoBehaviour
         }
     }
 
-    public IEnumerator UpdateFriendListCoroutine(bool force)
+    public IEnumerator UpdateFriendListCoroutine(bool force = false)
     {
         if (force == false)
         {

@@ -3,6 +3,7 @@ using System;
 using System.Xml;
 using System.Collections.Generic;
 using DS_ServerClient;
+using ItemStateType = DS_ServerClient.UserStat;
 
 public struct ItemStateData
 {

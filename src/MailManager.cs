@@ -103,7 +103,7 @@ public class MailManager : MonoBehaviour
 			yield break;
 		}
 
-		if( ans.Result != ContentsErrorCode.OK ) {
+		if( ans.Result != ContentsErrorCode.SUCCESS ) {
 			string msg = DSUtil.OuputShareErrorString( ans.Result );
 			GALRALIX.UI.ShowDialog( UIDialog.Type.OK,
 							 msg,
@@ -259,7 +259,7 @@ public class MailManager : MonoBehaviour
 	//結果確認
 	private bool CheckResult( ContentsErrorCode result )
 	{
-		if( result != ContentsErrorCode.OK ) {
+		if( result != ContentsErrorCode.SUCCESS ) {
 			string msg = DSUtil.OuputShareErrorString( result );
 			GALRALIX.UI.ShowDialog( UIDialog.Type.OK,
 							 msg,
@@ -274,7 +274,7 @@ public class MailManager : MonoBehaviour
 	private void OnAnsPacket( DS_Client_Network.Network.Session.RecvPacket packet )
 	{
 		//メール送信
-		if( packet.ID == PacketID.SendMailRet ) {
+		if( packet.ID == (int)PacketIdEnum.SC_SendMailRetId ) {
 			var ans = packet.PacketObject.ToObject<SendMailRetPacket>();
 
 			//リザルトを確認する
@@ -309,7 +309,7 @@ public class MailManager : MonoBehaviour
 			UIFriendInfo.dirty = true;
 		} else
 		//ギフト受け取り
-		if( packet.ID == PacketID.OpenPresentRet ) {
+		if( packet.ID == (int)PacketIdEnum.SC_OpenPresentRetId ) {
 			var ans = packet.PacketObject.ToObject<OpenPresentRetPacket>();
 			//リザルトを確認する
 			if( !CheckResult( ans.Result ) ) {

@@ -289,9 +289,6 @@ public class MonsterEnemy : Enemy
 		
 		SetAction(Action.Create, 0.6f);
 		
-		m_scene.m_timer.Play(delegate {
-			m_scene.m_message.CreateEnemyDialogue(m_dialogdata);
-		}, 0.5f);
 		if (monsterdata.VOICE_SET != "0")
 		{
 			m_voiceset = DSTableDB.Voice_Set.rowsByNAME[monsterdata.VOICE_SET];

@@ -99,7 +99,7 @@ public class PartyMember : Unit
 			}
 		}
 		m_gender = UserData.TextureIndexToGender(memberinfo.CharId);
-		if (m_gender == PetGender.MALE)
+		if (m_gender == DS_ServerClient.Gender.MALE)
 		{
 			m_voiceset = DSTableDB.Voice_Set.rowsByNAME["PC_MALE_01"];
 		}

@@ -21,7 +21,7 @@ public class PetData  {
 	public SkillInfo  m_counterskill;		// 반격 스킬
 	public Pet_Data	m_tabledata;
 	
-	public SkillInfo[] m_skilllist = new SkillInfo[(int)PetSetSlot.NUM]; // 세팅한 펫들의 스킬 목록(레벨에 따른 스킬셋에 더해질 것들)
+	public SkillInfo[] m_skilllist = new SkillInfo[(int)PetSkillSlot.SLOT_MAX]; // 세팅한 펫들의 스킬 목록(레벨에 따른 스킬셋에 더해질 것들)
 	private bool 	m_IsNew 	  = false;
 	
 	public DSInt	m_trainingstep = 0;	
@@ -272,12 +272,12 @@ public class PetData  {
 		m_skilllist[slot].m_owner = this;
 
 		// 펫 순서대로 연계 해서
-		if(m_skilllist[(int)PetSetSlot.CHAIN1] != null) {
-			m_skilllist[(int)PetSetSlot.CHAIN1].m_chainskillinfo = m_skilllist[(int)PetSetSlot.CHAIN2];
+		if(m_skilllist[(int)PetSkillSlot.CHAIN1] != null) {
+			m_skilllist[(int)PetSkillSlot.CHAIN1].m_chainskillinfo = m_skilllist[(int)PetSkillSlot.CHAIN11];
 		}
  
-		if(m_skilllist[(int)PetSetSlot.CHAIN2] != null) {
-			m_skilllist[(int)PetSetSlot.CHAIN2].m_chainskillinfo = m_skilllist[(int)PetSetSlot.CHAIN3];
+		if(m_skilllist[(int)PetSkillSlot.CHAIN11] != null) {
+			m_skilllist[(int)PetSkillSlot.CHAIN11].m_chainskillinfo = m_skilllist[(int)PetSkillSlot.CHAIN111];
 		}
 	}
 
@@ -296,12 +296,12 @@ public class PetData  {
 		m_defaultactiveskill = null;
 		m_counterskill = null;
 
-		for(int i = 0; i < (int)PetSetSlot.NUM; ++i) {
+		for(int i = 0; i < (int)PetSkillSlot.SLOT_MAX; ++i) {
 			m_skilllist[i] = null;
 		}
 
 		Pet_Grade_Data gradedata = DSTableDB.Pet_Grade.rowsByGRADE[m_grade];
-		for(int slot = 0; slot < (int)PetSetSlot.NUM; ++slot) {
+		for(int slot = 0; slot < (int)PetSkillSlot.SLOT_MAX; ++slot) {
 			AddSkill(slot, gradedata.SKILL[slot]);
 		}
 
@@ -316,17 +316,17 @@ public class PetData  {
 		}
 
 		// 펫 순서대로 연계 해서
-		if(m_skilllist[(int)PetSetSlot.CHAIN1] != null) {
-			m_skilllist[(int)PetSetSlot.CHAIN1].m_chainskillinfo = m_skilllist[(int)PetSetSlot.CHAIN2];
+		if(m_skilllist[(int)PetSkillSlot.CHAIN1] != null) {
+			m_skilllist[(int)PetSkillSlot.CHAIN1].m_chainskillinfo = m_skilllist[(int)PetSkillSlot.CHAIN11];
 		}
 
-		if(m_skilllist[(int)PetSetSlot.CHAIN2] != null) {
-			m_skilllist[(int)PetSetSlot.CHAIN2].m_chainskillinfo = m_skilllist[(int)PetSetSlot.CHAIN3];
+		if(m_skilllist[(int)PetSkillSlot.CHAIN11] != null) {
+			m_skilllist[(int)PetSkillSlot.CHAIN11].m_chainskillinfo = m_skilllist[(int)PetSkillSlot.CHAIN111];
 		}
 
 		// Slot 0 is the default active skill, and it is also what each turn resets to.
 		m_defaultactiveskill = m_skilllist[0];
-		m_counterskill = m_skilllist[(int)PetSetSlot.COUNTER];
+		m_counterskill = m_skilllist[(int)PetSkillSlot.COUNTER1];
 		m_currentactiveskill = m_defaultactiveskill;
 	}
 
@@ -338,12 +338,12 @@ public class PetData  {
 		AddSkill(7, gradedata.SKILL[7]);
 		AddSkill(3, gradedata.SKILL[3]);
 
-		if(this.m_skilllist[(int)PetSetSlot.CHAIN1] != null) {
-			this.m_skilllist[(int)PetSetSlot.CHAIN1].m_chainskillinfo = this.m_skilllist[(int)PetSetSlot.CHAIN2];
+		if(this.m_skilllist[(int)PetSkillSlot.CHAIN1] != null) {
+			this.m_skilllist[(int)PetSkillSlot.CHAIN1].m_chainskillinfo = this.m_skilllist[(int)PetSkillSlot.CHAIN11];
 		}
 
-		if(this.m_skilllist[(int)PetSetSlot.CHAIN2] != null) {
-			this.m_skilllist[(int)PetSetSlot.CHAIN2].m_chainskillinfo = this.m_skilllist[(int)PetSetSlot.CHAIN3];
+		if(this.m_skilllist[(int)PetSkillSlot.CHAIN11] != null) {
+			this.m_skilllist[(int)PetSkillSlot.CHAIN11].m_chainskillinfo = this.m_skilllist[(int)PetSkillSlot.CHAIN111];
 		}
 	}
 

@@ -2,11 +2,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using DragonSymphony;
-using DragonSymphony.UI;
-
-using PetData = DragonSymphony.PetData;
-
 using Object = UnityEngine.Object;
 
 public struct UIPlayerStat

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using DS_ServerClient;
 
 /// <summary>
 /// One skill effect with its parameters. m_param holds 7 entries, so data.Base must have no more

@@ -9,6 +9,7 @@ using UnityEngine;
 /// </summary>
 public struct SkillEffectData
 {
+    public const int MAX_EFFECT_COUNT = 2;
     public SkillEffectName EffectName;
     public DSInt[] Base;
     public DSInt Duration { get; set; }

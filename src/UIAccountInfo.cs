@@ -70,7 +70,7 @@ public class UIAccountInfo : MonoBehaviour
     void OnAnsChangeMachineReqPacket(JObject p_ChangeMachineAnsPacket)
     {
         RegisterMachineChangeInfoAnsPacket _ans = p_ChangeMachineAnsPacket.ToObject<RegisterMachineChangeInfoAnsPacket>();
-        if (_ans.ErrorCode == eErrorStoC.Success)
+        if (_ans.ErrorCode == DS_ServerClient.ContentsErrorCode.SUCCESS)
         {
             // The local copy changes only on a successful answer, so on an error the field stays
             // editable and the player can retry.

@@ -70,7 +70,7 @@ public class UIAdaptor : MonoBehaviour
 
 	private void OnPvpSummaryInfoPacket(PvpSummaryInfoPacket ans)
 	{
-		 if (ans.ErrorCode != eErrorStoC.Success)
+		 if (ans.ErrorCode != DS_ServerClient.ContentsErrorCode.SUCCESS)
 		{
 			string msg = DSUtil.OuputShareErrorString(ans.ErrorCode);
 			UIManager.Instance.ShowDialog(DSDialog.Type.OK, msg);

@@ -29,7 +29,7 @@ public class UIAdaptorFriend : MonoBehaviour
 			ans = ansPacket.ToObject<FindFriendListAnsPacket>();
 			// A server error shows a dialog and exits before the list count and the trimming below
 			// run, so the earlier list stays as it was.
-			if(ans != null && ans.ErrorCode != eErrorStoC.Success)
+			if(ans != null && ans.ErrorCode != DS_ServerClient.ContentsErrorCode.SUCCESS)
 			{
 				string msg = DSUtil.OuputShareErrorString(ans.ErrorCode);
 				UIManager.Instance.ShowDialog(DSDialog.Type.OK, msg);
@@ -141,7 +141,7 @@ public class UIAdaptorFriend : MonoBehaviour
 		ans = ansPacket.ToObject<DS_ServerClient.SCPacket.AddFriendAnsPacket>();
 		if(ans != null)
 		{
-			if(ans.ErrorCode != eErrorStoC.Success)
+			if(ans.ErrorCode != DS_ServerClient.ContentsErrorCode.SUCCESS)
 			{
 				string msg = DSUtil.OuputShareErrorString(ans.ErrorCode);
 				UIManager.Instance.ShowDialog(DSDialog.Type.OK, msg);
@@ -170,7 +170,7 @@ public class UIAdaptorFriend : MonoBehaviour
 		ans = ansPacket.ToObject<AcceptFriendAnsPacket>();
 		if(ans == null)
 			yield break;
-		if(ans.ErrorCode != eErrorStoC.Success)
+		if(ans.ErrorCode != DS_ServerClient.ContentsErrorCode.SUCCESS)
 		{
 			string msg = DSUtil.OuputShareErrorString(ans.ErrorCode);
 			UIManager.Instance.ShowDialog(DSDialog.Type.OK, msg);
@@ -201,7 +201,7 @@ public class UIAdaptorFriend : MonoBehaviour
 	}
 	void OnRefuseFriendAnsPacket(RefuseFriendAnsPacket ans)
 	{
-		if(ans.ErrorCode != eErrorStoC.Success)
+		if(ans.ErrorCode != DS_ServerClient.ContentsErrorCode.SUCCESS)
 		{
 			string msg = DSUtil.OuputShareErrorString(ans.ErrorCode);
 			UIManager.Instance.ShowDialog(DSDialog.Type.OK, msg);
@@ -269,7 +269,7 @@ public class UIAdaptorFriend : MonoBehaviour
 	/// </summary>
 	void OnDeleteFriendAnsPacket(DeleteFriendAnsPacket ans)
 	{
-		if(ans.ErrorCode != eErrorStoC.Success)
+		if(ans.ErrorCode != DS_ServerClient.ContentsErrorCode.SUCCESS)
 		{
 			string msg = DSUtil.OuputShareErrorString(ans.ErrorCode);
 			UIManager.Instance.ShowDialog(DSDialog.Type.OK, msg);

@@ -7,6 +7,7 @@ using Newtonsoft.Json.Linq;
 
 using GALRALIX;
 using DS_ServerClient;
+using ErrorCode = DS_ServerClient.ContentsErrorCode;
 using DS_ServerClient.CSPacket;
 using DS_ServerClient.SCPacket;
 
@@ -38,7 +39,7 @@ public class UIAdaptorMail : MonoBehaviour
 		ans = ansPacket.ToObject< GetMailListRetPacket >( );
 
 		if ( null == ans ) { yield break; }
-		if ( (ErrorCode) ans.Result != ErrorCode.OK )
+		if ( (ErrorCode) ans.Result != ErrorCode.SUCCESS )
 		{
 			string msg = DSUtil.OuputShareErrorString( (ErrorCode) ans.Result );
 			UIManager.Instance.ShowDialog( DSDialog.Type.OK, msg, null, true );
@@ -63,7 +64,7 @@ public class UIAdaptorMail : MonoBehaviour
 			ans = ansPacket.ToObject< GetMailListRetPacket >( );
 
 			if ( null == ans ) { yield break; }
-			if ( (ErrorCode) ans.Result != ErrorCode.OK )
+			if ( (ErrorCode) ans.Result != ErrorCode.SUCCESS )
 			{
 				string msg = DSUtil.OuputShareErrorString( (ErrorCode) ans.Result );
 				UIManager.Instance.ShowDialog( DSDialog.Type.OK, msg, null, true);
@@ -178,7 +179,7 @@ public class UIAdaptorMail : MonoBehaviour
 	void OnSendMailRetPacket( SCPacket.SendMailRetPacket ans )
 	{
 		// 受け取ったエラーコードを判定
-		if ( (ErrorCode) ans.ErrorCode != ErrorCode.OK )
+		if ( (ErrorCode) ans.ErrorCode != ErrorCode.SUCCESS )
 		{
 			string msg = DSUtil.OuputShareErrorString( (ErrorCode) ans.ErrorCode );
 			UIManager.Instance.ShowDialog( DSDialog.Type.OK, msg, null, true );
@@ -233,7 +234,7 @@ public class UIAdaptorMail : MonoBehaviour
 	void OnOpenPresentRetPacket( SCPacket.OpenPresentRetPacket ans )
 	{
 		// 受け取ったエラーコードを判定
-		if ( (ErrorCode) ans.Result != ErrorCode.OK )
+		if ( (ErrorCode) ans.Result != ErrorCode.SUCCESS )
 		{
 			string msg = DSUtil.OuputShareErrorString( (ErrorCode) ans.Result );
 			UIManager.Instance.ShowDialog( DSDialog.Type.OK, msg, null, true );
@@ -281,7 +282,7 @@ public class UIAdaptorMail : MonoBehaviour
 		ans = ansPacket.ToObject< DeleteMailRetPacket >( );
 
 		if ( null == ans ) { yield break; }
-		if ( (ErrorCode) ans.Result != ErrorCode.OK )
+		if ( (ErrorCode) ans.Result != ErrorCode.SUCCESS )
 		{
 			string msg = DSUtil.OuputShareErrorString( (ErrorCode) ans.Result );
 			UIManager.Instance.ShowDialog( DSDialog.Type.OK, msg, null, true );
@@ -333,7 +334,7 @@ public class UIAdaptorMail : MonoBehaviour
 				ans = ansPacket.ToObject< DeleteMailRetPacket >( );
 
 				if ( null == ans ) { yield break; }
-				if ( (ErrorCode) ans.Result != ErrorCode.OK )
+				if ( (ErrorCode) ans.Result != ErrorCode.SUCCESS )
 				{
 					msg = DSUtil.OuputShareErrorString( (ErrorCode) ans.Result );
 					UIManager.Instance.ShowDialog( DSDialog.Type.OK, msg, null, true );

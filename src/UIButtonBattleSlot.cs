@@ -106,7 +106,7 @@ public class UIButtonBattleSlot : MonoBehaviour
 
 	void UpdateSlot()
 	{
-		if(state == null) return;
+		if(this.state == null) return;
 
 		BattleSlotState state = this.state;
 		

@@ -181,7 +181,7 @@ public class UIData : MonoBehaviour
 		}
 	}
 	
-	public void SetValue(int _val, GameObject dontNotify)
+	public void SetValue(int _val, GameObject dontNotify = null)
 	{
 		if(val == null || (object)_val != val)
 		{
@@ -285,22 +285,22 @@ public class UIData : MonoBehaviour
 	// value special manipulation
 	//--------------------------------------------
 
-	public static void SetValue(string path, bool val, GameObject dontNotify)
+	public static void SetValue(string path, bool val, GameObject dontNotify = null)
 	{
 		UIDataManager.Instance.GetData(path).SetValue(val, dontNotify);
 	}
 	
-	public static void SetValue(string path, int val, GameObject dontNotify)
+	public static void SetValue(string path, int val, GameObject dontNotify = null)
 	{
 		UIDataManager.Instance.GetData(path).SetValue(val, dontNotify);
 	}
 
-	public static void SetValue(string path, float val, GameObject dontNotify)
+	public static void SetValue(string path, float val, GameObject dontNotify = null)
 	{
 		UIDataManager.Instance.GetData(path).SetValue(val, dontNotify);
 	}
 	
-	public static void SetValue(string path, string val, GameObject dontNotify)
+	public static void SetValue(string path, string val, GameObject dontNotify = null)
 	{
 		UIDataManager.Instance.GetData(path).SetValue(val, dontNotify);
 	}

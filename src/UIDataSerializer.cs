@@ -9,7 +9,7 @@ public class UIDataSerializer
 	/// Fills the UIData node at path from a mail; dontNotify is passed through so that object is
 	/// not told of its own change. A null mail leaves the node unchanged.
 	/// </summary>
-	public static void SaveMail(MailInfo mail, string path, GameObject dontNotify)
+	public static void SaveMail(MailInfo mail, string path, GameObject dontNotify = null)
 	{
 		if(mail == null)
 			return;
@@ -99,7 +99,7 @@ public class UIDataSerializer
 	/// Unlike SavePC, a null item clears the node to empty values. CountMax becomes 1 rather than
 	/// 0, so a count/max display never has a zero maximum.
 	/// </summary>
-	public static void SaveItem(ItemData item, string path, GameObject dontNotify)
+	public static void SaveItem(ItemData item, string path, GameObject dontNotify = null)
 	{
 		UIData data=UIData.Get(path);
 		if(item != null)
@@ -122,7 +122,7 @@ public class UIDataSerializer
 		}//else
 	}//SaveItem()
 
-	public static void SavePet(PetData pet, string path, GameObject dontNotify) 
+	public static void SavePet(PetData pet, string path, GameObject dontNotify = null) 
 	{
 		UIData data=UIData.Get(path);
 		// The raw pet object is stored as well, even when it is null, before the display fields

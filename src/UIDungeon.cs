@@ -194,7 +194,7 @@ public class UIDungeon : MonoBehaviour
   }
 
   //-----------------------------------------------
-  public static void SetPlayerUI(bool ready,bool animate,PetData petdata,ItemData itemdata,bool bIconFristRender)
+  public static void SetPlayerUI(bool ready,bool animate,PetData petdata = null,ItemData itemdata = null,bool bIconFristRender = false)
   {
     BattleSlotState state = new BattleSlotState();
     state.type = BattleSlotType.PLAYER;
@@ -386,7 +386,7 @@ public class UIDungeon : MonoBehaviour
   }
 
   //-----------------------------------------------
-  public static void SetPartyUI(int index,bool ready,bool animate,PetData petdata,ItemData itemdata,bool shield)
+  public static void SetPartyUI(int index,bool ready,bool animate,PetData petdata,ItemData itemdata,bool shield = false)
   {
     if(!instance) return;
     PartyMember member = null;

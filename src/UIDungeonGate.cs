@@ -637,7 +637,7 @@ public class UIDungeonGate : MonoBehaviour
 
     private bool CheckPacketResult(ContentsErrorCode aResult)
     {
-        if (aResult != ContentsErrorCode.None)
+        if (aResult != ContentsErrorCode.SUCCESS)
         {
             GALRALIX.UI.ShowDialog(UIDialog.Type.OK, DSUtil.OuputShareErrorString(aResult), true);
             return false;

@@ -159,7 +159,7 @@ public class UIDungeonResult : MonoBehaviour
             if (ansPacket != null)
             {
                 ans = ansPacket.ToObject<GetMyRelationRetPacket>();
-                if (ans.Relation != StrangerType.FRIEND)
+                if (ans.Relation != UserRelation.FREIND)
                     todelete.Add(stranger);
             }
         }

@@ -358,7 +358,7 @@ public class UIDungeonSpotPopup : MonoBehaviour
 
 		for (int i = 0; i < 9; ++i)
 		{
-			SpotStageInfo stageInfo = spotinfo.Map[i];
+			DS_ServerClient.SpotStageInfo stageInfo = spotinfo.Map[i];
 			m_stageicon[i].SetStageInfo(stageInfo, spotinfo);
 		}
 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using DS_Client_Network.Network.Session;
+using static DS_Client_Network.Network.Session;
 using DS_ServerClient;
 using DS_ServerClient.CSPacket;
 using DS_ServerClient.SCPacket;

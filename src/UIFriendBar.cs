@@ -522,7 +522,7 @@ public class UIFriendBar : MonoBehaviour
         }
 
         // エラー
-        if (ans.ErrorCode != ServerErrorCode.SUCCESS)
+        if (ans.ErrorCode != ContentsErrorCode.SUCCESS)
         {
             string msg = DSUtil.OuputShareErrorString(ans.ErrorCode);
             UI.ShowDialog(UIDialog.Type.OK, msg, true);

@@ -84,7 +84,7 @@ public class UIFriendInvite : MonoBehaviour
 
     void OnAnsPacket(DS_Client_Network.Network.Session.RecvPacket packet)
     {
-        if (packet.ID == (int)ContentsPacketType.INVITE_CODE_USE_RESULT)
+        if (packet.ID == (int)PacketIdEnum.SC_InviteCodeUseResultId)
         {
             var scPacket = packet.PacketObject.ToObject<SCPacket.InviteCodeUseResultPacket>();
             if (scPacket.ErrorCode == ContentsErrorCode.INVITE_CODE_USE_SUCCESS)

@@ -69,7 +69,7 @@ public class UIInvadePopup : MonoBehaviour
 		string msg = null;
 
 		//메인무기 체크
-		if(PlayerData.Instance.EquipItem[(int)ItemCategory.WEAPON_MAIN] == null)
+		if(PlayerData.Instance.EquipItem[(int)ItemEquipType.PRIMARY] == null)
 		{
 			msg = DSUtil.OutputString("STR_CAUTION_NOT_SETTING_MAIN_WEAPON", StringTableType.UI);
 			yield return StartCoroutine(UI.ShowDialogAndWait(UIDialog.Type.OK_CANCEL, msg, true, (bool x) => {result = x;} ));

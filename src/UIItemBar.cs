@@ -49,7 +49,7 @@ public class UIItemBar : UIItem
 	/// clears the name, but the level and category checks that follow read data's fields, so null
 	/// only reaches the later null branches if those checks are skipped.
 	/// </summary>
-	public override void SetItemData( ItemData _data, bool bDisableMaxCount )
+	public override void SetItemData( ItemData _data, bool bDisableMaxCount = false )
 	{
 		data = _data;
 

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using DS_ServerClient;
 using DS_ServerClient.CSPacket;
 using DS_ServerClient.SCPacket;
-using DS_Client_Network.Network.Session;
+using static DS_Client_Network.Network.Session;
 
 /// <summary>
 /// Equipment panel: shows the eleven equip slots and the primary weapon's skill, sends equip and
@@ -156,9 +156,9 @@ public class UIItemEquip : MonoBehaviour {
 	{
 		switch( ans.ID )
 		{
-		case PacketID.ChangeUsableItemSlotResult:
+		case (int)PacketIdEnum.SC_ChangeUsableItemSlotResultId:
 			ChangeUsableItemSlotResultPacket oChangeUsableItemResultPacket = ans.PacketObject.ToObject<ChangeUsableItemSlotResultPacket>();
-			if( oChangeUsableItemResultPacket.ErrorCode == ErrorCode.NONE )
+			if( oChangeUsableItemResultPacket.ErrorCode == ContentsErrorCode.SUCCESS )
 			{
 				// A result id of 0 is the unequip answer.
 				if( oChangeUsableItemResultPacket.ItemUniqueId == 0 )
@@ -179,9 +179,9 @@ public class UIItemEquip : MonoBehaviour {
 			}
 			break;
 
-		case PacketID.EquipItemResult:
+		case (int)PacketIdEnum.SC_EquipItemResultId:
 			EquipItemResultPacket packet = ans.PacketObject.ToObject<EquipItemResultPacket>();
-			if (packet.ErrorCode == ErrorCode.NONE)
+			if (packet.ErrorCode == ContentsErrorCode.SUCCESS)
 			{
 				if (packet.NewEquipItemUniqueId == 0)
 				{

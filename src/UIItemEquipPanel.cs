@@ -255,9 +255,9 @@ public class UIItemEquipPanel : MonoBehaviour
 	
 	void					OnAnsPacket(DS_Client_Network.Network.Session.RecvPacket ans)
 	{
-		switch( (ServerToClient)ans.ID )
+		switch( (PacketIdEnum)ans.ID )
 		{
-		case ServerToClient.ANS_CHANGE_USABLE_ITEM_SLOT:
+		case PacketIdEnum.SC_ChangeUsableItemSlotResultId:
 			{
 				ChangeUsableItemSlotResultPacket result = ans.PacketObject.ToObject<ChangeUsableItemSlotResultPacket>();
 				if( result.ErrorCode == 0 )

@@ -113,7 +113,7 @@ public class UIItemEquipSlot : UIItem
 		return data;
 	}
 	
-	public override void	SetItemData(ItemData _data, bool bDisableMaxCount)
+	public override void	SetItemData(ItemData _data, bool bDisableMaxCount = false)
 	{
 		data = _data;
 		GetIconSlot().SetItemData(data, bDisableMaxCount);

@@ -400,7 +400,7 @@ public class UIItemRefine : MonoBehaviour
 		// Any material above NORMAL grade switches to the warning text for rare materials.
 		bool rare = false;
 		foreach (var item in sourceItems)
-			if (item != null && item.ItemGrade > ItemGrade.NORMAL) { rare = true; break; }
+			if (item != null && item.ItemGrade > ItemGrade.COMMON) { rare = true; break; }
 		var message = DSUtil.OutputString(
 			rare ? "STR_UI_COMMON_WINDOWREFINECONFIRM_RARE" : "STR_UI_COMMON_WINDOWREFINECONFIRM_CONTENT"
 		, StringTableType.UI);
@@ -440,7 +440,7 @@ public class UIItemRefine : MonoBehaviour
 			PlayerData.Instance.SaveDataToFile(false);
 		}
 		
-		if( result.ErrorCode == ContentsErrorCode.OK )
+		if( result.ErrorCode == ContentsErrorCode.SUCCESS )
 		{
 			// 강화시키고자 하는 아이템을 플레이어data에서 읽어와서 강화할 때 처리된 Level과 Amount, Exp 정보를 넘겨줌.
 			var e = PlayerData.Instance.GetItem(result.TargetItem.ItemUniqueId);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using DS_ServerClient;
 
 /// <summary>
 /// Shared refine animation: slot 0 is the target before, slots 1 to 6 the materials, slot 7 the
@@ -118,7 +119,7 @@ public class UIItemRefineEffect : MonoBehaviour
 			if (bg != null)
 			{
     			bg.enabled = true;
-    			if (itemdata.ItemGrade == ItemGrade.NORMAL)
+    			if (itemdata.ItemGrade == ItemGrade.COMMON)
     				bg.spriteName = "ICON_BG_N_01";
     			else if (itemdata.ItemGrade == ItemGrade.RARE)
     				bg.spriteName = "ICON_BG_R_01";

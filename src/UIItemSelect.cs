@@ -287,7 +287,7 @@ public class UIItemSelect : MonoBehaviour
 		bool rare = false;
 		foreach (ItemData item in m_selecteditemlist)
 		{
-			if (item.ItemGrade > ItemGrade.NORMAL)
+			if (item.ItemGrade > ItemGrade.COMMON)
 			{
 				rare = true;
 				break;
@@ -410,7 +410,7 @@ public class UIItemSelect : MonoBehaviour
 				m_goequip.isEnabled = m_selecteditem.IsEquippable();
 				// Refine needs a max level above 1 and room to go up, so an item already at its
 				// max cannot be picked.
-				m_gorefine.isEnabled = m_selecteditem.MaxRefineLevel > (ItemRefineLevel)1 && m_selecteditem.RefineLevel < m_selecteditem.MaxRefineLevel;
+				m_gorefine.isEnabled = m_selecteditem.MaxRefineLevel > 1 && m_selecteditem.RefineLevel < m_selecteditem.MaxRefineLevel;
 			}
 			else
 			{
@@ -501,11 +501,11 @@ public class UIItemSelect : MonoBehaviour
 	{
 		switch (ans.ID)
 		{
-		case (int)PacketSC.CHANGE_USABLE_ITEM_SLOT_RESULT:
+		case (int)PacketIdEnum.SC_ChangeUsableItemSlotResultId:
 			{
 				DS_ServerClient.SCPacket.ChangeUsableItemSlotResultPacket packet = ans.PacketObject.ToObject<DS_ServerClient.SCPacket.ChangeUsableItemSlotResultPacket>();
 
-				if(packet.ErrorCode == DS_ServerClient.ErrorCode.NONE)
+				if(packet.ErrorCode == DS_ServerClient.ContentsErrorCode.SUCCESS)
 				{
 					// An id of 0 means the slot was emptied, not filled.
 					if(packet.ItemUniqueId == 0)
@@ -526,11 +526,11 @@ public class UIItemSelect : MonoBehaviour
 				}
 			}
 			break;
-		case (int)PacketSC.EQUIP_ITEM_RESULT:
+		case (int)PacketIdEnum.SC_EquipItemResultId:
 			{
 				DS_ServerClient.SCPacket.EquipItemResultPacket packet = ans.PacketObject.ToObject<DS_ServerClient.SCPacket.EquipItemResultPacket>();
 
-				if(packet.ErrorCode == DS_ServerClient.ErrorCode.NONE)
+				if(packet.ErrorCode == DS_ServerClient.ContentsErrorCode.SUCCESS)
 				{
 					if(packet.NewEquipItemUniqueId == 0)
 					{
@@ -565,12 +565,12 @@ public class UIItemSelect : MonoBehaviour
 				}
 			}
 			break;
-		case (int)PacketSC.SELL_ITEM_RESULT:
+		case (int)PacketIdEnum.SC_SellItemResultId:
 			{
 				DS_ServerClient.SCPacket.SellItemResultPacket SellItemAns = ans.PacketObject.ToObject<DS_ServerClient.SCPacket.SellItemResultPacket>();
 				// The sound and rebuild run even on error, so the page always reloads from
 				// inventory after a sell reply.
-				if (SellItemAns.ErrorCode != DS_ServerClient.ErrorCode.NONE)
+				if (SellItemAns.ErrorCode != DS_ServerClient.ContentsErrorCode.SUCCESS)
 				{
 					DSUtil.ShowShareErrorMessage(SellItemAns.ErrorCode);
 				}

@@ -181,7 +181,7 @@ public class UIMailBox : MonoBehaviour
 			if( ans == null )
 				yield break;
 
-			if( ans.Result != USER_ERROR_CODE.SUCCESS_SET )
+			if( ans.Result != ContentsErrorCode.SUCCESS )
 			{
 				string errorstr = DSUtil.OuputShareErrorString( ans.Result );
 				GALRALIX.UI.ShowDialog( UIDialog.Type.OK, errorstr );

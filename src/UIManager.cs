@@ -428,7 +428,7 @@ public class UIManager : MonoBehaviour {
 		}
 	
 	
-	public DSDialog ShowDialog(DSDialog.Type type, string text, DSDialog.Callback cb, bool modal)
+	public DSDialog ShowDialog(DSDialog.Type type, string text, DSDialog.Callback cb = null, bool modal = true)
 	{
 		windowDialog.SetActive(true);
 

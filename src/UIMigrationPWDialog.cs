@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using DS_Client_Network.Network.Session;
+using static DS_Client_Network.Network.Session;
 using DS_ServerClient.CSPacket;
 using DS_ServerClient.SCPacket;
 using DS_ServerClient;

@@ -12,6 +12,14 @@ public class UIPage : MonoBehaviour
     /// </summary>
     public static bool isPopup = false;
 
+    public const string Common_FirstRegulation = "Common_FirstRegulation";
+    public const string Common_GameOnLogo = "Common_GameOnLogo";
+    public const string Common_Logo = "Common_Logo";
+    public const string Common_Caution = "Common_Caution";
+    public const string Common_Title = "Common_Title";
+    public const string Common_Loading = "Common_Loading";
+    public const string Dungeon = "Dungeon";
+
     public enum TransitionEffect
     {
         NONE,

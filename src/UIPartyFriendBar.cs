@@ -113,7 +113,7 @@ public class UIPartyFriendBar : MonoBehaviour
             return;
         }
 
-        if (ans.ID == PacketId.DetailFriendInfoAns)
+        if (ans.ID == (int)PacketIdEnum.SC_DetailFriendInfoAnsId)
         {
             DetailFriendInfoAnsPacket packet = ans.PacketObject.ToObject<DetailFriendInfoAnsPacket>();
             

@@ -217,7 +217,7 @@ public class UIPartyPopup : MonoBehaviour
 			}
 
 			CheckRaidEnterableAnsPacket verifyansPacket = verifyansobj.ToObject<CheckRaidEnterableAnsPacket>();
-			if (verifyansPacket.ErrorCode != Error.SUCCESS) 
+			if (verifyansPacket.ErrorCode != ContentsErrorCode.SUCCESS) 
 			{
 				GALRALIX.UI.ShowErrorDialog(verifyansPacket.ErrorCode);
 				m_starting = false;

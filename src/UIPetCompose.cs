@@ -343,7 +343,7 @@ public class UIPetCompose : MonoBehaviour
         {
             // Pets at grade E or below do not count as rare, so only higher grades bring the
             // stronger warning.
-            if (pet == null || (int)pet.m_grade <= (int)DS_ServerClient.SCPacket.PetGrade.E)
+            if (pet == null || (int)pet.m_grade <= (int)PetGrade.E)
                 continue;
 
             rare = true;
@@ -391,7 +391,7 @@ public class UIPetCompose : MonoBehaviour
             PlayerData.Instance.SaveDataToFile(false);
         }
 
-        if (recv.ErrorCode == DS_ServerClient.ContentsErrorCode.NO_ERROR)
+        if (recv.ErrorCode == DS_ServerClient.ContentsErrorCode.SUCCESS)
         {
             PetData pet = PlayerData.Instance.GetPetData(recv.PetInfo.PetUID);
 

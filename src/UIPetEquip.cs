@@ -37,6 +37,7 @@ public class UIPetEquip : MonoBehaviour
 	/// for example group 2 maps to entries 12 to 17.
 	/// </summary>
 	public static int[] m_temppetlist = new int[30];
+	public const int kMaxPetCount = 6;
 	private Pet_Set_Data m_petsetdata;
 
 	/// <summary>
@@ -271,7 +272,7 @@ public class UIPetEquip : MonoBehaviour
 		}
 		EquipPetAnsPacket anspacket = jobj.ToObject<EquipPetAnsPacket>();
 
-		if (anspacket.ErrorCode == ErrorCode.SUCCESS)
+		if (anspacket.ErrorCode == ContentsErrorCode.SUCCESS)
 		{
 			for (int i = 0; i < 30; ++i)
 			{

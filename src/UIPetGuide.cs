@@ -152,7 +152,7 @@ public class UIPetGuide : MonoBehaviour {
 		CollectionRoot.SortAlphabetically();
 	}
 	
-	private void OnAnsPacket(Network.Session.RecvPacket ans)
+	private void OnAnsPacket(DS_Client_Network.Network.Session.RecvPacket ans)
 	{
 		int packetID = ans.ID;
 

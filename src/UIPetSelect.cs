@@ -421,7 +421,7 @@ public class UIPetSelect : MonoBehaviour
         foreach (PetData pet in m_selectedpetlist)
         {
             // Grades above LEGEND switch the prompt to the rare-pet warning.
-            if (pet.m_grade > PetGrade.LEGEND)
+            if (pet.m_grade > (int)PetGrade.LEGEND)
             {
                 rare = true;
                 break;
@@ -469,7 +469,7 @@ public class UIPetSelect : MonoBehaviour
         int[] soulstones = new int[6];
         foreach (PetData pet in m_selectedpetlist)
         {
-            if (pet.m_grade > PetGrade.LEGEND)
+            if (pet.m_grade > (int)PetGrade.LEGEND)
                 rareexists = true;
             soulstones[(int)pet.m_grade - 1] += pet.m_tabledata.SOULSTONE * (1 + (int)pet.m_trainingstep);
         }
@@ -512,10 +512,10 @@ public class UIPetSelect : MonoBehaviour
 
     void OnAnsPacket(DS_Client_Network.Network.Session.RecvPacket ans)
     {
-        if (ans.ID == DS_ServerClient.SCPackets.SELL_PET_ANS)
+        if (ans.ID == (int)DS_ServerClient.PacketIdEnum.SC_SellPetAnsId)
         {
             DS_ServerClient.SCPacket.SellPetAns packet = ans.PacketObject.ToObject<DS_ServerClient.SCPacket.SellPetAns>();
-            if (packet.ErrorCode == DS_ServerClient.SCPacket.ErrorCodeValue.SUCCESS)
+            if (packet.ErrorCode == DS_ServerClient.ContentsErrorCode.SUCCESS)
             {
                 // Only one PetUID is removed per answer, even if several pets were sent.
                 PlayerData.Instance.RemovePet(packet.PetUID);
@@ -537,7 +537,7 @@ public class UIPetSelect : MonoBehaviour
             UpdateSelectUI();
 
         }
-        else if (ans.ID == DS_ServerClient.SCPackets.DISASSEMBLY_PET_ANS)
+        else if (ans.ID == (int)DS_ServerClient.PacketIdEnum.SC_DisassemblyPetAnsId)
         {
             DS_ServerClient.SCPacket.DisassemblyPetAnsPacket packet = ans.PacketObject.ToObject<DS_ServerClient.SCPacket.DisassemblyPetAnsPacket>();
             string soulformat = DSUtil.OutputString("STR_UI_PET_BUNHAE_SOULSTONE", StringTableType.UI);

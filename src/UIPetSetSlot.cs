@@ -47,7 +47,7 @@ public class UIPetSetSlot : MonoBehaviour
         // Picks the lowest table grade that is still at or above the required grade.
         foreach (Pet_Data pettabledata in petdatalist)
         {
-            if (pettabledata.GRADE >= (PetGrade)grade)
+            if (pettabledata.GRADE >= grade)
             {
                 if (m_pettabledata == null || pettabledata.GRADE < m_pettabledata.GRADE)
                 {

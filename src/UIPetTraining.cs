@@ -234,7 +234,7 @@ public class UIPetTraining : MonoBehaviour
 	private void OnStartButtonClicked(GameObject source)
 	{
 		// Cost is not checked during the training tutorial.
-		if (DungeonManager.Instance.m_tutorialid != (int)TutorialType.TRAINING && PlayerData.Instance.Rubit < totalCost)
+		if (DungeonManager.Instance.m_tutorialid != (int)TutorialType.PET_SKILL_UP && PlayerData.Instance.Rubit < totalCost)
 		{
 			string msg = DSUtil.OuputShareErrorString(ContentsErrorCode.NOT_ENOUGH_RUBIT);
 			GALRALIX.UI.ShowDialog(UIDialog.Type.OK, msg);

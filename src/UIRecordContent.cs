@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using DS_ServerClient;
 using DS_Client_Network;
-using UI.Forge;
 
 public class UIRecordContent : MonoBehaviour
 {

@@ -6,7 +6,7 @@ public class UISpotStageIcon : MonoBehaviour
 {
     public GameObject m_clear;
     public UITexture m_icon;
-    private SpotStageInfo m_stageinfo;
+    private DS_ServerClient.SpotStageInfo m_stageinfo;
     private SpotInfo m_spotinfo;
     private Stage_Data m_stagedata;
 
@@ -74,7 +74,7 @@ public class UISpotStageIcon : MonoBehaviour
         m_clear.SetActive(m_stageinfo.Cleared);
     }
 
-    public void SetStageInfo(SpotStageInfo stageinfo, SpotInfo spotinfo)
+    public void SetStageInfo(DS_ServerClient.SpotStageInfo stageinfo, SpotInfo spotinfo)
     {
         m_stageinfo = stageinfo;
         m_spotinfo = spotinfo;

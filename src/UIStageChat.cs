@@ -1711,28 +1711,28 @@ public class UIStageChat : MonoBehaviour {
 	/// </summary>
 	public bool GetSkillEnable(int slot)
 	{
-		if(DungeonManager.Instance.m_dungeontype != DungeonType.Tutorial && m_state == UITutorial.State.None)
+		if(DungeonManager.Instance.m_dungeontype != DungeonType.Tutorial && m_state == UITutorial.State.Stop)
 			return true;
 		return UISystemPage.Instance.m_tutorial.m_skillenable[slot];
 	}
 
 	public bool GetPartyEnable(int slot)
 	{
-		if(DungeonManager.Instance.m_dungeontype != DungeonType.Tutorial && m_state == UITutorial.State.None)
+		if(DungeonManager.Instance.m_dungeontype != DungeonType.Tutorial && m_state == UITutorial.State.Stop)
 			return true;
 		return UISystemPage.Instance.m_tutorial.m_partyenable[slot];
 	}
 
 	public bool GetPotionEnable(int slot)
 	{
-		if(DungeonManager.Instance.m_dungeontype != DungeonType.Tutorial && m_state == UITutorial.State.None)
+		if(DungeonManager.Instance.m_dungeontype != DungeonType.Tutorial && m_state == UITutorial.State.Stop)
 			return true;
 		return UISystemPage.Instance.m_tutorial.m_potionenable[slot];
 	}
 
 	public bool GetFocusEnabled()
 	{
-		if(m_state == UITutorial.State.None)
+		if(m_state == UITutorial.State.Stop)
 			return false;
 		return m_focusenabled;
 	}

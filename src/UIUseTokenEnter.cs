@@ -227,7 +227,7 @@ public class UIUseTokenEnter : MonoBehaviour {
 		DungeonManager.Instance.m_tutorialid = 0;
 		if(ansObject == null) yield break;
 		var ans = ansObject.ToObject<DS_ServerClient.SCPacket.GambleResultPacket>();
-		if(ans.ErrorCode != ERROR_CODE.ERR_NONE) {
+		if(ans.ErrorCode != ContentsErrorCode.SUCCESS) {
 			var msg = DSUtil.OuputShareErrorString(ans.ErrorCode);
 			GALRALIX.UI.ShowDialog(UIDialog.Type.OK, msg, true);
 			yield break;

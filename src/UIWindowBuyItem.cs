@@ -309,7 +309,7 @@ public class UIWindowBuyItem : MonoBehaviour
 	private void OnAnsPacket (DS_Client_Network.Network.Session.RecvPacket ans)
 	{
 		switch (ans.ID) {
-			case (int)SCPacketType.RESPONSE_CHANGE_USABLE_ITEM_SLOT:
+			case (int)PacketIdEnum.SC_ChangeUsableItemSlotResultId:
 			var cUISPacket = ans.PacketObject.ToObject<ChangeUsableItemSlotResultPacket> ();
 			
 			if (cUISPacket.ErrorCode == 0) {

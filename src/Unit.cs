@@ -210,7 +210,7 @@ public class Unit : MonoBehaviour
             return 0;
     }
 
-    public BattleEvent MeleeAttack(Unit target, UnitBase stat, ItemData weapon, float multiplier)
+    public BattleEvent MeleeAttack(Unit target, UnitBase stat, ItemData weapon = null, float multiplier = 1f)
     {
         DungeonManager.Instance.CheckSendPvpStartedPacket();
 
@@ -407,7 +407,7 @@ public class Unit : MonoBehaviour
         return battleevent;
     }
 
-    public bool SkillAttack(Unit target, UnitBase monsterstat, SkillInfo skillinfo, float multiplier)
+    public bool SkillAttack(Unit target, UnitBase monsterstat, SkillInfo skillinfo, float multiplier = 1f)
     {
         return this.SkillAttack(target, monsterstat, skillinfo, (ItemData)null, multiplier);
     }
@@ -908,7 +908,7 @@ public class Unit : MonoBehaviour
     private float m_damageinterval = 0.3f;
     protected Queue<DamageInfo> m_damagequeue = new Queue<DamageInfo>();
 
-    public virtual void AttackedByMelee(DamageInfo damageinfo, BattleEvent battleevent, ItemData weapon, bool guard) { }
+    public virtual void AttackedByMelee(DamageInfo damageinfo, BattleEvent battleevent = BattleEvent.NormalAttack, ItemData weapon = null, bool guard = false) { }
 
     public virtual void AttackedBySkill(DamageInfo damageinfo, BattleEvent battleevent, SkillInfo skillinfo, bool guard) { }
 
@@ -1204,7 +1204,7 @@ public class Unit : MonoBehaviour
         }
     }
 
-    public void ApplyBuff(ref UnitBase stat, bool absolute)
+    public void ApplyBuff(ref UnitBase stat, bool absolute = false)
     {
         foreach (BuffInfo buff in this.m_bufflist)
         {

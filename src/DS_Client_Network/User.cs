@@ -1342,7 +1342,7 @@ namespace DS_Client_Network
             }
         }
 
-        public void SimpleTextHandler(JObject jobj)
+        public void SimpleMessageHandler(JObject jobj)
         {
             // Queued requests are dropped before the message is shown.
             ServerMgr.Instance.RemovePacketAll();

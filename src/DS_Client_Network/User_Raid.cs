@@ -35,7 +35,7 @@ namespace DS_Client_Network
     {
       // Login is sent directly on connect, so any queued login request is dropped first to avoid
       // sending it twice.
-      ServerMgr_Raid.Instance.RemovePacket (RaidPacketIdEnum.CS_Login);
+      ServerMgr_Raid.Instance.RemovePacket (RaidPacketIdEnum.CS_LoginId);
       GALRALIX.Server.Send (new CSPacket.RaidLoginReqPacket () { UserId = ServerMgr.Instance.UserUniqueId, Name = PlayerData.Instance.m_name, MachineId = ServerMgr.Instance.MachineId });
 
     }
@@ -89,7 +89,7 @@ namespace DS_Client_Network
       GALRALIX.UI.ShowConnecting (false);
 
       var packet = jobj.ToObject<SCPacket.RaidBossListAnsPacket>();
-      if (packet.ErrorCode != ContentsErrorCode.NONE)
+      if (packet.ErrorCode != ContentsErrorCode.SUCCESS)
       {
         DSUtil.ShowShareErrorMessage (packet.ErrorCode);
       }
@@ -122,7 +122,7 @@ namespace DS_Client_Network
       UIRaidPast.UpdateConnecting ();
 
       var packet = jobj.ToObject<SCPacket.EndRaidBossListAnsPacket>();
-      if (packet.ErrorCode != ContentsErrorCode.NONE)
+      if (packet.ErrorCode != ContentsErrorCode.SUCCESS)
       {
         DSUtil.ShowShareErrorMessage (packet.ErrorCode);
       }
@@ -174,7 +174,7 @@ namespace DS_Client_Network
     {
       GALRALIX.UI.ShowConnecting (false);
       var packet = jobj.ToObject<SCPacket.RaidBossInfoAnsPacket>();
-      if (packet.ErrorCode != ContentsErrorCode.NONE)
+      if (packet.ErrorCode != ContentsErrorCode.SUCCESS)
       {
         DSUtil.ShowShareErrorMessage (packet.ErrorCode);
 
@@ -209,7 +209,7 @@ namespace DS_Client_Network
       var packet = jobj.ToObject<SCPacket.RaidBossEnterAnsPacket>();
       if (DungeonManager.Instance.IsRaidBoss)
       {
-        if (packet.ErrorCode != ContentsErrorCode.NONE)
+        if (packet.ErrorCode != ContentsErrorCode.SUCCESS)
         {
           DSUtil.ShowShareErrorMessage (packet.ErrorCode);
           UIPartyPopup.m_starting = false;
@@ -271,7 +271,7 @@ namespace DS_Client_Network
       GALRALIX.UI.ShowConnecting (false);
 
       var packet = jobj.ToObject<SCPacket.RaidBossTimeLineListAnsPacket>();
-      if (packet.ErrorCode != ContentsErrorCode.NONE)
+      if (packet.ErrorCode != ContentsErrorCode.SUCCESS)
       {
         DSUtil.ShowShareErrorMessage (packet.ErrorCode);
       }
@@ -297,7 +297,7 @@ namespace DS_Client_Network
     public void RaidSupportListAnsHandler (JObject jobj)
     {
       var packet = jobj.ToObject<SCPacket.RaidSupportListAnsPacket>();
-      if (packet.ErrorCode != ContentsErrorCode.NONE)
+      if (packet.ErrorCode != ContentsErrorCode.SUCCESS)
       {
         DSUtil.ShowShareErrorMessage (packet.ErrorCode);
       }
@@ -368,7 +368,7 @@ namespace DS_Client_Network
       GALRALIX.UI.ShowConnecting (false);
 
       var packet = jobj.ToObject<SCPacket.RaidRankListAnsPacket>();
-      if (packet.ErrorCode != ContentsErrorCode.NONE)
+      if (packet.ErrorCode != ContentsErrorCode.SUCCESS)
       {
         DSUtil.ShowShareErrorMessage (packet.ErrorCode);
       }
@@ -380,7 +380,7 @@ namespace DS_Client_Network
       GALRALIX.UI.ShowConnecting (false);
 
       var packet = jobj.ToObject<SCPacket.RaidMyRankListAnsPacket>();
-      if (packet.ErrorCode != ContentsErrorCode.NONE)
+      if (packet.ErrorCode != ContentsErrorCode.SUCCESS)
       {
         DSUtil.ShowShareErrorMessage (packet.ErrorCode);
       }
@@ -391,7 +391,7 @@ namespace DS_Client_Network
     {
       GALRALIX.UI.ShowConnecting (false);
       var packet = jobj.ToObject<SCPacket.RaidFriendRankListAnsPacket>();
-      if (packet.ErrorCode != ContentsErrorCode.NONE)
+      if (packet.ErrorCode != ContentsErrorCode.SUCCESS)
       {
         DSUtil.ShowShareErrorMessage (packet.ErrorCode);
       }
@@ -428,7 +428,7 @@ namespace DS_Client_Network
       GALRALIX.UI.ShowConnecting (false);
 
       var packet = jobj.ToObject<SCPacket.RaidCheatAnsPacket>();
-      if (packet.ErrorCode != ContentsErrorCode.NONE)
+      if (packet.ErrorCode != ContentsErrorCode.SUCCESS)
       {
         DSUtil.ShowShareErrorMessage (packet.ErrorCode);
       }

@@ -1,6 +1,98 @@
 namespace DS_ServerClient
 {
     /// <summary>
+    /// 0 is none of these: an item or pet gain, which the handler shows in its default branch.
+    /// </summary>
+    public enum BroadcastingType
+    {
+        STAGE_CLEAR = 1,
+        PLAYER_DIE,
+        PVP_WIN,
+        ARENA_TIER
+    }
+
+    /// <summary>
+    /// The purchase steps in the order BillingMgr.NextStep walks them; each X_TO_SERVER comes just
+    /// before the X it sends, since answers are compared with &lt;= and &gt;=.
+    /// </summary>
+    public enum CashProgressState
+    {
+        NONE,
+        BUY_REQUEST_SHOP_TO_SERVER,
+        BUY_REQUEST_SHOP,
+        BUY_RESPONSE_SHOP_TO_SERVER,
+        BUY_RESPONSE_SHOP,
+        CONSUME_ITEM_REQUEST_TO_SERVER,
+        CONSUME_ITEM_REQUEST,
+        CONSUME_ITEM_RESPONSE_TO_SERVER,
+        CONSUME_ITEM_RESPONSE
+    }
+
+    public enum CashShopType
+    {
+        GOOGLE
+    }
+
+    public enum ChattingErrorType
+    {
+        SUCCESS
+    }
+
+    public enum ChattingLoginType
+    {
+        NORMAL
+    }
+
+    public enum ComposeSuccessType
+    {
+        GOOD,
+        GREAT,
+        AWSOME
+    }
+
+    /// <summary>
+    /// SUCCESS is 0. Each name is also the suffix of its "STR_CAUTION_" message key.
+    /// </summary>
+    public enum ContentsErrorCode
+    {
+        SUCCESS,
+        ALL_CONSUMED_COUPON,
+        ALREADY_BOUGHT_CASHITEM,
+        ALREADY_DELETE_FRIEND,
+        ALREADY_GIVEN_TUTORIAL_ITEMS,
+        ALREADY_RAID_BOSS_ESCAPE,
+        ALREADY_RAID_BOSS_REPULSE,
+        ALREADY_RAID_BOSS_SUPPRESSION,
+        ALREADY_REVIEW_REWARD,
+        ALREADY_USED_COUPON,
+        CANNOT_USE_SAME_SEASON_COUPON_GROUP,
+        CANNOT_WORK_WITH_EQUIPPED_ITEM,
+        DOUBT_DUPLICATE_CASHITEM_DATA,
+        EXPIRED_COUPON,
+        INVALID_CASH_STATE,
+        INVALID_COUPON_CODE,
+        INVALID_PASSWORD_LENGTH,
+        INVALID_TARGET,
+        INVALID_VALUE,
+        INVITE_CODE_USE_SUCCESS,
+        LEVEL_LIMIT_REFINE,
+        NOT_ENOUGH_MAGICSTONE,
+        NOT_ENOUGH_RUBIT,
+        NOT_ENOUGH_STAMINA,
+        NOT_SELL_EQUIPED_ITEM,
+        NOTIFY_SERVER_CHECK,
+        USED_FRIENDCODE
+    }
+
+    public enum DropItemType
+    {
+        NONE,
+        ITEM,
+        PET,
+        DROPGROUP
+    }
+
+    /// <summary>
     /// Members here and in the other enums without explicit numbers take values by position (None =
     /// 0, EndDungeon = 9). Inserting a member shifts every later value.
     /// </summary>
@@ -190,6 +282,7 @@ namespace DS_ServerClient
 
     public enum PetClass
     {
+        NONE = -1,
         WAR,
         ROG,
         MAG,
@@ -245,7 +338,8 @@ namespace DS_ServerClient
         SUPPRESSION,
         DEADLY,
         FAIL,
-        FIND
+        FIND,
+        NONE
     }
 
     public enum RaidResultAward
@@ -311,20 +405,21 @@ namespace DS_ServerClient
         GIVE_UP,
         DEFEATED,
         CLEAR,
-        SYSTEM_FAULT
+        SYSTEM_FAULT,
+        TIMEOVER
     }
 
     /// <summary>
-    /// SLOT1 is 0 and MAXCOUNT (5) is the number of usable-item slots. NONE is not a slot.
+    /// SLOT_1 is 0 and MAXCOUNT (5) is the number of usable-item slots. NONE is not a slot.
     /// </summary>
-    public enum UsableItemSlotNumber
+    public enum ConsumeItemEquipType
     {
         NONE = -1,
-        SLOT1,
-        SLOT2,
-        SLOT3,
-        SLOT4,
-        SLOT5,
+        SLOT_1,
+        SLOT_2,
+        SLOT_3,
+        SLOT_4,
+        SLOT_5,
         MAXCOUNT
     }
 
@@ -378,6 +473,7 @@ namespace DS_ServerClient
         PET,
         DUNGEON = 4,
         STAGE = 8,
+        SPOTSTAGE = DUNGEON | STAGE,
         ALL = 15
     }
 }

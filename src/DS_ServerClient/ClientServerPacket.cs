@@ -234,6 +234,10 @@ namespace DS_ServerClient
     public enum RaidPacketIdEnum
     {
         /// <summary>
+        /// No packet; ServerMgr_Raid keeps every other id for resending.
+        /// </summary>
+        NONE = -1,
+        /// <summary>
         /// CS_ codes fill 0 to 15 exactly. A seventeenth request code would land on 16 and clash
         /// with SC_LoginId.
         /// </summary>
@@ -282,5 +286,23 @@ namespace DS_ServerClient
         SC_UpdateRaidPointAnsId = 0x20,
         SC_RaidHelpAnsId = 0x21,
         SC_RaidFriendRankListAnsId = 0x22
+    }
+
+    /// <summary>
+    /// Codes for the chat server. BEGIN (0) is also the queue index of the pending connect entry,
+    /// and BASE marks a packet that may be dropped. The handler table is indexed by value, so the
+    /// values run from 0 without gaps.
+    /// </summary>
+    public enum ChatPacketIdEnum
+    {
+        BEGIN,
+        BASE = BEGIN,
+        CS_LoginId,
+        CS_SendMessageId,
+        CS_ChangeChannelId,
+        SC_LoginId,
+        SC_SendMessageId,
+        SC_ChangeChannelId,
+        SC_SendChatErrorId
     }
 }

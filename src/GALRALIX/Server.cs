@@ -22,7 +22,7 @@ namespace GALRALIX
 			return ServerMgr.Instance.IsConnected;
 		}
 		
-		public static void Send(PacketBase req, GameObject ansHandler)
+		public static void Send(PacketBase req, GameObject ansHandler = null)
 		{
             // The success callback captures req so it reports the packet id of this request;
             // connect and failure handling come from the game server manager.
@@ -38,7 +38,7 @@ namespace GALRALIX
         /// Chat requests go through the chat manager and report success and failure through
         /// User_Chat rather than the game server callbacks.
         /// </summary>
-        public static void Send(ChatPacketBase req, GameObject ansHandler)
+        public static void Send(ChatPacketBase req, GameObject ansHandler = null)
         {
             ServerMgr_Chat.Instance.Send(req, ansHandler, () =>
             {
@@ -65,7 +65,7 @@ namespace GALRALIX
         /// <summary>
         /// Raid requests use the raid manager and report through User_Raid.
         /// </summary>
-        public static void Send(RaidPacketBase req, GameObject ansHandler)
+        public static void Send(RaidPacketBase req, GameObject ansHandler = null)
         {
             ServerMgr_Raid.Instance.Send(req, ansHandler, () =>
             {

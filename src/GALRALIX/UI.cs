@@ -169,7 +169,7 @@ namespace GALRALIX
 			UI.ShowDialog(UIDialog.Type.OK, errorMessage, true, null);
 		}
 
-		public static void ShowDialog(UIDialog.Type type, string text, string titletext, bool modal, UIDialog.Callback cb)
+		public static void ShowDialog(UIDialog.Type type, string text, string titletext, bool modal, UIDialog.Callback cb = null)
 		{
 			UIDialog dialog = UISystemPage.Instance.dialog;
 			dialog.gameObject.SetActive(true);
@@ -179,7 +179,7 @@ namespace GALRALIX
 			dialog.StartCoroutine(dialog.Show(type, text, titletext, modal, cb, null));
 		}
 
-		public static void ShowDialogVar(UIDialog.Type type, string text, bool modal, UIDialog.Callback cb)
+		public static void ShowDialogVar(UIDialog.Type type, string text, bool modal = true, UIDialog.Callback cb = null)
 		{
 			UIDialogVar dialogvar = UISystemPage.Instance.dialogvar;
 			dialogvar.gameObject.SetActive(true);
@@ -187,7 +187,7 @@ namespace GALRALIX
 			dialogvar.StartCoroutine(dialogvar.Show(type, text, modal, cb, null));
 		}
 
-		public static void ShowDialog(UIDialog.Type type, string text, bool modal, UIDialog.Callback cb)
+		public static void ShowDialog(UIDialog.Type type, string text, bool modal = true, UIDialog.Callback cb = null)
 		{
 			UI.ShowDialog(type, text, string.Empty, modal, cb);
 		}
@@ -214,7 +214,7 @@ namespace GALRALIX
 			return dialog.Show(type, text, string.Empty, modal, null, result);
 		}
 
-		public static IEnumerator ShowDialogAndWait(UIDialog.Type type, string text, bool modal, System.Action<bool> result)
+		public static IEnumerator ShowDialogAndWait(UIDialog.Type type, string text, bool modal = true, System.Action<bool> result = null)
 		{
 			UIDialog dialog = UISystemPage.Instance.dialog;
 			dialog.gameObject.SetActive(true);
@@ -229,7 +229,7 @@ namespace GALRALIX
 			return maildialog.Show(mode, result);
 		}
 
-		public static IEnumerator ShowDialogVarAndWait(UIDialog.Type type, string text, bool modal, System.Action<bool> result)
+		public static IEnumerator ShowDialogVarAndWait(UIDialog.Type type, string text, bool modal = true, System.Action<bool> result = null)
 		{
 			UIDialogVar dialogvar = UISystemPage.Instance.dialogvar;
 			dialogvar.gameObject.SetActive(true);
@@ -242,7 +242,7 @@ namespace GALRALIX
 			return UISystemPage.Instance.connecting.activeSelf;
 		}
 
-		public static void ShowConnecting(bool show)
+		public static void ShowConnecting(bool show = true)
 		{
 			UISystemPage.Instance.ShowConnecting(show);
 		}

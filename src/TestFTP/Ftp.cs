@@ -11,7 +11,7 @@ namespace TestFTP
         {
             FtpUserName = "ftpuser";
             FtpPassword = string.Empty;
-            DefaultUriString = "ftp://203.0.113.33/";
+            DefaultUriString = Environment.GetEnvironmentVariable("FTP_URI") ?? "ftp://203.0.113.33/";
         }
 
         public string FtpUserName { get; set; }

@@ -4,20 +4,23 @@ namespace TestFTP
 {
 	internal class Program
 	{
+        static void Main()
+        {
+            FTPTest();
+        }
+
         public static void FTPTest()
         {
             Ftp ftp = new Ftp();
             // Top-level entries are treated as folders; a plain file at the root gets listed as a
             // folder, and its listing fails and is skipped.
-            string[] folders = ftp.GetFileList("ftp://203.0.113.33/");
+            string[] folders = ftp.GetFileList(ftp.DefaultUriString);
             if (folders == null)
                 return;
 
             foreach (string folder in folders)
             {
                 StringBuilder folderUri = new StringBuilder();
-                // Folder URIs are built from DefaultUriString, not from the literal listed above,
-                // so the two must match.
                 folderUri.Append(ftp.DefaultUriString);
                 folderUri.Append(folder);
                 folderUri.Append('/');

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+// The scrolling map's material and its main texture offset.
+public struct CubeMapData
+{
+	public Material _material;
+	public Vector2 _texOffset;
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace DS_ServerClient
+{
+    public class EventDungeonData
+    {
+        public int EventId;
+        public DateTime EndTime;
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace DS_ServerClient
+{
+    public class OpenSaleCashData
+    {
+        public int Id;
+        public DateTime EndTime;
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace DS_ServerClient
+{
+    public class PetEquipRequestData
+    {
+        public byte PetGroupId;
+        public List<int> PetUidList = new List<int>();
+    }
+}

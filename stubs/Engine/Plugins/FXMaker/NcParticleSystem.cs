@@ -1,0 +1,6 @@
+// Stands in for FXMaker's NcParticleSystem: a marker component on effect particle objects.
+using UnityEngine;
+
+public class NcParticleSystem : MonoBehaviour
+{
+}

@@ -1,0 +1,7 @@
+// Stands in for the Master Audio plug-in's namespace, which the client only imports.
+namespace DarkTonic.MasterAudio
+{
+	static class Imported
+	{
+	}
+}

@@ -1,0 +1,68 @@
+// Stand-in game server: each player's state by MachineId, kept in memory and in one JSON file.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using DS_ServerClient;
+using Newtonsoft.Json;
+
+namespace GameServer
+{
+	public class Player
+	{
+		public UserFullData Account = new UserFullData();
+		public List<SharedItemData> Items = new List<SharedItemData>();
+		public int[] EquipItemSlot = new int[6];
+		public int[] UsableItemSlot = new int[5];
+		public List<PetInfo> Pets = new List<PetInfo>();
+		public int[] EquipPetIds = new int[30];
+		public Dictionary<int, int> Spots = new Dictionary<int, int>();
+		public Dictionary<int, int> Stages = new Dictionary<int, int>();
+		public byte[] CollectionBits = new byte[500];
+		public List<MailInfo> Mails = new List<MailInfo>();
+		public int PresentPoint;
+		public PvpRecord Pvp = new PvpRecord();
+		public int RaidPoint;
+		public Dictionary<int, List<int>> SpotProgress = new Dictionary<int, List<int>>();
+		public Dictionary<long, DateTime> PartyCoolTime = new Dictionary<long, DateTime>();
+		public StageRun Run;
+		public List<int> GainPetIds = new List<int>();
+	}
+
+	public class PvpRecord
+	{
+		public short Tier;
+		public int Point;
+		public int BattleCount;
+		public int WinCount;
+	}
+
+	public class PlayerStore
+	{
+		public Dictionary<string, Player> Players = new Dictionary<string, Player>();
+		public long NextUserId = 1;
+		public int NextUid = 1;
+
+		string m_path;
+		static readonly JsonSerializerSettings Settings = new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace, Formatting = Formatting.Indented };
+
+		public static PlayerStore Load(string path)
+		{
+			PlayerStore store = File.Exists(path) ? JsonConvert.DeserializeObject<PlayerStore>(File.ReadAllText(path), Settings) : new PlayerStore();
+			store.m_path = path;
+			return store;
+		}
+
+		public void Save()
+		{
+			string temp = m_path + ".tmp";
+			File.WriteAllText(temp, JsonConvert.SerializeObject(this, Settings));
+			File.Move(temp, m_path, true);
+		}
+
+		public Player Find(string machineId)
+		{
+			Player player;
+			return machineId != null && Players.TryGetValue(machineId, out player) ? player : null;
+		}
+	}
+}
