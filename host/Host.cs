@@ -86,6 +86,7 @@ public static class Host
 		GameObject boot = new GameObject("GameController");
 		new GameObject("BillingMgr", typeof(BillingMgr)).transform.parent = boot.transform;
 		foreach (Type type in BootComponents) boot.AddComponent(type);
+		(boot.GetComponent<DungeonManager>().m_partylayer = new GameObject("PartyLayer")).transform.parent = boot.transform;
 		return boot;
 	}
 }

@@ -160,6 +160,7 @@ public class MailManager : MonoBehaviour
 		// Keep paging toward older mail while the server reports more than we hold; the counter
 		// caps it at 30 extra pages so a total that never matches cannot loop forever.
 		while( success && totalsize > m_maillist.Count && DefenceInfinityLoop++ < 30 ) {
+			success = false;
 			yield return StartCoroutine( ReceiveNextMailList( m_oldestmailid, x => totalsize = x, y => success = y ) );
 		}
 	}

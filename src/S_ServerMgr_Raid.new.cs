@@ -462,7 +462,7 @@ public class ServerMgr_Raid : MonoBehaviour
 
     private void _SendBase(RaidPacketBase packet)
     {
-        if (this.IsConnected == false)
+        if (this.IsConnected == false || (IsFirstSend && packet.PacketId != RaidPacketIdEnum.CS_LoginId))
         {
             //재접속 시도
             this.Connection();

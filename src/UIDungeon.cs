@@ -51,7 +51,6 @@ public class UIDungeon : MonoBehaviour
   //-----------------------------------------------
   private UIDungeon()
   {
-    instance = this;
   }
   public static UIDungeon instance = null;
 

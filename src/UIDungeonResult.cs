@@ -148,8 +148,8 @@ public class UIDungeonResult : MonoBehaviour
 
         List<FriendData> todelete = new List<FriendData>();
 
-        // One server request per stranger, in order. Those no longer friends are removed after the
-        // loop, because removing inside the foreach would throw.
+        // One server request per stranger, in order. Those already related (friends or waiting) are
+        // removed after the loop, because removing inside the foreach would throw.
         foreach (FriendData stranger in DungeonManager.Instance.m_strangerlist)
         {
             if (stranger == null)
@@ -159,7 +159,7 @@ public class UIDungeonResult : MonoBehaviour
             if (ansPacket != null)
             {
                 ans = ansPacket.ToObject<GetMyRelationRetPacket>();
-                if (ans.Relation != UserRelation.FREIND)
+                if (ans.Relation != UserRelation.NONE)
                     todelete.Add(stranger);
             }
         }

@@ -230,7 +230,7 @@ public class UIPetBuildUp : MonoBehaviour
             // sourcePet stays null when none matches, and start stays disabled.
             foreach (PetData petdata in PlayerData.Instance.PetInventory)
             {
-                if (PlayerData.Instance.CheckLock(petdata))
+                if (PlayerData.Instance.CheckLock(petdata) || petdata == targetPet)
                 {
                     continue;
                 }

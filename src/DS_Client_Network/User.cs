@@ -1110,7 +1110,7 @@ namespace DS_Client_Network
         {
             FullStageInfoPacket info = jobj.ToObject<FullStageInfoPacket>();
             // 웨이브던전 스테이지별 클리어수 최초 저장
-            PlayerData.Instance.SetStageClearInfo(info.FullStageInfo, info.IsFirst);
+            PlayerData.Instance.ResetStageClearInfo(info.FullStageInfo, info.IsFirst);
         }
         
         public void UpdateStageClearCountHandler(JObject p_JObject)

@@ -27,7 +27,7 @@ namespace GameServer
 			On(PacketIdEnum.CS_GetMailListId, GetMailList);
 			On(PacketIdEnum.CS_PetPowerUpReqId, PetPowerUp);
 			On(PacketIdEnum.CS_RequestPvpSummaryInfoId, PvpSummary);
-			On(PacketIdEnum.CS_ChangeCashShopStateReqId, CashShopState);
+			On(PacketIdEnum.CS_FriendNewMarkReqId, (c, o) => c.Send(new FriendNewMarkAnsPacket { IsNew = HasNewFriends(c.Player), InviteCodeUsedCount = c.Player != null ? c.Player.Account.InviteCodeUsedCount : 0 }));
 			On(PacketIdEnum.CS_UpdateEventDungeonListReqId, (c, o) => c.Send(new SendEventDungeonListPacket { EventDungeonDataList = OpenEvents() }));
 		}
 
@@ -41,8 +41,9 @@ namespace GameServer
 		void Login(Connection c, JObject o)
 		{
 			LoginPacket req = o.ToObject<LoginPacket>();
-			c.MachineId = req.MachineId;
 			c.Player = Store.Find(req.MachineId);
+			if (c.Player == null && MovedAway(c, req.MachineId))
+				return;
 			if (c.Player == null)
 			{
 				c.Send(new MakeUserReqPacket());
@@ -92,7 +93,6 @@ namespace GameServer
 		void MakeUser(Connection c, JObject o)
 		{
 			MakeUserAnsPacket req = o.ToObject<MakeUserAnsPacket>();
-			c.MachineId = req.MachineId;
 			Player p = Store.Find(req.MachineId);
 			if (p == null)
 			{
@@ -207,32 +207,9 @@ namespace GameServer
 			});
 		}
 
-		/// <summary>
-		/// Billing steps: a cancel (NONE) or a purchase start is acknowledged as sent, so a resend gets the same answer; no store
-		/// receipt is valid here, so the receipt and consume steps are refused and nothing is credited.
-		/// </summary>
-		void CashShopState(Connection c, JObject o)
-		{
-			ChangeCashShopStateReqPacket req = o.ToObject<ChangeCashShopStateReqPacket>();
-			bool acknowledged = req.State == CashProgressState.NONE || req.State == CashProgressState.BUY_REQUEST_SHOP;
-			c.Send(new ChangeCashShopStateAnsPacket
-			{
-				ErrorCode = acknowledged ? ContentsErrorCode.SUCCESS : ContentsErrorCode.INVALID_CASH_STATE,
-				State = req.State
-			});
-		}
-
 		void PvpSummary(Connection c, JObject o)
 		{
-			PvpRecord pvp = c.Player != null ? c.Player.Pvp : new PvpRecord();
-			c.Send(new PvpSummaryInfoPacket
-			{
-				Tier = pvp.Tier,
-				Point = pvp.Point,
-				BattleCount = pvp.BattleCount,
-				WinCount = pvp.WinCount,
-				Ranking = 1 + Store.Players.Values.Count(other => other.Pvp.Point > pvp.Point)
-			});
+			c.Send(PvpSummaryOf(c, c.Player));
 		}
 
 		/// <summary>

@@ -223,7 +223,7 @@ namespace GameServer
 					continue;
 				float feed = Tables.Int(refine, GradeColumn(row, "_FEED_EXP"));
 				float rev = Tables.Int(row, "FEED_XP_REV") * 0.01f;
-				rev *= Parse<ItemCategory>(row, "CATEGORY") == targetCategory ? 1.5f : 1f;
+				rev *= ItemRefineHelper.GetRefineCategoryBonusExp(targetCategory, Parse<ItemCategory>(row, "CATEGORY"));
 				exp += (int)(feed * rev);
 			}
 			return exp;

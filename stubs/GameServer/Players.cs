@@ -20,12 +20,21 @@ namespace GameServer
 		public byte[] CollectionBits = new byte[500];
 		public List<MailInfo> Mails = new List<MailInfo>();
 		public int PresentPoint;
+		public int PresentPointDay;
+		public Dictionary<long, bool> Friends = new Dictionary<long, bool>();
+		public Dictionary<long, bool> FriendRequests = new Dictionary<long, bool>();
 		public PvpRecord Pvp = new PvpRecord();
 		public int RaidPoint;
 		public Dictionary<int, List<int>> SpotProgress = new Dictionary<int, List<int>>();
 		public Dictionary<long, DateTime> PartyCoolTime = new Dictionary<long, DateTime>();
 		public StageRun Run;
 		public List<int> GainPetIds = new List<int>();
+		public string MachineChangePassword;
+		public List<string> UsedCoupons = new List<string>();
+		public int LoginBonusDay;
+		public int LoginBonusCount;
+		public bool PushOn = true;
+		public string DeviceId;
 	}
 
 	public class PvpRecord
@@ -34,6 +43,10 @@ namespace GameServer
 		public int Point;
 		public int BattleCount;
 		public int WinCount;
+		public short DuelCount;
+		public int DuelDay;
+		public List<PvpHistoryUser> History = new List<PvpHistoryUser>();
+		public PvpMatch Match;
 	}
 
 	public class PlayerStore
@@ -41,6 +54,8 @@ namespace GameServer
 		public Dictionary<string, Player> Players = new Dictionary<string, Player>();
 		public long NextUserId = 1;
 		public int NextUid = 1;
+		public List<RaidBoss> RaidBosses = new List<RaidBoss>();
+		public HashSet<string> MovedMachines = new HashSet<string>();
 
 		string m_path;
 		static readonly JsonSerializerSettings Settings = new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace, Formatting = Formatting.Indented };

@@ -139,7 +139,6 @@ namespace GameServer
 				a.GachaTokenMap[gamble.CostItemTableId] = tokens - cost;
 				c.Send(new UpdateGachaTokenAnsPacket { ItemTableId = gamble.CostItemTableId, Amount = tokens - cost });
 			}
-			a.GambleCount += req.UseCount;
 
 			for (int i = 0; i < req.UseCount; i++)
 			{
@@ -225,7 +224,8 @@ namespace GameServer
 					c.Send(new UpdatePetSlotPacket { TotalSlotCount = a.PetSlotCount });
 					break;
 				case "RECOVER_STAMINA":
-					a.LastStaminaRegenTime = DateTime.UtcNow.AddSeconds(-360 * (Tables.Int(level, "MAX_STAMINA") + a.AbsoluteStamina));
+					// one point past full, so the client's clock offset cannot read it one short; the client pins it at its maximum
+					a.LastStaminaRegenTime = DateTime.UtcNow.AddSeconds(-360 * (Tables.Int(level, "MAX_STAMINA") + a.AbsoluteStamina + 1));
 					c.Send(new UpdateStaminaPacket { RegenTime = a.LastStaminaRegenTime, AdditionalStamina = a.AdditionalStamina });
 					break;
 				case "RUBIT":
@@ -261,8 +261,6 @@ namespace GameServer
 					answer.ErrorCode = ContentsErrorCode.INVALID_CASH_STATE;
 					break;
 			}
-			if (c.Player != null)
-				c.Player.Account.CashProgressState = answer.ErrorCode == ContentsErrorCode.SUCCESS ? req.State : CashProgressState.NONE;
 			c.Send(answer);
 		}
 	}

@@ -18,8 +18,6 @@ namespace GameServer
 		public List<PartyMemberData> Party = new List<PartyMemberData>();
 		public int PlacedRubit;
 		public int TotalKick;
-		public bool Entered;
-		public bool Finished;
 	}
 
 	public partial class Server
@@ -35,7 +33,7 @@ namespace GameServer
 			On(PacketIdEnum.CS_ResetSpotReqId, (c, o) => c.Send(SpotInfoAnswer(c.Player, o.ToObject<ResetSpotReqPacket>().SpotId, true)));
 			On(PacketIdEnum.CS_StrangerPartyMemberReqId, Strangers);
 			On(PacketIdEnum.CS_RequestEnterStageId, EnterStage);
-			On(PacketIdEnum.CS_NotifyStageEnteredId, (c, o) => { if (c.Player != null && c.Player.Run != null) c.Player.Run.Entered = true; });
+			On(PacketIdEnum.CS_NotifyStageEnteredId, (c, o) => { });
 			On(PacketIdEnum.CS_StageFinishId, FinishStage);
 			On(PacketIdEnum.CS_StartTutorialReqId, StartTutorial);
 			On(PacketIdEnum.CS_CompletedTutorialReqId, CompleteTutorial);
@@ -78,13 +76,13 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Other stored players, the latest logins first.
+		/// Other stored players who are not the player's friends, the latest logins first.
 		/// </summary>
 		void Strangers(Connection c, JObject o)
 		{
 			var answer = new StrangerPartyMemberAnsPacket();
 			Player me = c.Player;
-			foreach (Player other in Store.Players.Values.Where(x => x != me).OrderByDescending(x => x.Account.LastLoginDate).Take(StrangerCount))
+			foreach (Player other in Store.Players.Values.Where(x => x != me && (me == null || !me.Friends.ContainsKey(x.Account.Id))).OrderByDescending(x => x.Account.LastLoginDate).Take(StrangerCount))
 			{
 				DateTime cool;
 				SharedItemData primary = other.Items.Find(i => i.ItemUniqueId != 0 && i.ItemUniqueId == other.EquipItemSlot[(int)ItemEquipType.PRIMARY]);
@@ -224,17 +222,17 @@ namespace GameServer
 
 		/// <summary>
 		/// Answers the first finish of a run (the client resends it every 5 s): the used potions, then on CLEAR the stage's EXP and GOLD,
-		/// the rubit picked up (no more than was placed) and a kick share of GOLD, the stage and spot counts, the chest item REWARD_ICON names,
+		/// the rubit picked up (no more than was placed) and a kick share of GOLD, the stage and spot counts, the chest item REWARD_ICON shows,
 		/// the spot's clear reward, and the adventure points for the friends and strangers taken along.
 		/// </summary>
 		void FinishStage(Connection c, JObject o)
 		{
 			StageFinishPacket req = o.ToObject<StageFinishPacket>();
 			Player p = c.Player;
-			if (p == null || p.Run == null || p.Run.Finished)
+			if (p == null || p.Run == null)
 				return;
 			StageRun run = p.Run;
-			run.Finished = true;
+			p.Run = null;
 
 			foreach (SharedItemData used in req.ConsumeItemList ?? new List<SharedItemData>())
 			{
@@ -269,8 +267,8 @@ namespace GameServer
 				GainExp(c, p, answer.GainExp);
 				ClearStage(c, p, stage, answer);
 				GiveAdventurePoints(c, p, run);
+				BroadcastStageClear(p, run.StageId);
 			}
-			p.Run = null;
 			c.Send(answer);
 		}
 
@@ -326,7 +324,8 @@ namespace GameServer
 				answer.SpotRewardItem = SpotReward(c, p, spot, spotCount);
 			}
 
-			DropItem chest = Grant(c, p, Tables.Str(stage, "REWARD_ICON"), 1, 1);
+			var reward = Tables.Rows("Item").Find(row => Tables.Str(row, "ICON_MALE") == Tables.Str(stage, "REWARD_ICON"));
+			DropItem chest = reward != null ? Grant(c, p, Tables.Str(reward, "NAME"), 1, 1) : null;
 			if (chest != null)
 			{
 				answer.RewardItem = chest;
@@ -371,17 +370,17 @@ namespace GameServer
 				return new DropItemEx { Type = DropItemType.PET, Id = info.PetTableID, Amount = 1, Level = info.Lv };
 			}
 			int id = Tables.Int(item, "ID");
-			switch (name)
+			switch (Tables.Str(item, "CATEGORY"))
 			{
-				case "ITEM_MAGICSTONE":
+				case "MAGICSTONE":
 					p.Account.MagicStone += amount;
 					c.Send(new UpdateMagicStonePacket { Total = p.Account.MagicStone, CashTotal = p.Account.CashMagicStone });
 					break;
-				case "ITEM_RUBIT":
+				case "RUBIT":
 					p.Account.Rubit += amount;
 					c.Send(new UpdateRubitPacket { Total = p.Account.Rubit });
 					break;
-				case "ITEM_ADVPOINT":
+				case "A_POINT":
 					p.Account.AdventurePoint += amount;
 					c.Send(new UpdateAdventurePointPacket { Total = p.Account.AdventurePoint });
 					break;

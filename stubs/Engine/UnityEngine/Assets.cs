@@ -65,6 +65,8 @@ namespace UnityEngine
 					return Placeholder.LoadPrefab(File.ReadAllText(file), name);
 				case ".asset":
 					return Placeholder.LoadScriptable(File.ReadAllText(file), name);
+				case ".png":
+					return new Texture2D(1, 1) { name = name };
 				default:
 					return null;
 			}

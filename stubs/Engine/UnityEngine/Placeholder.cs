@@ -144,6 +144,13 @@ namespace UnityEngine
 		{
 			if (value.Type != JTokenType.String) return null;
 			string path = (string)value;
+			// art (textures, materials, clips) is missing here: a blank asset of that name
+			if (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
+			{
+				Object art = type == typeof(Material) ? new Material((Shader)null) : typeof(Texture).IsAssignableFrom(type) ? new Texture2D(1, 1) : (Object)Activator.CreateInstance(type, true);
+				art.name = path;
+				return art;
+			}
 			Transform t = null;
 			foreach (GameObject r in roots)
 			{

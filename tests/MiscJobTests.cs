@@ -1,0 +1,482 @@
+extern alias gameserver;
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using Xunit;
+using StandIn = gameserver::GameServer;
+using Shared = DS_ServerClient;
+
+// Terms, migration, login bonus, collection, hero memo, options, web board and review, coupons and the command line, from the start against the stand-in.
+public class MiscJobTests : IDisposable
+{
+    const string Pages = "UIRoot/Camera/Anchor/MainPanel/";
+    const string Menu = Pages + "SystemPage/BotButtons/AllMenu";
+    const string OldDevice = "OLD-DEVICE-01";
+    readonly StandIn.Server m_server;
+
+    public MiscJobTests()
+    {
+        string state = Path.Combine(Directory.CreateTempSubdirectory("misc").FullName, "players.json");
+        m_server = new StandIn.Server(0, 0, 0, Path.Combine(DataRoot(), "patch", "Android1", "TABLE.bin"), state);
+    }
+
+    public void Dispose()
+    {
+        if (ServerMgr.Instance != null)
+            ServerMgr.Instance.Disconnect();
+        if (ServerMgr_Raid.Instance != null)
+            ServerMgr_Raid.Instance.Disconnect();
+        m_server.Dispose();
+    }
+
+    // the repo's data/, found from this file, since a build's output may sit anywhere
+    static string DataRoot([CallerFilePath] string here = "")
+    {
+        return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "data"));
+    }
+
+    static string Page { get { return GALRALIX.UI.GetCurrentPage().ToString(); } }
+
+    static bool Until(Func<bool> condition, float seconds = 10f) { return EngineHost.RunUntil(condition, seconds); }
+
+    static void Send(string line) { EngineHost.Command("send " + line); }
+
+    static GameObject Find(string path) { return GameObject.Find(Pages + path); }
+
+    static bool Idle() { return !GALRALIX.UI.IsShowConnecting() && GALRALIX.UI.IsButtonActive; }
+
+    static T Component<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
+
+    // the open dialog's text, then its OK
+    static string Answer(bool yes = true, string name = "dialog")
+    {
+        Assert.True(Until(() => Find("SystemPage/" + name) != null), "no " + name + ", at " + Page);
+        GameObject dialog = Find("SystemPage/" + name);
+        string text = DSUtil.FindChild<UILabel>(dialog, "Text").text;
+        Send(Pages + "SystemPage/" + name + " " + (yes ? "OnOkButtonClicked" : "OnCancelButtonClicked"));
+        Assert.True(Until(() => Find("SystemPage/" + name) == null), name + " still open");
+        return text;
+    }
+
+    static string Ui(string key) { return DSUtil.OutputString(key, StringTableType.UI); }
+
+    // an account past the tutorials, on the given device (this machine's by default)
+    StandIn.Player Seed(string machineId = null)
+    {
+        var p = new StandIn.Player();
+        var a = p.Account;
+        a.Id = m_server.Store.NextUserId++;
+        a.ServiceId = (1000000000L + a.Id * 7919).ToString();
+        a.MachineId = machineId ?? Bridge_Android.Instance.GetMacAdress();
+        a.Name = "Wanderer";
+        a.CharId = 10000;
+        a.Level = 1;
+        a.InvenSlotCount = 30;
+        a.PetSlotCount = 30;
+        a.TutorialProgress = -1;
+        a.LastStaminaRegenTime = DateTime.UtcNow;
+        p.Items.Add(new Shared.SharedItemData { ItemUniqueId = 7, TableId = 220031, Amount = 1 });
+        p.EquipItemSlot[(int)Shared.ItemEquipType.CHEST] = 7;
+        p.Pets.Add(new Shared.PetInfo { PetUID = 8, PetTableID = 3223, Lv = 1, Grade = 2 });
+        p.EquipPetIds[0] = 8;
+        m_server.Store.NextUid = 100;
+        m_server.Store.Players[a.MachineId] = p;
+        return p;
+    }
+
+    // the start as the host runs it, up to the title; a device other than this machine is set before anything connects
+    string Boot(bool agreed = true, string machineId = null)
+    {
+        DSTableDB.isLoaded = false;
+        DSTableDB.numCurrentLoaded = 0;
+        UserData.m_lastverifytype = Shared.VerifyDataErrorType.ALL;
+        UITitle.m_buttonenable = 0f;
+        string docs = Directory.CreateTempSubdirectory("misc-client").FullName;
+        if (agreed)
+            File.WriteAllText(Path.Combine(docs, "UseAgreement"), "OK");
+        Host.Boot(DataRoot(), docs, null, "127.0.0.1", m_server.GamePort, "127.0.0.1", m_server.RaidPort);
+        typeof(ServerMgr).GetField("m_MachineId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ServerMgr.Instance, machineId ?? string.Empty);
+        if (agreed)
+            ToTitle();
+        return docs;
+    }
+
+    static void ToTitle()
+    {
+        Assert.True(Until(() => GALRALIX.UI.IsShowDialog() || Find("Common_Title") != null, 30f), "no download dialog, at " + Page);
+        if (GALRALIX.UI.IsShowDialog())
+            Send(Pages + "SystemPage/dialog OnOkButtonClicked");
+        Assert.True(Until(() => Find("Common_Title") != null && ServerMgr.Instance.IsConnected && Idle() && !DSSceneManager.Instance.IsTransition, 30f), "no title, at " + Page);
+    }
+
+    static void TapTitle()
+    {
+        UITitle.m_buttonenable = 0f;
+        Send(Pages + "Common_Title OnClickedTitle");
+    }
+
+    void LoginToInn(string machineId = null, bool closeNotice = true)
+    {
+        Boot(true, machineId);
+        TapTitle();
+        Assert.True(Until(() => Page == "Inn" && Find("Inn") != null && Idle(), 30f), "Inn not reached, at " + Page);
+        if (closeNotice)
+            CloseWebView();
+    }
+
+    // closes the web view the title opened, as the back key does on a page
+    static void CloseWebView()
+    {
+        Assert.True(UIWebViewPage.GetVisible());
+        GALRALIX.UI.ShowAdditivePage("Common_WebView", false);
+        Assert.True(Until(() => !UIWebViewPage.GetVisible()), "web view still open");
+    }
+
+    static GameObject Open(string menu, string page)
+    {
+        Send(Menu + " " + menu);
+        Assert.True(Until(() => Page == page && Find(page) != null && Idle()), page + " not reached, at " + Page);
+        return Find(page);
+    }
+
+    [Fact]
+    public void TermsAreAgreedOnceAndTheLegalTextsOpenInTheViewer()
+    {
+        typeof(UIFirstRegulation).GetField("m_agree", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        string docs = Boot(false);
+        Assert.True(Until(() => Page == "Common_FirstRegulation" && Find("Common_FirstRegulation") != null), "no terms page, at " + Page);
+        GameObject terms = Find("Common_FirstRegulation");
+        terms.SendMessage("OnUnassentedClicked");
+        Assert.True(Find("Common_FirstRegulation/UnassentedWindows").activeSelf);
+        terms.SendMessage("OnOkClicked");
+        EngineHost.RunFor(1f);
+        Assert.Equal("Common_FirstRegulation", Page);
+        Assert.False(File.Exists(Path.Combine(docs, "UseAgreement")));
+
+        terms.SendMessage("OnShowRegulationClicked");
+        Assert.True(Until(() => Page == "Etc_TextViewBoard"), "no text viewer, at " + Page);
+        Assert.Equal(((TextAsset)Resources.Load("UI/UseAgreement")).text, UITextViewBoard.FileContent);
+        GALRALIX.UI.PopPage();
+        terms.SendMessage("OnAgreementClicked");
+        Assert.True(File.Exists(Path.Combine(docs, "UseAgreement")));
+
+        // the youth-protection caution shows its text before the download
+        Assert.True(Until(() => Page == "Common_Caution" && UICaution.Instance != null, 10f), "no caution page, at " + Page);
+        Assert.Equal(((TextAsset)Resources.Load("UI/JuvenileProtectoinAct")).text, UICaution.Instance.CautionLabel.text);
+        Find("Common_Caution").SendMessage("OnCautionPageClicked");
+        ToTitle();
+
+        Seed();
+        TapTitle();
+        Assert.True(Until(() => Page == "Inn" && Idle(), 30f), "Inn not reached, at " + Page);
+        GameObject etc = Open("OnClick17", "Etc");
+        etc.SendMessage("OnPrivacyPolicyClicked", etc);
+        Assert.True(Until(() => Page == "Etc_TextViewBoard"), "no text viewer, at " + Page);
+        string bundled = File.ReadAllText(Path.Combine(DataRoot(), "patch", "Android1", "TABLE.bin", "PrivacyPolicy.txt"));
+        Assert.Equal(bundled, UITextViewBoard.FileContent);
+    }
+
+    [Fact]
+    public void AnAccountMovesToAnotherDeviceWithItsPasswordAndTheOldDeviceIsSentBack()
+    {
+        StandIn.Player mover = Seed(OldDevice);
+        LoginToInn(OldDevice);
+        Open("OnClick13", "MyInfo_Info");
+        UIAccountInfo info = Component<UIAccountInfo>();
+        Assert.Equal(mover.Account.ServiceId, info.m_account.text);
+        info.m_password.value = "pass12";
+        info.SendMessage("OnClickPassword");
+        Answer();
+        Assert.True(Until(() => PlayerData.Instance.m_machinechangepassword == "pass12" && Idle()), "password not registered");
+        Assert.Equal("pass12", mover.MachineChangePassword);
+
+        // the new device has no account: character creation, cancel, the migration page
+        Boot();
+        TapTitle();
+        Assert.True(Until(() => Page == "Common_ChangeCharacter" && Idle() && !DSSceneManager.Instance.IsTransition), "no character creation, at " + Page);
+        Send(Pages + "Common_ChangeCharacter OnClickCancel");
+        Assert.True(Until(() => Page == "Etc_Migration" && Find("Etc_Migration") != null), "no migration page, at " + Page);
+        UIMigration migration = Component<UIMigration>();
+        migration.AccountID.value = mover.Account.ServiceId;
+        migration.Password.value = "pass13";
+        migration.SendMessage("OnMigrationEnterClicked");
+        Assert.Equal(DSUtil.OuputShareErrorString(Shared.ContentsErrorCode.INVALID_VALUE), Answer());
+        Assert.Same(mover, m_server.Store.Find(OldDevice));
+
+        migration.Password.value = "pass12";
+        migration.SendMessage("OnMigrationEnterClicked");
+        Assert.Equal(Ui("STR_CAUTION_MACHINE_CHANGE_COMPLETED"), Answer(true, "dialogvar"));
+        Assert.True(EngineHost.QuitRequested);
+        Assert.Same(mover, m_server.Store.Find(Bridge_Android.Instance.GetMacAdress()));
+        Assert.Null(m_server.Store.Find(OldDevice));
+
+        // the old device is told once, then starts afresh
+        Boot(true, OldDevice);
+        TapTitle();
+        Assert.Equal(Ui("STR_CAUTION_MACHINE_CHANGE_COMPLETED"), Answer(true, "dialogvar"));
+        Assert.True(EngineHost.QuitRequested);
+        Boot(true, OldDevice);
+        TapTitle();
+        Assert.True(Until(() => Page == "Common_ChangeCharacter"), "no character creation, at " + Page);
+    }
+
+    [Fact]
+    public void TheMigrationPasswordMustHaveFourToEightCharacters()
+    {
+        StandIn.Player p = Seed();
+        LoginToInn();
+        GameObject dialog = new GameObject("MigrationPWDialog");
+        dialog.SetActive(false);
+        UIMigrationPWDialog pw = dialog.AddComponent<UIMigrationPWDialog>();
+        pw.PassWord = new GameObject("PassWord").AddComponent<UIInput>();
+        dialog.SetActive(true);
+
+        string tooShortOrLong = DSUtil.OuputShareErrorString(Shared.ContentsErrorCode.INVALID_PASSWORD_LENGTH);
+        foreach (string wrong in new[] { "abc", "abcdefghi" })
+        {
+            pw.PassWord.value = wrong;
+            dialog.SendMessage("OnPWEnterClicked");
+            Assert.Equal(tooShortOrLong, Answer());
+            Assert.Null(p.MachineChangePassword);
+        }
+        foreach (string right in new[] { "abcd", "abcdefgh" })
+        {
+            dialog.SetActive(true);
+            pw.PassWord.value = right;
+            dialog.SendMessage("OnPWEnterClicked");
+            Assert.Equal(Ui("MIGRATION_SUCCESS_MESSAGE"), Answer());
+            Assert.Equal(right, p.MachineChangePassword);
+            Assert.False(dialog.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void TheLoginBonusComesOnceADayWithTheMonthsRewardAndItsCalendar()
+    {
+        StandIn.Player p = Seed();
+        LoginToInn();
+        int stones = (int)PlayerData.Instance.MagicStoneTotal;
+
+        // a day passes while the game stays open: the Inn asks once
+        PlayerData.Instance.ServerStandardTime = DateTime.Now.AddDays(-1.5);
+        Open("OnClick11", "Inn");
+        GameObject calendar = UISystemPage.Instance.LoginEvent;
+        Assert.True(Until(() => calendar.activeSelf && UILoginEvent.IsLoginEvent, 10f), "no calendar");
+        int month = DateTime.UtcNow.AddHours(9).Month;
+        Assert.Equal(month, ServerMgr.Instance.LoginBonusInfo.Month);
+        Assert.Equal(1, ServerMgr.Instance.LoginBonusInfo.AccumulatedDay);
+        Assert.Equal(stones + 1, (int)PlayerData.Instance.MagicStoneTotal);
+        Assert.Equal(1, p.LoginBonusCount);
+
+        // the stamp, the reward window, then the month's page in the web view
+        UILoginEvent loginEvent = calendar.GetComponent<UILoginEvent>();
+        Assert.True(Until(() => loginEvent.m_rewardWindow.activeSelf, 5f), "no reward window");
+        EngineHost.RunFor(0.5f);
+        loginEvent.SendMessage("CloseButtonClicked", new GameObject("ButtonOk"));
+        loginEvent.SendMessage("EventConfirmButtonClicked");
+        Assert.True(UIWebViewPage.GetVisible());
+        Assert.Equal(DSTableDB.Login_Bonus.rowsByMONTH[month].REWARD_URL, UIWebViewPage.Instance.uniWebView.url);
+        CloseWebView();
+        loginEvent.SendMessage("CloseButtonClicked", new GameObject("ButtonClose"));
+        Assert.Null(ServerMgr.Instance.LoginBonusInfo);
+
+        // the same game day asks again: nothing more is given
+        PlayerData.Instance.ServerStandardTime = DateTime.Now.AddDays(-1.5);
+        Open("OnClick11", "Inn");
+        EngineHost.RunFor(1f);
+        Assert.Null(ServerMgr.Instance.LoginBonusInfo);
+        Assert.Equal(1, p.LoginBonusCount);
+        Assert.Equal(stones + 1, (int)PlayerData.Instance.MagicStoneTotal);
+    }
+
+    [Fact]
+    public void TheHeroPageShowsTheGearAndTheMemoReachesFriends()
+    {
+        StandIn.Player p = Seed();
+        LoginToInn();
+        Open("OnClick13", "MyInfo_Info");
+        GALRALIX.UI.PopPage();
+        Assert.True(Until(() => Page == "MyInfo" && Idle()), "no hero page, at " + Page);
+        UIHero hero = Component<UIHero>();
+        Assert.Equal(7, (int)hero.m_itemslot[(int)Shared.ItemEquipType.CHEST].GetItemData().UniqueId);
+
+        hero.helloInputText.value = "hello\tthere\n";
+        hero.SendMessage("OnHelloSubmit", hero.gameObject);
+        Assert.True(Until(() => p.Account.Memo == "hellothere"), "memo not stored");
+        Assert.Equal("hellothere", PlayerData.Instance.Memo);
+    }
+
+    [Fact]
+    public void EachOptionIsAppliedSavedAndThePushStateReachesTheServer()
+    {
+        StandIn.Player p = Seed();
+        LoginToInn();
+        Open("OnClick51", "Option");
+        GameObject option = Find("Option");
+        OptionData o = OptionData.Instance;
+        bool effect = o.effectSound, bgm = o.bgm, push = o.push, saver = o.offScreenSaver, locked = o.LockPayment;
+        try
+        {
+            option.SendMessage("EffectSoundApplyAndSave");
+            Assert.Equal(effect ? 0f : 1f, NGUITools.soundVolume);
+            option.SendMessage("BGMApplyAndSave");
+            Assert.Equal(bgm ? 0f : 0.75f, SoundMgr.Instance.GetComponents<AudioSource>()[1].volume);
+            option.SendMessage("TurnOffScreenApplyAndSave");
+            Assert.Equal(saver ? SleepTimeout.SystemSetting : SleepTimeout.NeverSleep, Screen.sleepTimeout);
+            option.SendMessage("LockPaymentApplyAndSave");
+            option.SendMessage("PushApplyAndSave");
+            Assert.True(Until(() => p.PushOn == !push && Idle()), "push state not sent");
+
+            OptionData saved = OptionData.Load();
+            Assert.Equal(!effect, saved.effectSound);
+            Assert.Equal(!bgm, saved.bgm);
+            Assert.Equal(!saver, saved.offScreenSaver);
+            Assert.Equal(!locked, saved.LockPayment);
+            Assert.Equal(!push, saved.push);
+            Assert.Equal(!bgm, option.GetComponent<UIOption>().toggleBGM.activeSelf);
+        }
+        finally
+        {
+            o.effectSound = effect;
+            o.bgm = bgm;
+            o.push = push;
+            o.offScreenSaver = saver;
+            o.LockPayment = locked;
+        }
+    }
+
+    [Fact]
+    public void TheOptionFileKeepsEveryToggleAndTheBannersDoNotShowTodayDays()
+    {
+        EngineHost.Init(DataRoot(), Directory.CreateTempSubdirectory("misc-options").FullName);
+        OptionData o = OptionData.Instance;
+        string before = string.Join(",", o.effectSound, o.bgm, o.offScreenSaver, o.push, o.jobRelativityIconView, o.vibration, o.Chatting, o.LockPayment, o.ReviewCheckDay);
+        var banners = o.DailyBannerList;
+        try
+        {
+            o.effectSound = false;
+            o.bgm = false;
+            o.offScreenSaver = false;
+            o.push = false;
+            o.lowMode = true;
+            o.jobRelativityIconView = false;
+            o.vibration = true;
+            o.Chatting = false;
+            o.LockPayment = true;
+            o.ReviewCheckDay = 13;
+            o.DailyBannerList = new System.Collections.Generic.List<DailyBannerOption>
+            {
+                new DailyBannerOption(0, "Banner/sale1.png", null) { ToggleCheckDay = 27 },
+                new DailyBannerOption(1, "Banner/sale2.png", null)
+            };
+            OptionData.Save();
+
+            OptionData back = OptionData.Load();
+            Assert.Equal(new object[] { false, false, false, false, false, false, true, false, true, 13, LanguageType.JP },
+                new object[] { back.effectSound, back.bgm, back.offScreenSaver, back.push, back.lowMode, back.jobRelativityIconView, back.vibration, back.Chatting, back.LockPayment, back.ReviewCheckDay, back.SelectLangGuage });
+            Assert.Equal(new[] { "0:27:Banner/sale1.png", "1:0:Banner/sale2.png" }, back.DailyBannerList.Select(b => b.Index + ":" + b.ToggleCheckDay + ":" + b.ResourceName).ToArray());
+        }
+        finally
+        {
+            string[] was = before.Split(',');
+            o.effectSound = bool.Parse(was[0]);
+            o.bgm = bool.Parse(was[1]);
+            o.offScreenSaver = bool.Parse(was[2]);
+            o.push = bool.Parse(was[3]);
+            o.jobRelativityIconView = bool.Parse(was[4]);
+            o.vibration = bool.Parse(was[5]);
+            o.Chatting = bool.Parse(was[6]);
+            o.LockPayment = bool.Parse(was[7]);
+            o.ReviewCheckDay = int.Parse(was[8]);
+            o.DailyBannerList = banners;
+        }
+    }
+
+    [Fact]
+    public void TheWebViewShowsTheUrlRowsAndTheReviewRewardIsGivenOnce()
+    {
+        StandIn.Player p = Seed();
+        LoginToInn(null, false);
+        Assert.Equal(DSTableDB.Url.rowsByID["LOGIN"].URL, UIWebViewPage.Instance.uniWebView.url);
+        CloseWebView();
+        Send(Menu + " OnClick53");
+        Assert.True(UIWebViewPage.GetVisible());
+        Assert.Equal("about:blank#bulletin", UIWebViewPage.Instance.uniWebView.url);
+        CloseWebView();
+
+        int stones = (int)PlayerData.Instance.MagicStoneTotal;
+        GameObject banner = UISystemPage.Instance.DialogBanner.gameObject;
+        banner.SetActive(true);
+        banner.SendMessage("OnReviewClicked", banner);
+        Assert.True(Until(() => PlayerData.Instance.IsReviewReward && Idle()), "no review reward");
+        Assert.Contains("about:blank#store", EngineHost.OpenedUrls);
+        Assert.True(p.Account.IsReviewReward);
+        Assert.True(stones < (int)PlayerData.Instance.MagicStoneTotal);
+        Assert.False(banner.activeSelf);
+
+        // once only: a second request is refused and gives nothing
+        stones = (int)PlayerData.Instance.MagicStoneTotal;
+        EngineHost.OpenedUrls.Clear();
+        banner.SetActive(true);
+        banner.SendMessage("OnReviewClicked", banner);
+        Assert.Equal(DSUtil.OuputShareErrorString(Shared.ContentsErrorCode.ALREADY_REVIEW_REWARD), Answer());
+        Assert.Equal(stones, (int)PlayerData.Instance.MagicStoneTotal);
+        Assert.Empty(EngineHost.OpenedUrls);
+    }
+
+    [Fact]
+    public void ACouponIsUsedOnceAndUnknownUsedOrExpiredCodesAreRefused()
+    {
+        StandIn.Player p = Seed();
+        LoginToInn();
+        GameObject page = Open("OnClick44", "Etc_Code");
+        UIEtcCode code = page.GetComponent<UIEtcCode>();
+        int stones = (int)PlayerData.Instance.MagicStoneTotal;
+
+        Func<string, string> use = text =>
+        {
+            code.m_inputcode.value = text;
+            page.SendMessage("OnCodeSubmitButtonClicked", page);
+            Assert.Equal(string.Empty, code.m_inputcode.value);
+            return Answer();
+        };
+        Assert.Equal(Ui("STR_UI_COUPON_COSUME_SUCCESS"), use("welcome"));
+        Assert.Equal(stones + 10, (int)PlayerData.Instance.MagicStoneTotal);
+        Assert.Equal(Ui("STR_CAUTION_ALREADY_USED_COUPON"), use("WELCOME"));
+        Assert.Equal(Ui("STR_CAUTION_EXPIRED_COUPON"), use("LAUNCH"));
+        Assert.Equal(Ui("STR_CAUTION_INVALID_COUPON_CODE"), use("NOSUCHCODE"));
+        Assert.Equal(stones + 10, (int)PlayerData.Instance.MagicStoneTotal);
+        Assert.Equal(new[] { "WELCOME" }, p.UsedCoupons.ToArray());
+    }
+
+    [Fact]
+    public void TheCommandLineOpensByEnterOrAnUpwardDragAndRunsItsLocalCommands()
+    {
+        Seed();
+        LoginToInn();
+        UICommandInput line = UISystemPage.Instance.commandInput;
+        EngineHost.Command("key Return");
+        Assert.True(line.input.isSelected);
+        line.input.value = "gc";
+        line.OnCommandSubmit();
+        Assert.Equal("System.GC.Collect() called.", Answer());
+        Assert.False(line.input.isSelected);
+        EngineHost.RunFor(0.5f);
+        Assert.Equal(-1000f, line.inputRoot.transform.localPosition.y);
+
+        // an upward drag opens it; other text goes to the controller, which has no command receiver
+        GameObject screen = new GameObject("Screen", typeof(UIEventHandler));
+        screen.GetComponent<UIEventHandler>().dragDelta = new Vector2(0f, 11f);
+        line.SendMessage("OnScreenDrag", screen);
+        Assert.True(line.input.isSelected);
+        line.input.value = "levelup 30";
+        line.OnCommandSubmit();
+        EngineHost.RunFor(0.5f);
+        Assert.False(GALRALIX.UI.IsShowDialog());
+        Assert.False(line.input.isSelected);
+        Assert.Equal("Inn", Page);
+    }
+}

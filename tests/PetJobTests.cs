@@ -1,0 +1,534 @@
+extern alias gameserver;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using StandIn = gameserver::GameServer;
+using Shared = DS_ServerClient;
+
+// The pet jobs from the start (boot, title, login, Inn, the page) against the stand-in game server, then the rules they rest on.
+public class PetJobTests : IDisposable
+{
+    const string Pages = "UIRoot/Camera/Anchor/MainPanel/";
+    const string Menu = Pages + "SystemPage/BotButtons/AllMenu";
+    readonly StandIn.Server m_server;
+
+    public PetJobTests()
+    {
+        string state = Path.Combine(Directory.CreateTempSubdirectory("pets").FullName, "players.json");
+        m_server = new StandIn.Server(0, 0, 0, Path.Combine(DataRoot(), "patch", "Android1", "TABLE.bin"), state);
+    }
+
+    public void Dispose()
+    {
+        if (ServerMgr.Instance != null)
+            ServerMgr.Instance.Disconnect();
+        if (ServerMgr_Raid.Instance != null)
+            ServerMgr_Raid.Instance.Disconnect();
+        m_server.Dispose();
+        GALRALIX.UI.m_skipinfo = false;
+    }
+
+    static string DataRoot()
+    {
+        for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
+        {
+            if (File.Exists(Path.Combine(d.FullName, "data", "patch", "ServerList.xml")))
+                return Path.Combine(d.FullName, "data");
+        }
+        throw new DirectoryNotFoundException("data/patch/ServerList.xml");
+    }
+
+    static string Page { get { return GALRALIX.UI.GetCurrentPage().ToString(); } }
+
+    static bool Until(Func<bool> condition, float seconds = 10f) { return EngineHost.RunUntil(condition, seconds); }
+
+    static void Send(string line) { EngineHost.Command("send " + line); }
+
+    static GameObject Find(string path) { return GameObject.Find(Pages + path); }
+
+    // answers the open dialog as its button would
+    static void Answer(bool yes, string dialog = "dialog")
+    {
+        Assert.True(Until(() => Find("SystemPage/" + dialog) != null), "no " + dialog + ", at " + Page);
+        Send(Pages + "SystemPage/" + dialog + " " + (yes ? "OnOkButtonClicked" : "OnCancelButtonClicked"));
+        Assert.True(Until(() => Find("SystemPage/" + dialog) == null), dialog + " still open");
+    }
+
+    // the skip-info check box: on the select page itself, on the inventory panel the other pages hold
+    static void SkipInfo(GameObject page, bool on)
+    {
+        UIPetInventoryPanel panel = page.GetComponentInChildren<UIPetInventoryPanel>();
+        if (GALRALIX.UI.m_skipinfo != on)
+            (panel != null ? panel.gameObject : page).SendMessage("OnClickSkipInfo");
+        Assert.Equal(on, GALRALIX.UI.m_skipinfo);
+    }
+
+    static void Tap(GameObject go) { go.SendMessage("OnClick"); EngineHost.Frame(); }
+
+    static int Stones(int grade) { return PlayerData.Instance.SoulStoneAmount(grade); }
+
+    static bool Idle() { return !GALRALIX.UI.IsShowConnecting() && GALRALIX.UI.IsButtonActive; }
+
+    StandIn.Player m_player;
+    int m_uid = 100;
+
+    Shared.PetInfo Pet(int tableId, int level = 1, int step = 0)
+    {
+        var pet = new Shared.PetInfo { PetUID = ++m_uid, PetTableID = tableId, Lv = (byte)level, TrainingStep = (byte)step };
+        m_player.Pets.Add(pet);
+        return pet;
+    }
+
+    // a player past the prologue with a leader pet in deck 0, as the stand-in stores it
+    StandIn.Player Seed(int rubit)
+    {
+        m_player = new StandIn.Player();
+        var a = m_player.Account;
+        a.Id = m_server.Store.NextUserId++;
+        a.Name = "Tamer";
+        a.CharId = 10000;
+        a.Level = 1;
+        a.Rubit = rubit;
+        a.InvenSlotCount = 30;
+        a.PetSlotCount = 30;
+        a.TutorialProgress = -1;
+        a.LastStaminaRegenTime = DateTime.UtcNow;
+        m_player.EquipPetIds[0] = Pet(3223, 5).PetUID;
+        return m_player;
+    }
+
+    // boot as the host does, the title, login and the Inn
+    void LoginToInn()
+    {
+        // a fresh process: the tables load again (TableDataMgr empties the Skill rows it reads)
+        DSTableDB.isLoaded = false;
+        DSTableDB.numCurrentLoaded = 0;
+        string docs = Directory.CreateTempSubdirectory("pets-client").FullName;
+        File.WriteAllText(Path.Combine(docs, "UseAgreement"), "OK");
+        Host.Boot(DataRoot(), docs, null, "127.0.0.1", m_server.GamePort, "127.0.0.1", m_server.RaidPort);
+        Assert.True(Until(() => GALRALIX.UI.IsShowDialog() || Find("Common_Title") != null, 30f), "no download dialog");
+        if (GALRALIX.UI.IsShowDialog())
+            Send(Pages + "SystemPage/dialog OnOkButtonClicked");
+        Assert.True(Until(() => Find("Common_Title") != null && ServerMgr.Instance.IsConnected && Idle(), 30f), "no title, at " + Page);
+        m_player.Account.MachineId = Bridge_Android.Instance.GetMacAdress();
+        m_server.Store.NextUid = 1000;
+        m_server.Store.Players[m_player.Account.MachineId] = m_player;
+        Send(Pages + "Common_Title OnClickedTitle");
+        Assert.True(Until(() => Page == "Inn" && Find("Inn") != null && Idle(), 30f), "Inn not reached, at " + Page);
+    }
+
+    static GameObject Shown(string page)
+    {
+        Assert.True(Until(() => Page == page && Find(page) != null && Idle()), page + " not reached, at " + Page);
+        return Find(page);
+    }
+
+    void Open(string menu, string page)
+    {
+        Send(Menu + " " + menu);
+        Assert.True(Until(() => Page == page && Find(page) != null && Idle()), page + " not reached, at " + Page);
+    }
+
+    static PetData Mine(int uid) { return PlayerData.Instance.GetPetData(uid); }
+
+    [Fact]
+    public void TeamEquipSendsOnlyTheChangedDeckAndTheServerKeepsIt()
+    {
+        Seed(0);
+        var ranger = Pet(3202, 3);
+        var archer = Pet(213);
+        LoginToInn();
+
+        Open("OnClick31", "Pet_Equip");
+        // a deck the client does not know of stays as the server has it when another deck is sent
+        m_player.EquipPetIds[6] = archer.PetUID;
+        GameObject equip = Find("Pet_Equip");
+        equip.SendMessage("OnClickParty", Find("Pet_Equip/Party2"));
+        equip.SendMessage("OnClickMultiSelect");
+        GameObject select = Shown("Pet_Select");
+        select.SendMessage("OnInventorySlotClicked", SlotOf(ranger.PetUID));
+        select.SendMessage("OnInventorySlotClicked", SlotOf(archer.PetUID));
+        Assert.Equal(new[] { ranger.PetUID, archer.PetUID }, UIPetSelect.m_selectedpetlist.Take(2).Select(pet => pet == null ? 0 : (int)pet.UniqueId));
+        Send(Pages + "Pet_Select OnMultiSelectFinish");
+        Shown("Pet_Equip");
+        Send(Pages + "Pet_Equip OnDecide");
+        Answer(true);
+        Assert.True(Until(() => Page == "Pet" && Idle()), "deck not saved, at " + Page);
+
+        Assert.Equal(2, PlayerData.Instance.m_petgroup);
+        Assert.Equal(new[] { ranger.PetUID, archer.PetUID, 0, 0, 0, 0 }, m_player.EquipPetIds.Skip(12).Take(6));
+        Assert.Equal(m_player.Pets[0].PetUID, m_player.EquipPetIds[0]);
+        Assert.Equal(archer.PetUID, m_player.EquipPetIds[6]);
+        Assert.Equal(2, m_player.Account.PetGroupId);
+        Assert.Equal(ranger.PetUID, (int)PlayerData.Instance.EquipPet[0].UniqueId);
+    }
+
+    [Fact]
+    public void TheInventoryBuysSlotsSortsAndLocksAndThePetMenuTakesThisWeeksPowerUp()
+    {
+        // this week's pet and rate come from SharedConfig PET_POWERUP_PETS / PET_POWERUP_RATE
+        int week = (int)((DateTime.UtcNow.AddHours(9).Date - new DateTime(2001, 1, 1)).TotalDays / 7);
+        int[] rotation = { 3223, 6251, 3202, 6239 };
+        int tableId = rotation[week % 4];
+        Seed(0);
+        var wizard = Pet(6251, 9);
+        var archer = Pet(213, 2);
+        var order = new List<int> { wizard.PetUID, m_player.Pets[0].PetUID, archer.PetUID };
+        if (!m_player.Pets.Any(pet => pet.PetTableID == tableId))
+            order.Add(Pet(tableId).PetUID);
+        m_player.Account.PetSlotCount = 3;
+        m_player.Account.MagicStone = 100;
+        LoginToInn();
+
+        // a full pet inventory stops the way to the dungeon and offers the Sale_Cash PET_INVEN slots for magic stones
+        Send(Pages + "SystemPage/BotButtons OnClickDungeonGate");
+        Answer(true);
+        Assert.True(Until(() => m_player.Account.PetSlotCount == 8 && Find("SystemPage/dialog") != null), "no slots bought");
+        Answer(true);
+        Assert.Equal(8, (int)PlayerData.Instance.MaxPetInventory);
+        Assert.Equal(90, m_player.Account.MagicStone + m_player.Account.CashMagicStone);
+        Assert.Equal(90, (int)PlayerData.Instance.MagicStoneTotal);
+
+        // entering the pet menu asks for the weekly power-up and restates the pets
+        Open("OnClick35", "Pet_Select");
+        var powered = DungeonManager.Instance.m_petpoweruplist;
+        Assert.True(Until(() => powered.Count == 1), "no weekly power-up");
+        Assert.Equal(150, (int)powered[tableId]);
+        PetData boosted = PlayerData.Instance.PetInventory.First(pet => pet.m_tableid == tableId);
+        PetData plain = boosted.Clone();
+        powered.Clear();
+        plain.UpdateStat();
+        Assert.Equal((int)plain.m_basestat.m_atk * 150 / 100, (int)boosted.m_basestat.m_atk);
+
+        // the list: sorted by level, the inventory count against the slots
+        GameObject select = Shown("Pet_Select");
+        select.GetComponentInChildren<UIPetSortWindow>().SendMessage("OnClickSort5");
+        Assert.Equal(order, UIPetSelect.Pets.Select(pet => (int)pet.UniqueId));
+        Assert.EndsWith(order.Count + "/8", select.GetComponent<UIPetSelect>().m_inven.text);
+
+        // lock from the info page; a locked pet is refused for sale
+        SkipInfo(select, false);
+        Tap(SlotOf(wizard.PetUID));
+        GameObject info = Shown("Pet_Info");
+        info.SendMessage("OnClickFavorite");
+        Assert.True(PlayerData.Instance.CheckLock(Mine(wizard.PetUID)));
+        Assert.False(info.GetComponent<UIPetInfomation>().buttonSell.isEnabled);
+        info.SendMessage("OnCloseButtonClicked", (object)null);
+        select = Shown("Pet_Select");
+        SkipInfo(select, true);
+        Tap(SlotOf(wizard.PetUID));
+        Assert.Empty(UIPetSelect.m_selectedpetlist);
+        select.GetComponentInChildren<UIPetSortWindow>().SendMessage("OnClickSort1");
+        Assert.Equal(wizard.PetUID, (int)UIPetSelect.Pets[0].UniqueId);
+    }
+
+    [Fact]
+    public void SellingPetsDeletesThemAndPaysTheirPrice()
+    {
+        Seed(100);
+        var wizard = Pet(6251, 11);
+        var archer = Pet(213, 3);
+        LoginToInn();
+        int price = (int)(150 * (1 + 10 * 5 / 100d)) + (int)(50 * (1 + 2 * 5 / 100d));
+
+        Open("OnClick35", "Pet_Select");
+        GameObject select = Find("Pet_Select");
+        SkipInfo(select, true);
+        Tap(SlotOf(wizard.PetUID));
+        Tap(SlotOf(archer.PetUID));
+        Tap(SlotOf(m_player.Pets[0].PetUID));
+        Assert.Equal(2, UIPetSelect.m_selectedpetlist.Count);
+        Assert.Equal(price.ToString(), select.GetComponent<UIPetSelect>().m_price.text);
+        select.SendMessage("OnClickSellAll");
+        Answer(true);
+        Assert.True(Until(() => PlayerData.Instance.PetInventory.Count == 1 && Idle()), "pets not sold");
+
+        Assert.Equal(100 + price, (int)PlayerData.Instance.Rubit);
+        Assert.Equal(100 + price, m_player.Account.Rubit);
+        Assert.Single(m_player.Pets);
+    }
+
+    [Fact]
+    public void DisassemblyGivesTheSoulStonesTheClientEstimated()
+    {
+        Seed(0);
+        var wizard = Pet(6251, 1, 2);
+        var archer = Pet(213);
+        var slime = Pet(172);
+        LoginToInn();
+
+        Open("OnClick37", "Pet_Bunhae");
+        Send(Pages + "Pet_Bunhae OnPetBunhae");
+        GameObject select = Shown("Pet_Select");
+        SkipInfo(select, true);
+        Tap(SlotOf(wizard.PetUID));
+        Tap(SlotOf(archer.PetUID));
+        Tap(SlotOf(slime.PetUID));
+        select.SendMessage("OnClickBunhaeAll");
+        Answer(true, "dialogvar");
+        Assert.True(Until(() => PlayerData.Instance.PetInventory.Count == 1 && Find("SystemPage/dialogvar") != null), "no disassembly result");
+
+        Assert.Equal(2, Stones(1));
+        Assert.Equal(3 * (1 + 2), Stones(3));
+        Assert.Equal(Stones(3), m_player.Items.Single(i => i.TableId == 900012).Amount);
+        Assert.Single(m_player.Pets);
+        Answer(true, "dialogvar");
+    }
+
+    [Fact]
+    public void ComposeFeedsPetsForExperienceAtTheComputedCost()
+    {
+        Seed(1000);
+        var target = Pet(3223, 1);
+        var feedWar = Pet(219, 5);
+        var feedRogue = Pet(213, 3);
+        LoginToInn();
+
+        Open("OnClick32", "PetCompose");
+        GameObject page = Find("PetCompose");
+        SkipInfo(page, true);
+        Tap(SlotOf(target.PetUID));
+        Tap(SlotOf(feedWar.PetUID));
+        Tap(SlotOf(feedRogue.PetUID));
+        Assert.Equal("80", page.GetComponent<UIPetCompose>().cost.text);
+        page.SendMessage("OnStartButtonClicked", (object)null);
+        Answer(true);
+        Assert.True(Until(() => Page == "PetCompose_Result", 20f), "no compose result, at " + Page);
+
+        // 250 x 1.5 for the same class and 150: level 1 takes 200, 325 of level 2's 400 left
+        PetData pet = Mine(target.PetUID);
+        Assert.Equal(2, (int)pet.m_level);
+        Assert.Equal(325, (int)pet.m_EXP);
+        Assert.Equal((2, 325), (target.Lv, target.CurExp));
+        Assert.Equal(DS_ServerClient.ComposeSuccessType.GREAT, UIPetComposeResult.result.SuccessType);
+        Assert.Null(Mine(feedWar.PetUID));
+        Assert.Equal(920, (int)PlayerData.Instance.Rubit);
+        Assert.Equal(920, m_player.Account.Rubit);
+        Assert.Equal(2, m_player.Pets.Count);
+    }
+
+    [Fact]
+    public void TrainingWithTheSamePetRaisesTheSkillStep()
+    {
+        Seed(3500);
+        var target = Pet(6251, 4);
+        var feed = Pet(6251);
+        var feed2 = Pet(6251, 2);
+        Pet(172);
+        LoginToInn();
+
+        Open("OnClick33", "PetTraining");
+        GameObject page = Find("PetTraining");
+        SkipInfo(page, true);
+        Tap(SlotOf(target.PetUID));
+        Tap(SlotOf(feed.PetUID));
+        Tap(SlotOf(feed2.PetUID));
+        Assert.Equal("3000", page.GetComponent<UIPetTraining>().cost.text);
+        page.SendMessage("OnStartButtonClicked", (object)null);
+        Answer(true);
+        Assert.True(Until(() => Page == "PetTraining_Movie0" || Page == "PetTraining_Result", 20f), "no training result, at " + Page);
+
+        Assert.Equal(2, (int)Mine(target.PetUID).m_trainingstep);
+        Assert.Equal(2, target.TrainingStep);
+        Assert.Null(Mine(feed.PetUID));
+        Assert.Null(Mine(feed2.PetUID));
+        Assert.Equal(500, (int)PlayerData.Instance.Rubit);
+        Assert.Equal(500, m_player.Account.Rubit);
+    }
+
+    [Fact]
+    public void BuildUpTurnsATrainedPetIntoItsNextGradeEatingAnotherOfItsKind()
+    {
+        Seed(1000);
+        var target = Pet(213, 10, 3);
+        var feed = Pet(176);
+        LoginToInn();
+
+        Open("OnClick34", "PetBuildUp");
+        GameObject page = Find("PetBuildUp");
+        SkipInfo(page, true);
+        Tap(SlotOf(target.PetUID));
+        Assert.Equal("1000", page.GetComponent<UIPetBuildUp>().cost.text);
+        page.SendMessage("OnStartButtonClicked", (object)null);
+        Answer(true);
+        Assert.True(Until(() => Page == "PetBuildUp_Movie0" || Page == "PetBuildUp_Result", 20f), "no build-up result, at " + Page);
+
+        // 4500 experience of grade 1 makes a grade 2 ranger of level 7 with 300 over
+        PetData pet = Mine(target.PetUID);
+        Assert.Equal("PET_G2_RANGER_01", pet.Name);
+        Assert.Equal((2, 7, 300, 0), ((int)pet.m_grade, (int)pet.m_level, (int)pet.m_EXP, (int)pet.m_trainingstep));
+        Assert.Equal((3202, 7, 300), (target.PetTableID, (int)target.Lv, target.CurExp));
+        Assert.Null(Mine(feed.PetUID));
+        Assert.Equal(0, m_player.Account.Rubit);
+        Assert.True(UIPetBuildUp.isSuccess);
+    }
+
+    [Fact]
+    public void SoulStonesCombineIntoTheRowsPetOrARandomOneOfItsKind()
+    {
+        Seed(0);
+        m_player.Items.Add(new Shared.SharedItemData { ItemUniqueId = 50, TableId = 900010, Amount = 32 });
+        LoginToInn();
+
+        Open("OnClick37", "Pet_Bunhae");
+        Assert.Equal("32", Find("Pet_Bunhae").GetComponent<UIPetBunhae>().m_itemamount[0].text);
+        Send(Pages + "Pet_Bunhae OnPetCombine1");
+        GameObject page = Shown("Pet_Combine");
+        UIPetCombineIcon war = page.GetComponentsInChildren<UIPetCombineIcon>().First(icon => icon.m_collectiondata != null && icon.m_collectiondata.ID == 1);
+        page.SendMessage("OnClickIcon", war.gameObject);
+        Answer(true, "dialogvar");
+        Assert.True(Until(() => PlayerData.Instance.PetInventory.Count == 2 && Idle()), "no combined pet");
+        Assert.Equal(219, (int)PlayerData.Instance.PetInventory[1].m_tableid);
+        Assert.Equal(22, Stones(1));
+
+        GALRALIX.UI.PopPage();
+        Shown("Pet_Bunhae");
+        Send(Pages + "Pet_Bunhae OnPetCombine2");
+        page = Shown("Pet_Combine");
+        UIPetCombineIcon random = page.GetComponentsInChildren<UIPetCombineIcon>().First(icon => icon.m_collectiondata != null && icon.m_collectiondata.ID == 5);
+        page.SendMessage("OnClickIcon", random.gameObject);
+        Answer(true, "dialogvar");
+        Assert.True(Until(() => PlayerData.Instance.PetInventory.Count == 3 && Idle()), "no random pet");
+        Assert.Contains((int)PlayerData.Instance.PetInventory[2].m_tableid, new[] { 219, 180 });
+        Assert.Equal(2, Stones(1));
+        Assert.Equal(2, m_player.Items.Single().Amount);
+        Assert.Equal(1, m_player.CollectionBits[5]);
+    }
+
+    [Fact]
+    public void TheGuideShowsEveryPetEverOwned()
+    {
+        Seed(0);
+        m_player.GainPetIds.Add(6239);
+        LoginToInn();
+
+        Open("OnClick36", "Etc_PetGuide");
+        Assert.True(Until(() => PlayerData.Instance.GetPetGuideList().Contains(6239)), "guide not reset from the server");
+        Assert.Contains(3223, PlayerData.Instance.GetPetGuideList());
+        var shown = UIPetGuide.ShownPetGuideList.Where(g => g.toshow).Select(g => (int)g.pettabledata.ID).ToList();
+        Assert.Equal(new[] { 3223, 6239 }, shown.OrderBy(id => id));
+        Assert.Equal(new[] { 3223, 6239 }, m_player.GainPetIds.OrderBy(id => id));
+    }
+
+    [Fact]
+    public void APetSetInTheDeckReplacesTheLeadersSkillAndRaisesTheDp()
+    {
+        Seed(0);
+        var ranger = Pet(3202);
+        LoginToInn();
+
+        Open("OnClick31", "Pet_Equip");
+        GameObject equip = Find("Pet_Equip");
+        Assert.False(equip.GetComponent<UIPetEquip>().m_petsetenabled.activeSelf);
+        equip.SendMessage("OnEquipedSlotClicked", Find("Pet_Equip/Slot1"));
+        SkipInfo(Shown("Pet_Select"), true);
+        Tap(SlotOf(ranger.PetUID));
+        equip = Shown("Pet_Equip");
+        Assert.True(equip.GetComponent<UIPetEquip>().m_petsetenabled.activeSelf);
+
+        Send(Pages + "Pet_Equip OnSelectPetSet");
+        Shown("Pet_Set");
+        Send(Pages + "Pet_Set OnClickExists");
+        Assert.Equal(new[] { 1 }, UIPetSet.m_petsetdatalist.Select(set => (int)set.ID));
+        GALRALIX.UI.PopPage();
+        Shown("Pet_Equip");
+        Send(Pages + "Pet_Equip OnDecide");
+        Answer(true);
+        Assert.True(Until(() => Page == "Pet" && Idle()), "deck not saved, at " + Page);
+
+        PlayerData.Instance.UpdatePetSet();
+        Assert.Equal(1, (int)PlayerData.Instance.m_petsetdata.ID);
+        Assert.Equal(1500, (int)PlayerData.Instance.m_dpmax);
+        Assert.Equal("SKILL_PET_SLASH_01", PlayerData.Instance.EquipPet[0].m_skilllist[3].m_skilldata.NAME);
+        Assert.Equal(ranger.PetUID, m_player.EquipPetIds[1]);
+    }
+
+    // ---- the rules the jobs rest on (the tables as the client loads them at boot) ----
+
+    static T Private<T>(object target, string method)
+    {
+        return (T)target.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(target, null);
+    }
+
+    static void SetField(object target, string field, object value)
+    {
+        target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    [Fact]
+    public void PetStatsFollowThePetStatTablesAndTheWeeklyPowerUp()
+    {
+        Seed(0);
+        LoginToInn();
+        DungeonManager.Instance.m_petpoweruplist.Clear();
+
+        // level 25: LV_BASE1 + LV1 x 8 + LV10 x 9 + LV_BONUS10 + LV20 x 5 of each PS_*_G2 row
+        PetData pet = PetData.Create("PET_G2_AMAZONESS_01", 25);
+        UnitBase stat = pet.m_basestat;
+        Assert.Equal((816, 184, 116, 156, 78), ((int)stat.m_maxhp, (int)stat.m_atk, (int)stat.m_def, (int)stat.m_accuracy, (int)stat.m_evade));
+        // below level 10 each level past 1 adds LV1; level 10 has no bonus yet
+        Assert.Equal((336, 64), ((int)PetData.Create("PET_G2_AMAZONESS_01", 5).m_basestat.m_maxhp, (int)PetData.Create("PET_G2_AMAZONESS_01", 5).m_basestat.m_atk));
+        Assert.Equal(432, (int)PetData.Create("PET_G2_AMAZONESS_01", 10).m_basestat.m_maxhp);
+        // the sell price grows PET_SELL_LEVEL_WEIGHT (5) percent a level
+        Assert.Equal(220, (int)pet.SaleRubitPrice);
+
+        // a powered-up pet gets the rate on attack and HP only
+        DungeonManager.Instance.m_petpoweruplist[3223] = 150;
+        pet.UpdateStat();
+        stat = pet.m_basestat;
+        Assert.Equal((1224, 276, 116), ((int)stat.m_maxhp, (int)stat.m_atk, (int)stat.m_def));
+        Assert.Equal(100, DungeonManager.Instance.GetPetPowerUp(6251));
+    }
+
+    [Fact]
+    public void ComposeCostsAndExperienceComeFromPetLevelUpWithTheSameClassBonus()
+    {
+        Seed(0);
+        LoginToInn();
+        var compose = (UIPetCompose)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(UIPetCompose));
+        var feeds = new List<PetData>();
+        SetField(compose, "sourcePets", feeds);
+        SetField(compose, "targetPet", PetData.Create("PET_G2_AMAZONESS_01", 1));
+
+        // a warrior feed (same class as the target): its G1_FEED_EXP x 1.5; the target's G2_BASE_COST per feed plus G1_FEED_COST
+        feeds.Add(PetData.Create("PET_G1_FEED_WAR_01", 5));
+        Assert.Equal((45, 375), (Private<int>(compose, "CalculateCost"), Private<int>(compose, "CalculateEXP")));
+        // a rogue feed: no bonus
+        feeds[0] = PetData.Create("PET_G1_ARCHER_01", 3);
+        Assert.Equal((35, 150), (Private<int>(compose, "CalculateCost"), Private<int>(compose, "CalculateEXP")));
+        // a grade 3 mage feed on a level 4 target, and both together
+        SetField(compose, "targetPet", PetData.Create("PET_G2_AMAZONESS_01", 4));
+        feeds.Add(PetData.Create("PET_G3_WIZARD_01", 2));
+        Assert.Equal((80 * 2 + 15 + 30, 150 + 300), (Private<int>(compose, "CalculateCost"), Private<int>(compose, "CalculateEXP")));
+        // the expected level stops at the limit (40 for this pet)
+        Assert.Equal(40, PetData.Create("PET_G2_AMAZONESS_01", 39).GetExpectedLevel(1000000));
+        Assert.Equal(2, PetData.Create("PET_G2_AMAZONESS_01", 1).GetExpectedLevel(525));
+
+        // build-up costs Pet_Training_Cost's STAT for the target's grade
+        var buildup = (UIPetBuildUp)System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(typeof(UIPetBuildUp));
+        SetField(buildup, "targetPet", PetData.Create("PET_G1_ARCHER_01"));
+        Assert.Equal(1000, Private<int>(buildup, "CalculateCost"));
+        SetField(buildup, "targetPet", PetData.Create("PET_G3_WIZARD_01"));
+        Assert.Equal(3000, Private<int>(buildup, "CalculateCost"));
+    }
+
+    // the inventory slot on the open page that shows the pet
+    static GameObject SlotOf(int uid)
+    {
+        GameObject found = null;
+        Until(() =>
+        {
+            foreach (UIPetInventorySlot slot in UnityEngine.Object.FindObjectsOfType<UIPetInventorySlot>())
+            {
+                if (slot.gameObject.activeInHierarchy && slot.GetPetData() != null && slot.GetPetData().UniqueId == uid)
+                    found = slot.gameObject;
+            }
+            return found != null;
+        }, 2f);
+        Assert.True(found != null, "no slot shows pet " + uid + " on " + Page);
+        return found;
+    }
+}
