@@ -178,12 +178,13 @@ public class GameServerTests : IDisposable
         Assert.True(Until(() => !UserData.m_waitingverify && !GALRALIX.UI.IsShowConnecting(), 10f), "login verify not answered");
 
         // the server's copy gained an item the client has not seen: the item check fails and the full data comes again
-        seeded.Items.Add(new SharedItemData { ItemUniqueId = 9, TableId = 50, Amount = 1 });
+        // (a uid the server's own grants, such as the Inn tutorial's potion, don't reach)
+        seeded.Items.Add(new SharedItemData { ItemUniqueId = 900, TableId = 50, Amount = 1 });
         PlayerData.Instance.CheckVerifyData(VerifyDataErrorType.ITEM);
         Assert.True(UserData.m_waitingverify);
         Assert.True(Until(() => !UserData.m_waitingverify, 10f), "full data not reloaded");
-        Assert.Equal(seeded.Items.Count, PlayerData.Instance.ItemInventory.Count);
-        Assert.Contains(PlayerData.Instance.ItemInventory, item => (int)item.UniqueId == 9);
+        Assert.Contains(PlayerData.Instance.ItemInventory, item => (int)item.UniqueId == 900);
+        Assert.True(Until(() => PlayerData.Instance.ItemInventory.Count == seeded.Items.Count, 10f), "inventory differs from the server's");
         Assert.Equal("Inn", Page);
     }
 }

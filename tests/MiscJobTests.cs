@@ -293,6 +293,60 @@ public class MiscJobTests : IDisposable
     }
 
     [Fact]
+    public void TheDailySaleBannerShowsAfterLoginUntilItIsHiddenForTheDay()
+    {
+        Seed();
+        m_server.SaleBanners = 1;
+        LoginToInn();
+        UIDialog_Banner banner = UISystemPage.Instance.DialogBanner;
+        Assert.True(Until(() => banner.gameObject.activeSelf), "no sale banner");
+        Assert.Equal("patch/Banner/sale1.png", OptionData.Instance.DailyBannerList[0].ResourceName);
+        Assert.NotNull(banner.BennerImage.mainTexture);
+        banner.SendMessage("OnDoNotShowClicked", banner.gameObject);
+        Assert.False(banner.gameObject.activeSelf);
+        Assert.Equal(DateTime.Now.Day, OptionData.Load().DailyBannerList[0].ToggleCheckDay);
+
+        // the next login the same day keeps it away
+        LoginToInn();
+        EngineHost.RunFor(1f);
+        Assert.False(UISystemPage.Instance.DialogBanner.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ACollectionIsClaimedOnceItsPetsAreOwned()
+    {
+        StandIn.Player p = Seed();
+        p.Pets.Add(new Shared.PetInfo { PetUID = 9, PetTableID = 213, Lv = 1, Grade = 1 });
+        p.Pets.Add(new Shared.PetInfo { PetUID = 10, PetTableID = 168, Lv = 1, Grade = 1 });
+        p.Pets.Add(new Shared.PetInfo { PetUID = 11, PetTableID = 213, Lv = 2, Grade = 1 });
+        p.Pets.Add(new Shared.PetInfo { PetUID = 12, PetTableID = 168, Lv = 2, Grade = 1 });
+        p.Stages[2] = 1;
+        LoginToInn();
+        int stones = (int)PlayerData.Instance.MagicStoneTotal;
+        Find("Inn").SendMessage("OnClick", Find("Inn/CollectionButton"));
+        Assert.True(Until(() => Page == "Collection" && Find("Collection") != null && Idle()), "no collection page, at " + Page);
+
+        // COL_FIRST_PARTY: an archer and a nekonyang, not in a deck, give 5 magic stones once
+        const int firstParty = 4;
+        UICollectionBar bar = UnityEngine.Object.FindObjectsOfType<UICollectionBar>()
+            .First(b => (int)typeof(UICollectionBar).GetField("m_CollectionTableID", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(b) == firstParty);
+        Find("Collection").SendMessage("OnClickCollectionBar", bar.gameObject);
+        Assert.Equal(Ui("STR_UI_COLLECTION_ACQUIRE_MESSAGE"), Answer());
+        Assert.True(Until(() => PlayerData.Instance.CollectionBitFlag.BitData[firstParty] == 1 && Idle()), "collection not rewarded");
+        Assert.Equal(1, p.CollectionBits[firstParty]);
+        Assert.Equal(stones + 5, (int)PlayerData.Instance.MagicStoneTotal);
+        Assert.Null(PlayerData.Instance.GetPetData(9));
+        Assert.Null(PlayerData.Instance.GetPetData(10));
+
+        // claimed once: the server refuses it again, though a second pair is owned
+        bar.SendCompleteCollection();
+        Assert.Equal(DSUtil.OuputShareErrorString(Shared.ContentsErrorCode.INVALID_TARGET), Answer());
+        Assert.Equal(1, PlayerData.Instance.CollectionBitFlag.BitData[firstParty]);
+        Assert.NotNull(PlayerData.Instance.GetPetData(11));
+        Assert.Contains(p.Pets, pet => pet.PetUID == 11);
+    }
+
+    [Fact]
     public void TheHeroPageShowsTheGearAndTheMemoReachesFriends()
     {
         StandIn.Player p = Seed();

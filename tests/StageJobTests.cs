@@ -214,6 +214,24 @@ public class StageJobTests : IDisposable
     }
 
     [Fact]
+    public void ThePrologueIsPlayedAndItsCompletionIsStored()
+    {
+        BootToTitle();
+        StandIn.Player me = Seed("Newcomer", ServerMgr.Instance.MachineId, 1);
+        me.Account.TutorialProgress = 0;
+        Do("send " + Pages + "Common_Title OnClickedTitle");
+        Assert.True(EngineHost.RunUntil(() => Page == "Dungeon", 30f), "no prologue, at " + Page);
+        Assert.Equal("STAGE_TUTORIAL_01", DungeonManager.Instance.m_stagetabledata.NAME);
+        Assert.Equal(25, (int)PlayerData.Instance.m_level);
+
+        PlayUntil("Inn", 120f);
+        Assert.True(PlayerData.Instance.GetTutorialFlag(TutorialType.PROLOGUE));
+        Assert.Equal(1L << (int)TutorialType.PROLOGUE, me.Account.TutorialProgress);
+        // the stored account comes back in place of the prologue's level 25 and gear
+        Assert.True(EngineHost.RunUntil(() => (int)PlayerData.Instance.m_level == 1 && PlayerData.Instance.ItemInventory.Count == 2, 30f), "stored account not back");
+    }
+
+    [Fact]
     public void SkippingThePrologueStoresItsCompletionToo()
     {
         BootToTitle();

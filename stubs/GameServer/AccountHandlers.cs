@@ -23,6 +23,11 @@ namespace GameServer
 	{
 		const int ReviewStones = 5;
 
+		/// <summary>
+		/// Today's sale banners, as the operator sets them: bit n shows the Url row SALEBANNERIMAGE(n+1) after login.
+		/// </summary>
+		public int SaleBanners;
+
 		List<Coupon> m_coupons;
 
 		void RegisterAccountHandlers()

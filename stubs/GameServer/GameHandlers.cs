@@ -66,6 +66,7 @@ namespace GameServer
 				StageResetDay = p.Account.ResetSpotDay,
 				StandardTime = DateTime.UtcNow,
 				PresentPoint = p.PresentPoint,
+				BannerValue = SaleBanners,
 				MyUserData = p.Account
 			});
 		}

@@ -415,14 +415,14 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// The row exists, is open (REPLAY, or not yet claimed) and every BASE is covered by the listed
+		/// The row exists, is open (claimed fewer than REPLAY times) and every BASE is covered by the listed
 		/// uids: BASE_COUNT pets of that name in no deck, or items of that name holding BASE_COUNT in all.
 		/// </summary>
 		ContentsErrorCode PetCollectionCheck(Player p, Dictionary<string, string> row, RewardCollectionReqPacket req)
 		{
 			if (p == null || row == null || req.TableId < 0 || req.TableId >= p.CollectionBits.Length || req.InfoArr == null)
 				return ContentsErrorCode.INVALID_TARGET;
-			if (Tables.Int(row, "REPLAY") == 0 && p.CollectionBits[req.TableId] > 0)
+			if (p.CollectionBits[req.TableId] >= Math.Max(Tables.Int(row, "REPLAY"), 1))
 				return ContentsErrorCode.INVALID_TARGET;
 			var used = new HashSet<int>();
 			for (int i = 0; i < 5; i++)

@@ -1,4 +1,4 @@
-// Stand-in for the game, chat and raid servers (a game's server is not rebuilt): GameServer [gamePort chatPort raidPort [tableDir [stateFile]]]; each line read is a notice to every player.
+// Stand-in for the game, chat and raid servers (a game's server is not rebuilt): GameServer [gamePort chatPort raidPort [tableDir [stateFile [saleBanners]]]]; each line read is a notice to every player.
 using System;
 using System.IO;
 using System.Threading;
@@ -17,6 +17,7 @@ namespace GameServer
 
 			using (var server = new Server(gamePort, chatPort, raidPort, tableDir, stateFile))
 			{
+				server.SaleBanners = args.Length > 5 ? int.Parse(args[5]) : 0;
 				Console.WriteLine("game {0}, chat {1}, raid {2} on 127.0.0.1; tables {3}; players {4}", server.GamePort, server.ChatPort, server.RaidPort, tableDir, stateFile);
 				for (string line; (line = Console.ReadLine()) != null;)
 					server.Broadcast(new DS_ServerClient.SCPacket.NotifyMessage { Message = line });

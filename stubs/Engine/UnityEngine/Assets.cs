@@ -157,7 +157,7 @@ namespace UnityEngine
 				m_task = s_http.GetAsync(url);
 				return;
 			}
-			string path = url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? Uri.UnescapeDataString(url.Substring(7)) : url;
+			string path = Path.Combine(EngineHost.DataRoot ?? "", url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? Uri.UnescapeDataString(url.Substring(7)) : url);
 			if (Directory.Exists(path))
 			{
 				if (cacheFolder != null) CopyFolder(path, cacheFolder);
