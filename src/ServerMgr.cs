@@ -718,10 +718,10 @@ public class ServerMgr : MonoBehaviour
             _SendBase(packet);
         }
 
-        // This flag is shared, so any reply through CallBackFunc_Return ends every coroutine
-        // waiting here, not only the one for this packet.
+        // Waits until this packet's own reply has been handled and its entry left the queue; a
+        // reply to another packet does not end the wait.
         m_bSendWaitting = true;
-        while (m_bSendWaitting)
+        while (m_SendPackets.Contains(NewPackit))
         {
             yield return null;
         }

@@ -3,19 +3,10 @@ using System.Collections;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static ClientTest;
 
 public class DataTests
 {
-    static string DataRoot()
-    {
-        for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-        {
-            if (File.Exists(Path.Combine(d.FullName, "data", "patch", "ServerList.xml")))
-                return Path.Combine(d.FullName, "data");
-        }
-        throw new DirectoryNotFoundException("data/patch/ServerList.xml");
-    }
-
     static IEnumerator Then(MonoBehaviour host, IEnumerator routine, Action done)
     {
         yield return host.StartCoroutine(routine);

@@ -1,82 +1,11 @@
 extern alias gameserver;
 using System;
-using System.IO;
 using DS_ServerClient;
-using UnityEngine;
 using Xunit;
 using StandIn = gameserver::GameServer;
 
-public class GameServerTests : IDisposable
+public class GameServerTests : ClientTest
 {
-    readonly StandIn.Server m_server;
-
-    public GameServerTests()
-    {
-        string state = Path.Combine(Directory.CreateTempSubdirectory("gameserver").FullName, "players.json");
-        m_server = new StandIn.Server(0, 0, 0, Path.Combine(DataRoot(), "patch", "Android1", "TABLE.bin"), state);
-    }
-
-    public void Dispose()
-    {
-        if (ServerMgr.Instance != null)
-            ServerMgr.Instance.Disconnect();
-        if (ServerMgr_Raid.Instance != null)
-            ServerMgr_Raid.Instance.Disconnect();
-        m_server.Dispose();
-    }
-
-    static string DataRoot()
-    {
-        for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-        {
-            if (File.Exists(Path.Combine(d.FullName, "data", "patch", "ServerList.xml")))
-                return Path.Combine(d.FullName, "data");
-        }
-        throw new DirectoryNotFoundException("data/patch/ServerList.xml");
-    }
-
-    // frames until the condition holds, for at most that many seconds of real time: the stand-in answers in real time
-    static bool Until(Func<bool> condition, float seconds)
-    {
-        var clock = System.Diagnostics.Stopwatch.StartNew();
-        while (clock.Elapsed.TotalSeconds < seconds)
-        {
-            if (condition())
-                return true;
-            EngineHost.Frame();
-            System.Threading.Thread.Sleep(1);
-        }
-        return condition();
-    }
-
-    static string Page { get { return GALRALIX.UI.GetCurrentPage().ToString(); } }
-
-    // the start (Host.Boot) up to the title page, with Bypass.txt pointing the game and raid servers at the stand-in
-    void BootToTitle()
-    {
-        // a fresh process: no tables loaded, no verify pending, the title button free
-        DSTableDB.isLoaded = false;
-        DSTableDB.numCurrentLoaded = 0;
-        UserData.m_lastverifytype = VerifyDataErrorType.ALL;
-        UITitle.m_buttonenable = 0f;
-        string docs = Directory.CreateTempSubdirectory("gameserver-client").FullName;
-        File.WriteAllText(Path.Combine(docs, "UseAgreement"), "OK");
-        Host.Boot(DataRoot(), docs, null, "127.0.0.1", m_server.GamePort, "127.0.0.1", m_server.RaidPort);
-
-        // a fresh cache asks before downloading
-        Assert.True(Until(() => GALRALIX.UI.IsShowDialog() || Page == "Common_Title", 30f), "no download dialog");
-        if (GALRALIX.UI.IsShowDialog())
-            UISystemPage.Instance.dialog.SendMessage("OnOkButtonClicked", null);
-        Assert.True(Until(() => Page == "Common_Title" && ServerMgr.Instance.IsConnected && !GALRALIX.UI.IsShowConnecting()
-            && !DSSceneManager.Instance.IsTransition && GALRALIX.UI.m_backbuttonenabled, 30f), "title page never came up connected, at " + Page);
-    }
-
-    void TapTitle()
-    {
-        UITitle.m_buttonenable = 0f;
-        ((UITitle)UnityEngine.Object.FindObjectOfType(typeof(UITitle))).SendMessage("OnClickedTitle");
-    }
-
     StandIn.Player Player()
     {
         return m_server.Store.Find(ServerMgr.Instance.MachineId);
@@ -85,30 +14,13 @@ public class GameServerTests : IDisposable
     // an account past the prologue, as the stand-in keeps it
     StandIn.Player Seed(string name)
     {
-        var p = new StandIn.Player();
-        p.Account.Id = m_server.Store.NextUserId++;
-        p.Account.MachineId = Bridge_Android.Instance.GetMacAdress();
-        p.Account.Name = name;
-        p.Account.CharId = 10000;
-        p.Account.Level = 1;
-        p.Account.InvenSlotCount = 30;
-        p.Account.PetSlotCount = 30;
-        p.Account.TutorialProgress = 1L << (int)TutorialType.PROLOGUE;
-        p.Account.LastStaminaRegenTime = DateTime.UtcNow;
+        StandIn.Player p = Seed(name, Bridge_Android.Instance.GetMacAdress(), 1, 1L << (int)TutorialType.PROLOGUE);
         p.Items.Add(new SharedItemData { ItemUniqueId = 7, TableId = 220031, Amount = 1 });
         p.EquipItemSlot[(int)ItemEquipType.CHEST] = 7;
         p.Pets.Add(new PetInfo { PetUID = 8, PetTableID = 3223, Lv = 1, Grade = 2 });
         p.EquipPetIds[0] = 8;
         m_server.Store.NextUid = 9;
-        m_server.Store.Players[p.Account.MachineId] = p;
         return p;
-    }
-
-    void LoginToInn()
-    {
-        BootToTitle();
-        TapTitle();
-        Assert.True(Until(() => Page == "Inn" && !GALRALIX.UI.IsShowConnecting(), 20f), "Inn not reached, at " + Page);
     }
 
     [Fact]

@@ -4,21 +4,10 @@ using System.Net;
 using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
+using static ClientTest;
 
 public class HostTests
 {
-    static string DataRoot()
-    {
-        for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-        {
-            if (File.Exists(Path.Combine(d.FullName, "data", "patch", "ServerList.xml")))
-                return Path.Combine(d.FullName, "data");
-        }
-        throw new DirectoryNotFoundException("data/patch/ServerList.xml");
-    }
-
-    const string Pages = "UIRoot/Camera/Anchor/MainPanel/";
-
     [Fact]
     public void BootAgreesToTheTermsAndReachesTheTitleConnectingToTheGameServer()
     {

@@ -3,50 +3,15 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 using StandIn = gameserver::GameServer;
 using Shared = DS_ServerClient;
 
 // Terms, migration, login bonus, collection, hero memo, options, web board and review, coupons and the command line, from the start against the stand-in.
-public class MiscJobTests : IDisposable
+public class MiscJobTests : ClientTest
 {
-    const string Pages = "UIRoot/Camera/Anchor/MainPanel/";
-    const string Menu = Pages + "SystemPage/BotButtons/AllMenu";
     const string OldDevice = "OLD-DEVICE-01";
-    readonly StandIn.Server m_server;
-
-    public MiscJobTests()
-    {
-        string state = Path.Combine(Directory.CreateTempSubdirectory("misc").FullName, "players.json");
-        m_server = new StandIn.Server(0, 0, 0, Path.Combine(DataRoot(), "patch", "Android1", "TABLE.bin"), state);
-    }
-
-    public void Dispose()
-    {
-        if (ServerMgr.Instance != null)
-            ServerMgr.Instance.Disconnect();
-        if (ServerMgr_Raid.Instance != null)
-            ServerMgr_Raid.Instance.Disconnect();
-        m_server.Dispose();
-    }
-
-    // the repo's data/, found from this file, since a build's output may sit anywhere
-    static string DataRoot([CallerFilePath] string here = "")
-    {
-        return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(here), "..", "data"));
-    }
-
-    static string Page { get { return GALRALIX.UI.GetCurrentPage().ToString(); } }
-
-    static bool Until(Func<bool> condition, float seconds = 10f) { return EngineHost.RunUntil(condition, seconds); }
-
-    static void Send(string line) { EngineHost.Command("send " + line); }
-
-    static GameObject Find(string path) { return GameObject.Find(Pages + path); }
-
-    static bool Idle() { return !GALRALIX.UI.IsShowConnecting() && GALRALIX.UI.IsButtonActive; }
 
     static T Component<T>() where T : Component { return (T)UnityEngine.Object.FindObjectOfType(typeof(T)); }
 
@@ -66,63 +31,30 @@ public class MiscJobTests : IDisposable
     // an account past the tutorials, on the given device (this machine's by default)
     StandIn.Player Seed(string machineId = null)
     {
-        var p = new StandIn.Player();
-        var a = p.Account;
-        a.Id = m_server.Store.NextUserId++;
-        a.ServiceId = (1000000000L + a.Id * 7919).ToString();
-        a.MachineId = machineId ?? Bridge_Android.Instance.GetMacAdress();
-        a.Name = "Wanderer";
-        a.CharId = 10000;
-        a.Level = 1;
-        a.InvenSlotCount = 30;
-        a.PetSlotCount = 30;
-        a.TutorialProgress = -1;
-        a.LastStaminaRegenTime = DateTime.UtcNow;
+        StandIn.Player p = Seed("Wanderer", machineId ?? Bridge_Android.Instance.GetMacAdress(), 1);
+        p.Account.ServiceId = (1000000000L + p.Account.Id * 7919).ToString();
         p.Items.Add(new Shared.SharedItemData { ItemUniqueId = 7, TableId = 220031, Amount = 1 });
         p.EquipItemSlot[(int)Shared.ItemEquipType.CHEST] = 7;
         p.Pets.Add(new Shared.PetInfo { PetUID = 8, PetTableID = 3223, Lv = 1, Grade = 2 });
         p.EquipPetIds[0] = 8;
         m_server.Store.NextUid = 100;
-        m_server.Store.Players[a.MachineId] = p;
         return p;
     }
 
     // the start as the host runs it, up to the title; a device other than this machine is set before anything connects
     string Boot(bool agreed = true, string machineId = null)
     {
-        DSTableDB.isLoaded = false;
-        DSTableDB.numCurrentLoaded = 0;
-        UserData.m_lastverifytype = Shared.VerifyDataErrorType.ALL;
-        UITitle.m_buttonenable = 0f;
-        string docs = Directory.CreateTempSubdirectory("misc-client").FullName;
-        if (agreed)
-            File.WriteAllText(Path.Combine(docs, "UseAgreement"), "OK");
-        Host.Boot(DataRoot(), docs, null, "127.0.0.1", m_server.GamePort, "127.0.0.1", m_server.RaidPort);
+        string docs = StartClient(agreed);
         typeof(ServerMgr).GetField("m_MachineId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ServerMgr.Instance, machineId ?? string.Empty);
         if (agreed)
             ToTitle();
         return docs;
     }
 
-    static void ToTitle()
-    {
-        Assert.True(Until(() => GALRALIX.UI.IsShowDialog() || Find("Common_Title") != null, 30f), "no download dialog, at " + Page);
-        if (GALRALIX.UI.IsShowDialog())
-            Send(Pages + "SystemPage/dialog OnOkButtonClicked");
-        Assert.True(Until(() => Find("Common_Title") != null && ServerMgr.Instance.IsConnected && Idle() && !DSSceneManager.Instance.IsTransition, 30f), "no title, at " + Page);
-    }
-
-    static void TapTitle()
-    {
-        UITitle.m_buttonenable = 0f;
-        Send(Pages + "Common_Title OnClickedTitle");
-    }
-
     void LoginToInn(string machineId = null, bool closeNotice = true)
     {
         Boot(true, machineId);
-        TapTitle();
-        Assert.True(Until(() => Page == "Inn" && Find("Inn") != null && Idle(), 30f), "Inn not reached, at " + Page);
+        ToInn();
         if (closeNotice)
             CloseWebView();
     }

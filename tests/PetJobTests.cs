@@ -1,7 +1,6 @@
 extern alias gameserver;
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,45 +8,13 @@ using StandIn = gameserver::GameServer;
 using Shared = DS_ServerClient;
 
 // The pet jobs from the start (boot, title, login, Inn, the page) against the stand-in game server, then the rules they rest on.
-public class PetJobTests : IDisposable
+public class PetJobTests : ClientTest
 {
-    const string Pages = "UIRoot/Camera/Anchor/MainPanel/";
-    const string Menu = Pages + "SystemPage/BotButtons/AllMenu";
-    readonly StandIn.Server m_server;
-
-    public PetJobTests()
+    public override void Dispose()
     {
-        string state = Path.Combine(Directory.CreateTempSubdirectory("pets").FullName, "players.json");
-        m_server = new StandIn.Server(0, 0, 0, Path.Combine(DataRoot(), "patch", "Android1", "TABLE.bin"), state);
-    }
-
-    public void Dispose()
-    {
-        if (ServerMgr.Instance != null)
-            ServerMgr.Instance.Disconnect();
-        if (ServerMgr_Raid.Instance != null)
-            ServerMgr_Raid.Instance.Disconnect();
-        m_server.Dispose();
+        base.Dispose();
         GALRALIX.UI.m_skipinfo = false;
     }
-
-    static string DataRoot()
-    {
-        for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-        {
-            if (File.Exists(Path.Combine(d.FullName, "data", "patch", "ServerList.xml")))
-                return Path.Combine(d.FullName, "data");
-        }
-        throw new DirectoryNotFoundException("data/patch/ServerList.xml");
-    }
-
-    static string Page { get { return GALRALIX.UI.GetCurrentPage().ToString(); } }
-
-    static bool Until(Func<bool> condition, float seconds = 10f) { return EngineHost.RunUntil(condition, seconds); }
-
-    static void Send(string line) { EngineHost.Command("send " + line); }
-
-    static GameObject Find(string path) { return GameObject.Find(Pages + path); }
 
     // answers the open dialog as its button would
     static void Answer(bool yes, string dialog = "dialog")
@@ -70,8 +37,6 @@ public class PetJobTests : IDisposable
 
     static int Stones(int grade) { return PlayerData.Instance.SoulStoneAmount(grade); }
 
-    static bool Idle() { return !GALRALIX.UI.IsShowConnecting() && GALRALIX.UI.IsButtonActive; }
-
     StandIn.Player m_player;
     int m_uid = 100;
 
@@ -85,39 +50,11 @@ public class PetJobTests : IDisposable
     // a player past the prologue with a leader pet in deck 0, as the stand-in stores it
     StandIn.Player Seed(int rubit)
     {
-        m_player = new StandIn.Player();
-        var a = m_player.Account;
-        a.Id = m_server.Store.NextUserId++;
-        a.Name = "Tamer";
-        a.CharId = 10000;
-        a.Level = 1;
-        a.Rubit = rubit;
-        a.InvenSlotCount = 30;
-        a.PetSlotCount = 30;
-        a.TutorialProgress = -1;
-        a.LastStaminaRegenTime = DateTime.UtcNow;
+        m_player = Seed("Tamer", Bridge_Android.Instance.GetMacAdress(), 1);
+        m_player.Account.Rubit = rubit;
         m_player.EquipPetIds[0] = Pet(3223, 5).PetUID;
-        return m_player;
-    }
-
-    // boot as the host does, the title, login and the Inn
-    void LoginToInn()
-    {
-        // a fresh process: the tables load again (TableDataMgr empties the Skill rows it reads)
-        DSTableDB.isLoaded = false;
-        DSTableDB.numCurrentLoaded = 0;
-        string docs = Directory.CreateTempSubdirectory("pets-client").FullName;
-        File.WriteAllText(Path.Combine(docs, "UseAgreement"), "OK");
-        Host.Boot(DataRoot(), docs, null, "127.0.0.1", m_server.GamePort, "127.0.0.1", m_server.RaidPort);
-        Assert.True(Until(() => GALRALIX.UI.IsShowDialog() || Find("Common_Title") != null, 30f), "no download dialog");
-        if (GALRALIX.UI.IsShowDialog())
-            Send(Pages + "SystemPage/dialog OnOkButtonClicked");
-        Assert.True(Until(() => Find("Common_Title") != null && ServerMgr.Instance.IsConnected && Idle(), 30f), "no title, at " + Page);
-        m_player.Account.MachineId = Bridge_Android.Instance.GetMacAdress();
         m_server.Store.NextUid = 1000;
-        m_server.Store.Players[m_player.Account.MachineId] = m_player;
-        Send(Pages + "Common_Title OnClickedTitle");
-        Assert.True(Until(() => Page == "Inn" && Find("Inn") != null && Idle(), 30f), "Inn not reached, at " + Page);
+        return m_player;
     }
 
     static GameObject Shown(string page)

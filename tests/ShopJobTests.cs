@@ -1,66 +1,49 @@
 extern alias gameserver;
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using DS_ServerClient;
 using UnityEngine;
 using Xunit;
 using StandIn = gameserver::GameServer;
 using Shared = DS_ServerClient;
+using static ClientTest;
 
 // Issue 11: the item, Rubit shop, gacha and cash shop jobs, from the Inn the host reaches against the stand-in server.
 public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 {
-	const string Pages = "UIRoot/Camera/Anchor/MainPanel/";
-	const string Menu = Pages + "SystemPage/BotButtons/AllMenu";
 	const string Dialog = Pages + "SystemPage/dialog";
 
 	/// <summary>
 	/// One boot per class, as the host does it: terms agreed, the download accepted, the title tapped, at the Inn with a seeded account.
 	/// </summary>
-	public class Session : IDisposable
+	public class Session : ClientTest
 	{
-		public readonly StandIn.Server Server;
+		public StandIn.Server Server { get { return m_server; } }
 		public readonly StandIn.Player Player;
 
 		public Session()
 		{
-			DSTableDB.isLoaded = false;
-			DSTableDB.numCurrentLoaded = 0;
-			string data = DataRoot();
-			Server = new StandIn.Server(0, 0, 0, Path.Combine(data, "patch", "Android1", "TABLE.bin"), Path.Combine(Directory.CreateTempSubdirectory("shop-server").FullName, "players.json"));
 			Player = Seed();
-			Host.Boot(data, Directory.CreateTempSubdirectory("shop-docs").FullName, null, "127.0.0.1", Server.GamePort, "127.0.0.1", Server.RaidPort);
-			Assert.True(Until(() => GameObject.Find(Pages + "Common_FirstRegulation") != null, 10f), "no terms page");
+			StartClient(false);
+			Assert.True(Until(() => Find("Common_FirstRegulation") != null, 10f), "no terms page");
 			EngineHost.RunFor(1f);
-			EngineHost.Command("send " + Pages + "Common_FirstRegulation OnAgreementClicked");
-			Assert.True(Until(() => GALRALIX.UI.IsShowDialog(), 30f), "no download dialog");
-			EngineHost.Command("send " + Dialog + " OnOkButtonClicked");
-			Assert.True(Until(() => GameObject.Find(Pages + "Common_Title") != null && ServerMgr.Instance.IsConnected && !GALRALIX.UI.IsShowConnecting(), 30f), "no title");
-			EngineHost.Command("send " + Pages + "Common_Title OnClickedTitle");
-			Assert.True(Until(() => Page == "Inn" && !GALRALIX.UI.IsShowConnecting(), 30f), "Inn not reached, at " + Page);
+			Send(Pages + "Common_FirstRegulation OnAgreementClicked");
+			ToTitle();
+			ToInn();
 			EngineHost.RunFor(2f);
 		}
 
 		StandIn.Player Seed()
 		{
-			var p = new StandIn.Player();
+			StandIn.Player p = Seed("Shopper", Bridge_Android.Instance.GetMacAdress(), 5, long.MaxValue);
 			Shared.UserFullData a = p.Account;
-			a.Id = Server.Store.NextUserId++;
-			a.MachineId = Bridge_Android.Instance.GetMacAdress();
-			a.Name = "Shopper";
-			a.CharId = 10000;
-			a.Level = 5;
 			a.Rubit = 2000;
 			a.MagicStone = 30;
 			a.AdventurePoint = 400;
 			a.GachaTokenMap[900004] = 2;
 			a.InvenSlotCount = 25;
-			a.PetSlotCount = 30;
-			a.TutorialProgress = long.MaxValue;
 			a.CompleteTutorialFlag = long.MaxValue;
-			a.LastStaminaRegenTime = DateTime.UtcNow;
 			a.BirthDate = DateTime.MinValue;
 			var items = new[] { (7, 49), (10, 50), (11, 120004), (12, 300001), (13, 500003), (14, 220031), (15, 900006), (16, 220032), (17, 200033) };
 			foreach (var (uid, table) in items)
@@ -68,16 +51,8 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 			p.EquipItemSlot[(int)ItemEquipType.PRIMARY] = 7;
 			p.Pets.Add(new Shared.PetInfo { PetUID = 8, PetTableID = 3223, Lv = 1, Grade = 2 });
 			p.EquipPetIds[0] = 8;
-			Server.Store.NextUid = 30;
-			Server.Store.Players[a.MachineId] = p;
+			m_server.Store.NextUid = 30;
 			return p;
-		}
-
-		public void Dispose()
-		{
-			ServerMgr.Instance?.Disconnect();
-			ServerMgr_Raid.Instance?.Disconnect();
-			Server.Dispose();
 		}
 	}
 
@@ -90,34 +65,6 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		GALRALIX.UI.ClearAndPushPage("Inn");
 		Assert.True(Until(() => Page == "Inn" && !GALRALIX.UI.IsShowConnecting() && !GALRALIX.UI.IsShowDialog() && !DSSceneManager.Instance.IsTransition, 10f), "not back at the Inn, at " + Page);
 		EngineHost.RunFor(1f);
-	}
-
-	static string Page { get { return GALRALIX.UI.GetCurrentPage().ToString(); } }
-
-	/// <summary>
-	/// Fixed-step frames until the condition holds or that many real seconds pass, so the stand-in server's answers can arrive.
-	/// </summary>
-	static bool Until(Func<bool> condition, float seconds)
-	{
-		var clock = System.Diagnostics.Stopwatch.StartNew();
-		while (!condition())
-		{
-			if (clock.Elapsed.TotalSeconds > seconds)
-				return false;
-			EngineHost.Frame();
-			System.Threading.Thread.Sleep(1);
-		}
-		return true;
-	}
-
-	static string DataRoot()
-	{
-		for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-		{
-			if (File.Exists(Path.Combine(d.FullName, "data", "patch", "ServerList.xml")))
-				return Path.Combine(d.FullName, "data");
-		}
-		throw new DirectoryNotFoundException("data/patch/ServerList.xml");
 	}
 
 	static void Tap(string line)

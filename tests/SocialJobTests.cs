@@ -15,16 +15,12 @@ using Shared = DS_ServerClient;
 
 // Issue 13: friends, mail and chat from the start against the stand-in servers; the second player takes this machine's
 // MachineId in the store between two boots (the client's statics allow one player at a time), or speaks chat on its own socket.
-public class SocialJobTests : IDisposable
+public class SocialJobTests : ClientTest
 {
-	const string Pages = "UIRoot/Camera/Anchor/MainPanel/";
-	const string Menu = Pages + "SystemPage/BotButtons/AllMenu";
-	readonly StandIn.Server m_server;
 	readonly string m_patch;
 
 	public SocialJobTests()
 	{
-		m_server = new StandIn.Server(0, 0, 0, Path.Combine(DataRoot(), "patch", "Android1", "TABLE.bin"), Path.Combine(Directory.CreateTempSubdirectory("social-server").FullName, "players.json"));
 		// the patch folder as an operator sets it up: ServerList.xml's CHATTING row on this machine's chat port
 		m_patch = Directory.CreateTempSubdirectory("social-patch").FullName;
 		string source = Path.Combine(DataRoot(), "patch");
@@ -38,59 +34,22 @@ public class SocialJobTests : IDisposable
 		File.WriteAllText(list, File.ReadAllText(list).Replace("NAME=\"CHATTING\" SERVERPATH=\"127.0.0.1\" PORT=\"20500\"", "NAME=\"CHATTING\" SERVERPATH=\"127.0.0.1\" PORT=\"" + m_server.ChatPort + "\""));
 	}
 
-	public void Dispose()
+	public override void Dispose()
 	{
-		if (ServerMgr.Instance != null)
-			ServerMgr.Instance.Disconnect();
 		if (ServerMgr_Chat.Instance != null)
 			ServerMgr_Chat.Instance.Disconnect();
-		if (ServerMgr_Raid.Instance != null)
-			ServerMgr_Raid.Instance.Disconnect();
-		m_server.Dispose();
+		base.Dispose();
 	}
 
-	static string DataRoot()
-	{
-		for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-		{
-			if (File.Exists(Path.Combine(d.FullName, "data", "patch", "ServerList.xml")))
-				return Path.Combine(d.FullName, "data");
-		}
-		throw new DirectoryNotFoundException("data/patch/ServerList.xml");
-	}
+	new static bool Idle() { return !GALRALIX.UI.IsShowConnecting() && !DSSceneManager.Instance.IsTransition; }
 
-	static string Page { get { return GALRALIX.UI.GetCurrentPage().ToString(); } }
-
-	static bool Idle() { return !GALRALIX.UI.IsShowConnecting() && !DSSceneManager.Instance.IsTransition; }
-
-	// frames of the given game time, each at least a millisecond apart, so the stand-in's threads keep up
-	static bool Until(Func<bool> condition, float seconds = 10f)
-	{
-		for (int frames = (int)(seconds / EngineHost.FrameStep); frames > 0 && !condition(); frames--)
-		{
-			EngineHost.Frame();
-			System.Threading.Thread.Sleep(1);
-		}
-		return condition();
-	}
-
-	static void Send(string line) { EngineHost.Command("send " + Pages + line); }
-
-	static GameObject Find(string path) { return GameObject.Find(Pages + path); }
+	new static void Send(string line) { EngineHost.Command("send " + Pages + line); }
 
 	// a stored account past the prologue, with a weapon and a leader pet
 	StandIn.Player Seed(string name, string machineId, int level = 1)
 	{
-		var p = new StandIn.Player();
+		StandIn.Player p = Seed(name, machineId, level, -1);
 		Shared.UserFullData a = p.Account;
-		a.Id = m_server.Store.NextUserId++;
-		a.MachineId = machineId;
-		a.Name = name;
-		a.CharId = 10000;
-		a.Level = (short)level;
-		a.InvenSlotCount = 30;
-		a.PetSlotCount = 30;
-		a.TutorialProgress = -1;
 		a.InviteCode = (1000000000L + a.Id).ToString();
 		a.LastStaminaRegenTime = DateTime.UtcNow.AddHours(-10);
 		a.LastLoginDate = DateTime.UtcNow;
@@ -101,25 +60,16 @@ public class SocialJobTests : IDisposable
 		p.Pets.Add(new Shared.PetInfo { PetUID = uid + 1, PetTableID = 3223, Lv = 5, Grade = 2 });
 		p.EquipPetIds[0] = uid + 1;
 		m_server.Store.NextUid = uid + 2;
-		m_server.Store.Players[machineId] = p;
 		return p;
 	}
 
 	// the host's boot as the given player: this machine's MachineId is given to that account in the store
 	void LoginToInn(StandIn.Player player)
 	{
-		// a fresh process: no tables loaded, no mail bars of the previous player
-		DSTableDB.isLoaded = false;
-		DSTableDB.numCurrentLoaded = 0;
+		// a fresh process: no mail bars of the previous player
 		UIMailBox.m_mailbarlist.Clear();
 		UIMailBox.m_mailidlist.Clear();
-		string docs = Directory.CreateTempSubdirectory("social-client").FullName;
-		File.WriteAllText(Path.Combine(docs, "UseAgreement"), "OK");
-		Host.Boot(DataRoot(), docs, m_patch, "127.0.0.1", m_server.GamePort, "127.0.0.1", m_server.RaidPort);
-		Assert.True(Until(() => GALRALIX.UI.IsShowDialog() || Find("Common_Title") != null, 30f), "no download dialog");
-		if (GALRALIX.UI.IsShowDialog())
-			Send("SystemPage/dialog OnOkButtonClicked");
-		Assert.True(Until(() => Find("Common_Title") != null && ServerMgr.Instance.IsConnected && Idle(), 30f), "no title, at " + Page);
+		BootToTitle(m_patch);
 		string machine = ServerMgr.Instance.MachineId;
 		StandIn.Player previous = m_server.Store.Find(machine);
 		if (previous != null && previous != player)
@@ -130,8 +80,7 @@ public class SocialJobTests : IDisposable
 		m_server.Store.Players.Remove(player.Account.MachineId);
 		player.Account.MachineId = machine;
 		m_server.Store.Players[machine] = player;
-		Send("Common_Title OnClickedTitle");
-		Assert.True(Until(() => Page == "Inn" && Idle(), 30f), "Inn not reached, at " + Page);
+		ToInn();
 	}
 
 	void Open(string page, string via)

@@ -1,75 +1,23 @@
 extern alias gameserver;
 using System;
-using System.IO;
 using DS_ServerClient;
 using UnityEngine;
 using Xunit;
 using StandIn = gameserver::GameServer;
 using Shared = DS_ServerClient;
 
-public class StageJobTests : IDisposable
+public class StageJobTests : ClientTest
 {
-    const string Pages = "UIRoot/Camera/Anchor/MainPanel/";
-    readonly StandIn.Server m_server;
-
-    public StageJobTests()
-    {
-        string state = Path.Combine(Directory.CreateTempSubdirectory("stage-server").FullName, "players.json");
-        m_server = new StandIn.Server(0, 0, 0, Path.Combine(DataRoot(), "patch", "Android1", "TABLE.bin"), state);
-    }
-
-    public void Dispose()
-    {
-        if (ServerMgr.Instance != null)
-            ServerMgr.Instance.Disconnect();
-        if (ServerMgr_Raid.Instance != null)
-            ServerMgr_Raid.Instance.Disconnect();
-        m_server.Dispose();
-    }
-
-    static string DataRoot()
-    {
-        for (DirectoryInfo d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-        {
-            if (File.Exists(Path.Combine(d.FullName, "data", "patch", "ServerList.xml")))
-                return Path.Combine(d.FullName, "data");
-        }
-        throw new DirectoryNotFoundException("data/patch/ServerList.xml");
-    }
-
-    static string Page { get { return GALRALIX.UI.GetCurrentPage().ToString(); } }
-
     static void Do(string line)
     {
         EngineHost.Command(line);
     }
 
-    // the host's boot with the terms already agreed, through the download dialog to the title
-    void BootToTitle()
-    {
-        DSTableDB.isLoaded = false;
-        DSTableDB.numCurrentLoaded = 0;
-        string docs = Directory.CreateTempSubdirectory("stage-client").FullName;
-        File.WriteAllText(Path.Combine(docs, "UseAgreement"), "OK");
-        Host.Boot(DataRoot(), docs, null, "127.0.0.1", m_server.GamePort, "127.0.0.1", m_server.RaidPort);
-        Assert.True(EngineHost.RunUntil(() => GALRALIX.UI.IsShowDialog(), 30f), "no download dialog");
-        Do("send " + Pages + "SystemPage/dialog OnOkButtonClicked");
-        Assert.True(EngineHost.RunUntil(() => GameObject.Find(Pages + "Common_Title") != null && !DSSceneManager.Instance.IsTransition && ServerMgr.Instance.IsConnected && !GALRALIX.UI.IsShowConnecting(), 60f), "stopped at " + Page);
-    }
-
     // an account past the prologue, as the stand-in keeps it (its sword unequipped: the client takes an EQUIP_SLOT MAIN item for no slot)
     StandIn.Player Seed(string name, string machineId, int level)
     {
-        var p = new StandIn.Player();
-        p.Account.Id = m_server.Store.NextUserId++;
-        p.Account.MachineId = machineId;
-        p.Account.Name = name;
-        p.Account.CharId = 10000;
-        p.Account.Level = (short)level;
-        p.Account.InvenSlotCount = 30;
-        p.Account.PetSlotCount = 30;
+        StandIn.Player p = Seed(name, machineId, level, 0x1fffff);
         p.Account.FriendSlotCount = 11;
-        p.Account.TutorialProgress = 0x1fffff;
         p.Account.LastStaminaRegenTime = DateTime.UtcNow.AddHours(-10);
         p.Account.LastLoginDate = DateTime.UtcNow;
         p.Account.ResetSpotDay = int.Parse(DateTime.UtcNow.AddHours(9).ToString("yyyyMMdd"));
@@ -80,7 +28,6 @@ public class StageJobTests : IDisposable
         p.Pets.Add(new Shared.PetInfo { PetUID = uid + 2, PetTableID = 3223, Lv = 30, Grade = 2 });
         p.EquipPetIds[0] = uid + 2;
         m_server.Store.NextUid = uid + 3;
-        m_server.Store.Players[machineId] = p;
         return p;
     }
 
@@ -88,8 +35,7 @@ public class StageJobTests : IDisposable
     {
         BootToTitle();
         StandIn.Player p = Seed(name, ServerMgr.Instance.MachineId, 20);
-        Do("send " + Pages + "Common_Title OnClickedTitle");
-        Assert.True(EngineHost.RunUntil(() => Page == "Inn" && !GALRALIX.UI.IsShowConnecting() && !DSSceneManager.Instance.IsTransition, 30f), "Inn not reached, at " + Page);
+        ToInn();
         return p;
     }
 
@@ -219,7 +165,7 @@ public class StageJobTests : IDisposable
         BootToTitle();
         StandIn.Player me = Seed("Newcomer", ServerMgr.Instance.MachineId, 1);
         me.Account.TutorialProgress = 0;
-        Do("send " + Pages + "Common_Title OnClickedTitle");
+        TapTitle();
         Assert.True(EngineHost.RunUntil(() => Page == "Dungeon", 30f), "no prologue, at " + Page);
         Assert.Equal("STAGE_TUTORIAL_01", DungeonManager.Instance.m_stagetabledata.NAME);
         Assert.Equal(25, (int)PlayerData.Instance.m_level);
@@ -237,7 +183,7 @@ public class StageJobTests : IDisposable
         BootToTitle();
         StandIn.Player me = Seed("Skipper", ServerMgr.Instance.MachineId, 1);
         me.Account.TutorialProgress = 0;
-        Do("send " + Pages + "Common_Title OnClickedTitle");
+        TapTitle();
         Assert.True(EngineHost.RunUntil(() => Page == "Dungeon" && !DSSceneManager.Instance.IsTransition, 30f), "no prologue, at " + Page);
         Do("send " + Pages + "Dungeon OnSkipPrologue");
         Assert.True(EngineHost.RunUntil(() => GALRALIX.UI.IsShowDialog(), 5f), "no skip question");
@@ -252,7 +198,7 @@ public class StageJobTests : IDisposable
         BootToTitle();
         StandIn.Player me = Seed("Learner", ServerMgr.Instance.MachineId, 5);
         me.Account.TutorialProgress = 1L << (int)TutorialType.PROLOGUE;
-        Do("send " + Pages + "Common_Title OnClickedTitle");
+        TapTitle();
         Assert.True(EngineHost.RunUntil(() => UISystemPage.Instance.m_tutorial.IsRunning, 30f), "no tutorial, at " + Page);
         Assert.Equal(TutorialType.PET_SET, (TutorialType)(int)DungeonManager.Instance.m_tutorialid);
 

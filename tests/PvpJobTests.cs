@@ -1,0 +1,270 @@
+extern alias gameserver;
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using DS_ServerClient;
+using DS_ServerClient.CSPacket;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Bson;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+using StandIn = gameserver::GameServer;
+using Shared = DS_ServerClient;
+
+// Issue 14: the arena and duel, and the raid on its own encrypted server, from the Inn the host reaches against the stand-in; then the rules they rest on.
+public class PvpJobTests : ClientTest
+{
+	// an account past the prologue with a weapon and a pet, as the stand-in keeps it
+	StandIn.Player Seed(string name, string machineId, int level)
+	{
+		StandIn.Player p = base.Seed(name, machineId, level);
+		Shared.UserFullData a = p.Account;
+		a.FriendSlotCount = 11;
+		a.LastStaminaRegenTime = DateTime.UtcNow.AddHours(-10);
+		a.LastLoginDate = DateTime.UtcNow;
+		a.ResetSpotDay = int.Parse(DateTime.UtcNow.AddHours(9).ToString("yyyyMMdd"));
+		int uid = m_server.Store.NextUid;
+		p.Items.Add(new Shared.SharedItemData { ItemUniqueId = uid, TableId = 49, Amount = 1 });
+		p.EquipItemSlot[(int)ItemEquipType.PRIMARY] = uid;
+		p.Pets.Add(new Shared.PetInfo { PetUID = uid + 1, PetTableID = 3223, Lv = 30, Grade = 2 });
+		p.EquipPetIds[0] = uid + 1;
+		m_server.Store.NextUid = uid + 2;
+		return p;
+	}
+
+	// boot as the host does, the title, login and the Inn; the raid data as a fresh start has it
+	StandIn.Player LoginToInn(string name, int level)
+	{
+		DungeonManager.m_raidinfo = new RaidInfo();
+		BootToTitle();
+		StandIn.Player me = Seed(name, Bridge_Android.Instance.GetMacAdress(), level);
+		ToInn();
+		return me;
+	}
+
+	// the dungeon page, where the fight is left to free auto as its button does
+	static void Fight()
+	{
+		Assert.True(Until(() => Page == "Dungeon" && UIDungeon.instance != null && Idle(), 30f), "no fight, at " + Page);
+		EngineHost.RunFor(1f);
+		UIDungeon.instance.SendMessage("OnFreeAuto");
+	}
+
+	// the result page once its animation has run, confirmed as its button does
+	static void ConfirmResult()
+	{
+		EngineHost.RunFor(2f);
+		Send(Pages + "DungeonResult_Duel OnConfirmResult");
+	}
+
+	[Fact]
+	public void AnArenaFightIsWonAndItsPointsCounted()
+	{
+		StandIn.Player me = LoginToInn("Challenger", 20);
+		StandIn.Player rival = Seed("Rival", "rival-machine-0001", 1);
+		int stamina = PlayerData.Instance.m_Stamina;
+		Send(Menu + " OnClick14");
+		Assert.True(Until(() => Page == "Arena" && Idle()), "no arena, at " + Page);
+		Send(Pages + "Arena OnStartButtonClicked");
+		Fight();
+		Assert.True(Until(() => Page == "DungeonResult_Duel", 120f), "fight not over, at " + Page);
+
+		Assert.True(UIDungeonResultDuel.isWin);
+		Assert.Equal(20, UIDungeonResultDuel.m_resultpacket.GainPoint);
+		Assert.Equal(20, UIDungeonResultDuel.m_resultpacket.CurrentPoint);
+		Assert.Equal(new[] { 20, 1, 1 }, new[] { me.Pvp.Point, me.Pvp.BattleCount, me.Pvp.WinCount });
+		Assert.Equal(stamina - 5, (int)((DateTime.UtcNow - me.Account.LastStaminaRegenTime).TotalSeconds / 360));
+		Assert.True(me.Pvp.History.Single().Win);
+		Assert.False(rival.Pvp.History.Single().Win);
+		Assert.Equal("Challenger", rival.Pvp.History.Single().Name);
+		Assert.Contains("Rival", FileUtility.readStringFromFile(PlayerData.Instance.SaveDataFileName + "_a", true));
+
+		// no rewards: the result page goes back to the arena, whose summary and world ranking show the new points
+		ConfirmResult();
+		Assert.True(Until(() => Page == "Arena" && Idle()), "not back at the arena, at " + Page);
+		Assert.Equal(20, PlayerData.Instance.m_pvpSummaryInfo.Point);
+		Send(Pages + "Arena OnClickArenaRanking");
+		Assert.True(Until(() => Page == "Arena_ArenaWorldRanking" && UIArenaRanking.m_ranklist.Count == 2 && Idle()), "no ranking, at " + Page);
+		Assert.Equal(new[] { "Challenger", "Rival" }, UIArenaRanking.m_ranklist.Select(r => r.Name));
+	}
+
+	// the pages after a fight, confirmed one after another as a person taps them, until the page wanted
+	void TapThrough(string page, float seconds = 60f)
+	{
+		string[] taps = { "OnScreenTouchToResultFinish", "OnNextPage", "OnClick" };
+		Assert.True(Until(() =>
+		{
+			GameObject current = GameObject.Find(Pages + Page);
+			if (Page != page && Idle() && current != null && !GALRALIX.UI.IsShowDialog())
+				foreach (string tap in taps)
+					current.SendMessage(tap, SendMessageOptions.DontRequireReceiver);
+			return Page == page && Idle();
+		}, seconds), page + " not reached, at " + Page);
+	}
+
+	// a party popup's automatic pick and start, then the fight with free auto until the dungeon is left
+	void StartParty(string popup)
+	{
+		Assert.True(Until(() => GameObject.Find(Pages + popup) != null && Idle()), "no party popup at " + popup);
+		Send(Pages + popup + " OnAuto");
+		Send(Pages + popup + " OnStart");
+		Fight();
+		Assert.True(Until(() => Page != "Dungeon", 180f), "fight not over");
+	}
+
+	[Fact]
+	public void ARaidBossIsSpawnedFoughtToZeroByTwoPlayersAndLogged()
+	{
+		StandIn.Player me = LoginToInn("Finder", 20);
+		StandIn.Player helper = Seed("Helper", "helper-machine-0001", 20);
+		me.Friends[helper.Account.Id] = false;
+		helper.Friends[me.Account.Id] = false;
+		Assert.True(Until(() => DungeonManager.IsRaidOpen), "the Inn shows no raid");
+		Send(Pages + "Inn OnClickRaid");
+		Assert.True(Until(() => Page == "Raid" && Idle()), "no raid menu, at " + Page);
+
+		// a raid stage cleared spawns the raid's boss for its finder
+		Send(Pages + "Raid OnRaidSpot");
+		Assert.True(Until(() => Page == "Raid_SpotList" && Idle()), "no raid spots, at " + Page);
+		UIEventSpotBar bar = UnityEngine.Object.FindObjectsOfType<UIEventSpotBar>().FirstOrDefault(b => b.gameObject.activeInHierarchy);
+		Assert.True(bar != null, "no spot bar");
+		GameObject.Find(Pages + "Raid_SpotList").SendMessage("OnClickSpot", bar.gameObject);
+		Assert.True(Until(() => GameObject.Find(Pages + "Raid_SpotList/m_spotpopup") != null && Idle()), "no spot popup");
+		Send(Pages + "Raid_SpotList/m_spotpopup OnStart");
+		StartParty("Raid_SpotList/m_partypopup");
+		TapThrough("Raid_Boss");
+		Assert.True(Until(() => DungeonManager.m_raidinfo.m_curbossdata.BossMaxHp == 1100 && Idle()), "boss info not shown");
+		StandIn.RaidBoss boss = m_server.Store.RaidBosses.Single();
+		Assert.Equal(me.Account.Id, boss.FindUserId);
+		Assert.Equal(boss.UniqueString, DungeonManager.m_raidinfo.m_curbossdata.UniqueString);
+		Assert.Equal(1100, DungeonManager.m_raidinfo.m_curbossdata.BossHp);
+		Assert.Equal(50, (int)DungeonManager.m_raidinfo.m_point);
+
+		// a friend's fight takes all but one point of its hp
+		using (var wire = new RaidWire(m_server.RaidPort, helper))
+		{
+			wire.Write(new RaidBossEnterReqPacket { RaidBossUId = boss.UniqueString });
+			Assert.Equal(1100, (int)wire.Read(RaidPacketIdEnum.SC_RaidBossEnterAnsId)["RemainBossHp"]);
+			wire.Write(new RaidBossFinishReqPacket { RaidBossUId = boss.UniqueString, Damage = 1099 });
+			JObject repulsed = wire.Read(RaidPacketIdEnum.SC_RaidBossFinishAnsId);
+			Assert.Equal(RaidBossResult.REPULSE, repulsed["Result"].ToObject<RaidBossResult>());
+			Assert.Equal(1, (int)repulsed["RemainBossHp"]);
+		}
+
+		// the finder's fight brings it to 0: suppressed, the stamina charged on the game server, and the log shows both fights
+		int stamina = PlayerData.Instance.m_Stamina;
+		Send(Pages + "Raid_Boss OnStart");
+		StartParty("Raid_Boss/m_partypopup");
+		Assert.True(Until(() => Page == "Raid_BossDefeat"), "not suppressed, at " + Page);
+		Assert.Equal(RaidBossResult.SUPPRESSION, UIRaidResult.m_resultpacket.Result);
+		Assert.Equal(new[] { 0, 0 }, new[] { boss.Hp, DungeonManager.m_raidinfo.m_curbossdata.BossHp });
+		Assert.True(Until(() => PlayerData.Instance.m_Stamina == stamina - 2), "stamina not charged");
+		TapThrough("Raid_Log");
+		Assert.True(Until(() => UIRaidLog.m_timelinelist.Count == 2));
+		Assert.Equal(new[] { "Finder", "Helper" }, UIRaidLog.m_timelinelist.Select(t => t.UserName));
+		Assert.Equal(new[] { RaidBossResult.SUPPRESSION, RaidBossResult.REPULSE }, UIRaidLog.m_timelinelist.Select(t => t.Result));
+		Assert.Equal(new[] { RaidResultAward.FIND, RaidResultAward.LASTHIT, RaidResultAward.JOIN }, UIRaidLog.m_rewardlist.Select(r => r.AwardKind));
+		Assert.Equal(3, me.Mails.Count);
+	}
+
+	// the rules under the fights: no duel is left for the day, then a result with rewards goes on to their page (without, back, as above)
+	[Fact]
+	public void ADuelIsRefusedWithNoneLeftAndARewardedResultGoesOnToTheRewardPage()
+	{
+		StandIn.Player me = LoginToInn("Dueller", 20);
+		Seed("Rival", "rival-machine-0002", 1);
+		me.Pvp.DuelCount = 0;
+		FriendManager.Instance.RequestBattle("Rival");
+		Assert.True(Until(() => GALRALIX.UI.IsShowDialog()), "no refusal");
+		Assert.False(DungeonManager.Instance.m_startingpvp);
+		Send(Pages + "SystemPage/dialog OnOkButtonClicked");
+
+		me.Pvp.DuelCount = 1;
+		FriendManager.Instance.RequestBattle("Rival");
+		Fight();
+		Assert.True(Until(() => Page == "DungeonResult_Duel", 120f), "duel not over, at " + Page);
+		Assert.Equal(0, (int)PlayerData.Instance.duelPoint);
+		Assert.Equal(new[] { 0, 0 }, new[] { UIDungeonResultDuel.m_resultpacket.GainPoint, me.Pvp.Point });
+		Assert.Equal(PvpType.DUEL, me.Pvp.History.Single().PvpType);
+		UIDungeonResultDuel.m_resultpacket.RewardList.Add(new DropItemEx { Type = DropItemType.ITEM, Id = 49, Amount = 1, Level = 1 });
+		ConfirmResult();
+		Assert.True(Until(() => Page == "DungeonResult_Reward"), "no reward page, at " + Page);
+	}
+
+	[Fact]
+	public void TheRaidConnectionIsKeyedAgainAfterADropAndSendsWhatWaitedForTheLogin()
+	{
+		StandIn.Player me = LoginToInn("Returner", 20);
+		Assert.True(Until(() => ServerMgr_Raid.Instance.IsConnected && Idle()), "no raid login");
+		ServerMgr_Raid.Instance.Disconnect();
+		Assert.True(Until(() => !ServerMgr_Raid.Instance.IsConnected, 5f));
+		me.RaidPoint = 70;
+		m_server.Store.RaidBosses.Add(new StandIn.RaidBoss { UniqueString = "waiting", FindUserId = me.Account.Id, EndTime = DateTime.UtcNow.AddHours(1) });
+
+		// sent while the connection is down, it waits for the next login, which comes plain with a new key, then goes encrypted
+		GALRALIX.Server.Send(new RaidMenuReqPacket());
+		Assert.True(Until(() => DungeonManager.m_raidinfo.m_bosscount == 1, 30f), "menu not answered after the new login");
+		Assert.Equal(70, (int)DungeonManager.m_raidinfo.m_point);
+	}
+}
+
+// another player's raid client on the wire: the plain login frame keys AES from its MachineId, later frames are encrypted as Session_Raid does
+sealed class RaidWire : IDisposable
+{
+	readonly TcpClient m_tcp;
+	readonly NetworkStream m_stream;
+	readonly PacketEncrypt m_crypt = new PacketEncrypt();
+	readonly JsonSerializer m_json = new JsonSerializer();
+
+	public RaidWire(int port, StandIn.Player player)
+	{
+		m_tcp = new TcpClient("127.0.0.1", port);
+		m_stream = m_tcp.GetStream();
+		string machine = player.Account.MachineId;
+		Write(new RaidLoginReqPacket { UserId = player.Account.Id, Name = player.Account.Name, MachineId = machine }, false);
+		m_crypt.SetEncryptKey(Encoding.UTF8.GetBytes(machine.Substring(0, 5)), Encoding.UTF8.GetBytes(machine.Substring(5, 5)));
+		Assert.Equal(0, (int)Read(RaidPacketIdEnum.SC_LoginId)["ErrorCode"]);
+	}
+
+	public void Write(RaidPacketBase packet, bool encrypt = true)
+	{
+		var body = new MemoryStream();
+		using (var writer = new BsonWriter(body))
+			m_json.Serialize(writer, packet);
+		byte[] bson = body.ToArray();
+		byte[] frame = new byte[bson.Length + 24];
+		Array.Copy(bson, 0, frame, 4, bson.Length);
+		int size = bson.Length;
+		if (encrypt)
+			m_crypt.Encrypt(ref frame, bson.Length, ref size);
+		Array.Copy(BitConverter.GetBytes(((size + 8) << 16) | (int)packet.PacketId), frame, 4);
+		m_stream.Write(frame, 0, size + 8);
+	}
+
+	public JObject Read(RaidPacketIdEnum id)
+	{
+		m_stream.ReadTimeout = 10000;
+		while (true)
+		{
+			byte[] header = new byte[4];
+			m_stream.ReadExactly(header, 0, 4);
+			int value = BitConverter.ToInt32(header, 0);
+			int length = (value >> 16) & 0xffff;
+			byte[] frame = new byte[length];
+			Array.Copy(header, frame, 4);
+			m_stream.ReadExactly(frame, 4, length - 4);
+			m_crypt.Decrypt(ref frame, 0, length - 4);
+			if ((value & 0xffff) == (int)id)
+				using (var reader = new BsonReader(new MemoryStream(frame, 4, length - 4)))
+					return m_json.Deserialize<JObject>(reader);
+		}
+	}
+
+	public void Dispose()
+	{
+		m_tcp.Close();
+	}
+}
