@@ -720,13 +720,11 @@ public class ServerMgr : MonoBehaviour
 
         // Waits until this packet's own reply has been handled and its entry left the queue; a
         // reply to another packet does not end the wait.
-        m_bSendWaitting = true;
         while (m_SendPackets.Contains(NewPackit))
         {
             yield return null;
         }
     }
-    private bool m_bSendWaitting = false;
 
     private bool IsPossibleSend(DS_ServerClient.PacketIdEnum p_SendPacket)
     {
@@ -1011,8 +1009,6 @@ public class ServerMgr : MonoBehaviour
 
             ++m_CallSendCallBackCount_Return;
         }
-
-        m_bSendWaitting = false;
     }
 
     public void CallBackFunc_Send()
