@@ -84,6 +84,9 @@ public class PetJobTests : ClientTest
         m_player.EquipPetIds[6] = archer.PetUID;
         GameObject equip = Find("Pet_Equip");
         equip.SendMessage("OnClickParty", Find("Pet_Equip/Party2"));
+        // deck 2 is empty: the leader's slot shows only the empty mark, its level and grade hidden with the info
+        UIPetIcon emptied = Find("Pet_Equip/Slot0").GetComponentInChildren<UIPetIcon>();
+        Assert.False(emptied.level.gameObject.activeInHierarchy || emptied.m_grade.gameObject.activeInHierarchy);
         equip.SendMessage("OnClickMultiSelect");
         GameObject select = Shown("Pet_Select");
         select.SendMessage("OnInventorySlotClicked", SlotOf(ranger.PetUID));
@@ -233,7 +236,7 @@ public class PetJobTests : ClientTest
         Assert.Equal("80", page.GetComponent<UIPetCompose>().cost.text);
         page.SendMessage("OnStartButtonClicked", (object)null);
         Answer(true);
-        Assert.True(Until(() => Page == "PetCompose_Result", 20f), "no compose result, at " + Page);
+        Assert.True(Until(() => Page == "PetCompose_Result" && Find("PetCompose_Result/Skill0") != null, 20f), "no compose result, at " + Page);
 
         // 250 x 1.5 for the same class and 150: level 1 takes 200, 325 of level 2's 400 left
         PetData pet = Mine(target.PetUID);
@@ -241,6 +244,8 @@ public class PetJobTests : ClientTest
         Assert.Equal(325, (int)pet.m_EXP);
         Assert.Equal((2, 325), (target.Lv, target.CurExp));
         Assert.Equal(DS_ServerClient.ComposeSuccessType.GREAT, UIPetComposeResult.result.SuccessType);
+        // the result lists the pet's skills, the first one first
+        Assert.Equal(DSUtil.OutputString(pet.m_skilllist[0].m_skilldata.STRING_NAME, StringTableType.SKILL), Find("PetCompose_Result/Skill0").GetComponent<UIPetSkillBar>().nameLabel.text);
         Assert.Null(Mine(feedWar.PetUID));
         Assert.Equal(920, (int)PlayerData.Instance.Rubit);
         Assert.Equal(920, m_player.Account.Rubit);
@@ -365,6 +370,11 @@ public class PetJobTests : ClientTest
         Tap(SlotOf(ranger.PetUID));
         equip = Shown("Pet_Equip");
         Assert.True(equip.GetComponent<UIPetEquip>().m_petsetenabled.activeSelf);
+        // the set's info opens from its button, not before
+        GameObject setInfo = equip.GetComponent<UIPetEquip>().m_petsetinfo;
+        Assert.False(setInfo.activeSelf);
+        Send(Pages + "Pet_Equip OnClickShowPetSetInfo");
+        Assert.True(setInfo.activeInHierarchy);
 
         Send(Pages + "Pet_Equip OnSelectPetSet");
         Shown("Pet_Set");

@@ -86,9 +86,21 @@ public class PvpJobTests : ClientTest
 		ConfirmResult();
 		Assert.True(Until(() => Page == "Arena" && Idle()), "not back at the arena, at " + Page);
 		Assert.Equal(20, PlayerData.Instance.m_pvpSummaryInfo.Point);
+		// the arena's buttons: the fights kept on this device, the season's time left
+		EngineHost.Command("tap " + Pages + "Arena/m_resultbutton");
+		Assert.True(Until(() => Page == "Arena_Stats" && Idle()), "no arena history, at " + Page);
+		Assert.Equal("Rival", Find("Arena_Stats").GetComponentInChildren<UIArenaResultBar>().m_name.text);
+		GALRALIX.UI.PopPage();
+		Assert.True(Until(() => Page == "Arena" && Idle()));
+		EngineHost.Command("tap " + Pages + "Arena/InfoButton");
+		Assert.True(Until(() => Page == "Arena_Info" && Find("Arena_Info/timeBar") != null && Idle()), "no season info, at " + Page);
+		Assert.InRange(Find("Arena_Info/timeBar").GetComponent<UISlider>().value, 0.01f, 1f);
+		GALRALIX.UI.PopPage();
+		Assert.True(Until(() => Page == "Arena" && Idle()));
 		Send(Pages + "Arena OnClickArenaRanking");
 		Assert.True(Until(() => Page == "Arena_ArenaWorldRanking" && UIArenaRanking.m_ranklist.Count == 2 && Idle()), "no ranking, at " + Page);
 		Assert.Equal(new[] { "Challenger", "Rival" }, UIArenaRanking.m_ranklist.Select(r => r.Name));
+		Assert.Equal("Rival", Find("Arena_ArenaWorldRanking/m_grid/FriendBar001").GetComponent<UIFriendBar>().friendNameStr);
 	}
 
 	// the pages after a fight, confirmed one after another as a person taps them, until the page wanted
@@ -154,7 +166,11 @@ public class PvpJobTests : ClientTest
 			Assert.Equal(1, (int)repulsed["RemainBossHp"]);
 		}
 
-		// the finder's fight brings it to 0: suppressed, the stamina charged on the game server, and the log shows both fights
+		// the finder's fight, the boss picked from the list as a friend picks it, brings it to 0: suppressed, the stamina charged on the game server, and the log shows both fights
+		Send(Pages + "Raid_Boss OnClickReturn");
+		Assert.True(Until(() => Find("Raid_BossList/m_recyclerootPanel/m_recycleroot/Bar0") != null && Idle()), "boss not listed, at " + Page);
+		EngineHost.Command("tap " + Pages + "Raid_BossList/m_recyclerootPanel/m_recycleroot/Bar0");
+		Assert.True(Until(() => Page == "Raid_Boss" && DungeonManager.m_raidinfo.m_curbossdata.BossHp == 1 && Idle()), "boss not opened from the list, at " + Page);
 		int stamina = PlayerData.Instance.m_Stamina;
 		Send(Pages + "Raid_Boss OnStart");
 		StartParty("Raid_Boss/m_partypopup");
@@ -191,7 +207,16 @@ public class PvpJobTests : ClientTest
 		Assert.Equal(PvpType.DUEL, me.Pvp.History.Single().PvpType);
 		UIDungeonResultDuel.m_resultpacket.RewardList.Add(new DropItemEx { Type = DropItemType.ITEM, Id = 49, Amount = 1, Level = 1 });
 		ConfirmResult();
-		Assert.True(Until(() => Page == "DungeonResult_Reward"), "no reward page, at " + Page);
+		Assert.True(Until(() => Page == "DungeonResult_Reward" && Find("DungeonResult_Reward") != null && Idle()), "no reward page, at " + Page);
+
+		// the arena's duel history lists it, as the server keeps it
+		Send(Pages + "DungeonResult_Reward OnClick");
+		Assert.True(Until(() => Page == "Inn" && Idle()), "not back at the Inn, at " + Page);
+		Send(Menu + " OnClick14");
+		Assert.True(Until(() => Page == "Arena" && Idle()), "no arena, at " + Page);
+		EngineHost.Command("tap " + Pages + "Arena/DuelStatsButton");
+		Assert.True(Until(() => Page == "Arena_DuelStats" && Find("Arena_DuelStats")?.GetComponentInChildren<UIArenaResultBar>() != null), "no duel history, at " + Page);
+		Assert.Equal("Rival", Find("Arena_DuelStats").GetComponentInChildren<UIArenaResultBar>().m_name.text);
 	}
 
 	[Fact]

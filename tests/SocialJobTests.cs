@@ -109,13 +109,16 @@ public class SocialJobTests : ClientTest
 	public void AFriendRequestFoundBySearchIsAcceptedByTheOtherPlayer()
 	{
 		StandIn.Player alice = Seed("Alice", "alice-machine");
+		Seed("Brenda", "brenda-machine");
 		StandIn.Player bruno = Seed("Bruno", "bruno-machine");
 		LoginToInn(alice);
 		Open("Friend", "send " + Menu + " OnClick15");
 		Open("Friend_Search", "tap " + Pages + "Friend/SearchButton");
-		Find("Friend_Search/input").GetComponent<UIInput>().value = "bru";
+		Find("Friend_Search/input").GetComponent<UIInput>().value = "br";
 		Send("Friend_Search OnSearchButtonClicked");
-		Popup(Bar("Bruno"), "OnPopupCommandReqFriend");
+		// the second row found is picked by its own name
+		Assert.True(Until(() => Find("Friend_Search/resultGrid/FriendBar001") != null), "no second result");
+		Popup(Find("Friend_Search/resultGrid/FriendBar001").GetComponent<UIFriendBar>(), "OnPopupCommandReqFriend");
 		Assert.True(bruno.FriendRequests.ContainsKey(alice.Account.Id));
 
 		LoginToInn(bruno);
@@ -138,6 +141,10 @@ public class SocialJobTests : ClientTest
 	{
 		StandIn.Player alice = Seed("Alice", "alice-machine");
 		StandIn.Player bruno = Seed("Bruno", "bruno-machine", 3);
+		// Bruno plays deck 1, led by a ranger
+		bruno.Account.PetGroupId = 1;
+		bruno.EquipPetIds[6] = m_server.Store.NextUid;
+		bruno.Pets.Add(new Shared.PetInfo { PetUID = m_server.Store.NextUid++, PetTableID = 3202, Lv = 7 });
 		alice.Friends[bruno.Account.Id] = false;
 		bruno.Friends[alice.Account.Id] = false;
 		LoginToInn(alice);
@@ -148,7 +155,8 @@ public class SocialJobTests : ClientTest
 		Assert.True(Until(() => Page == "Friend_Info" && Idle()), "no detail page, at " + Page);
 		Assert.Equal(UserRelation.FREIND, UIFriendInfo.data.relation);
 		Assert.Equal(49, (int)UIFriendInfo.data.items[(int)ItemEquipType.PRIMARY].TableID);
-		Assert.Equal(3223, (int)UIFriendInfo.data.pets[0].m_tableid);
+		Assert.Equal(6, UIFriendInfo.data.pets.Count);
+		Assert.Equal(3202, (int)UIFriendInfo.data.pets[0].m_tableid);
 
 		Open("Friend", "send " + Menu + " OnClick15");
 		Open("Friend_List", "tap " + Pages + "Friend/ListButton");

@@ -193,8 +193,10 @@ namespace GameServer
 			};
 			for (int i = 0; i < answer.EquipmentList.Length; i++)
 				answer.EquipmentList[i] = other.Items.Find(x => x.ItemUniqueId != 0 && x.ItemUniqueId == other.EquipItemSlot[i]);
+			// the 6 pets of the friend's current group, as UIPC.LoadFromPacket takes them
+			answer.PetList = new PetInfo[6];
 			for (int i = 0; i < answer.PetList.Length; i++)
-				answer.PetList[i] = other.Pets.Find(x => x.PetUID != 0 && x.PetUID == other.EquipPetIds[i]);
+				answer.PetList[i] = other.Pets.Find(x => x.PetUID != 0 && x.PetUID == other.EquipPetIds[a.PetGroupId * 6 + i]);
 			c.Send(answer);
 		}
 
