@@ -1,6 +1,7 @@
 extern alias gameserver;
 using System;
 using DS_ServerClient;
+using UnityEngine;
 using Xunit;
 using StandIn = gameserver::GameServer;
 
@@ -51,13 +52,16 @@ public class GameServerTests : ClientTest
         TapTitle();
         UIChangeCharacter page = null;
         Assert.True(Until(() => (page = (UIChangeCharacter)UnityEngine.Object.FindObjectOfType(typeof(UIChangeCharacter))) != null && !DSSceneManager.Instance.IsTransition, 10f), "no character creation page, at " + Page);
-        page.m_charname.value = "Newcomer";
-        page.SendMessage("OnClickOk");
+        // the second character's icon passed by its path, the name typed
+        Send(Pages + "Common_ChangeCharacter OnPCIconClicked " + Pages + "Common_ChangeCharacter/m_icongrid/PCIcon001");
+        EngineHost.Command("type " + Pages + "Common_ChangeCharacter/m_charname Newcomer");
+        Send(Pages + "Common_ChangeCharacter OnClickOk");
 
         Assert.True(Until(() => DungeonManager.Instance.m_prologueprogress || Page == "Inn", 20f), "neither prologue nor Inn, at " + Page);
         Assert.True(DungeonManager.Instance.m_prologueprogress);
         StandIn.Player created = Player();
         Assert.Equal("Newcomer", created.Account.Name);
+        Assert.Equal(10001, created.Account.CharId);
         Assert.Equal(created.Account.Id, ServerMgr.Instance.UserUniqueId);
         Assert.Equal(30, created.Account.InvenSlotCount);
         Assert.Equal(0, created.Account.TutorialProgress);

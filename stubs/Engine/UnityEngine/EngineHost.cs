@@ -14,6 +14,7 @@ namespace UnityEngine
 		public static Func<Component, string> LabelText { get; set; }
 		public static IList<string> OpenedUrls { get { return Application.s_openedUrls; } }
 		public static bool QuitRequested { get { return Application.s_quit; } }
+		const int SwipeFrames = 5;
 
 		public static void Init(string dataRoot, string persistentDataPath)
 		{
@@ -95,10 +96,53 @@ namespace UnityEngine
 					GameObject go = Target(w, 1, w.Length - 1, out int used);
 					if (go == null) return null;
 					string arg = used + 2 < w.Length ? string.Join(" ", w, used + 2, w.Length - used - 2) : null;
-					go.SendMessage(w[used + 1], arg, SendMessageOptions.RequireReceiver);
+					GameObject argObject = arg != null && arg.Contains("/") ? GameObject.Find(arg) : null;
+					go.SendMessage(w[used + 1], argObject != null ? argObject : (object)arg, SendMessageOptions.RequireReceiver);
 					Frame();
 					return null;
 				}
+				case "type":
+				{
+					GameObject go = Target(w, 1, w.Length, out int used);
+					if (go == null) return null;
+					UIInput input = go.GetComponent<UIInput>();
+					if (input == null) { Debug.LogWarning(line + ": no UIInput there"); return null; }
+					input.value = string.Join(" ", w, used + 1, w.Length - used - 1);
+					Frame();
+					return null;
+				}
+				case "swipe":
+				{
+					GameObject go = Target(w, 1, w.Length - 4, out int used);
+					if (go == null) return null;
+					float[] p = new float[4];
+					for (int i = 0; i < 4; i++) p[i] = float.Parse(w[used + 1 + i], System.Globalization.CultureInfo.InvariantCulture);
+					Vector2 from = new Vector2(p[0], p[1]), to = new Vector2(p[2], p[3]);
+					// the first finger, as NGUI gives a touch: pos in screen pixels, delta the move since the last frame
+					UICamera.currentTouchID = 0;
+					UICamera.currentTouch.pos = from;
+					UICamera.currentTouch.delta = Vector2.zero;
+					go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+					Frame();
+					for (int i = 1; i <= SwipeFrames; i++)
+					{
+						Vector2 pos = Vector2.Lerp(from, to, (float)i / SwipeFrames);
+						UICamera.currentTouch.delta = pos - UICamera.currentTouch.pos;
+						UICamera.currentTouch.pos = pos;
+						go.SendMessage("OnDrag", UICamera.currentTouch.delta, SendMessageOptions.DontRequireReceiver);
+						Frame();
+					}
+					UICamera.currentTouch.delta = Vector2.zero;
+					go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+					UICamera.currentTouchID = -1;
+					Frame();
+					return null;
+				}
+				case "pause":
+				case "resume":
+					Pause(w[0] == "pause");
+					Frame();
+					return null;
 				case "key":
 					Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), w[1], true));
 					RunFrames(2);
@@ -148,6 +192,7 @@ namespace UnityEngine
 
 		static string ReadText(Component c)
 		{
+			if (c is UniWebView web) return web.shown ? web.url : null;
 			if (!c.GetType().Name.EndsWith("Label")) return null;
 			return c.GetType().GetProperty("text")?.GetValue(c) as string ?? c.GetType().GetField("text")?.GetValue(c) as string;
 		}

@@ -66,7 +66,7 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isPlaying { get { return true; } }
-		public static string persistentDataPath { get { return s_persistentDataPath; } }
+		public static string persistentDataPath { get { Directory.CreateDirectory(s_persistentDataPath); return s_persistentDataPath; } }
 		public static string dataPath { get { return EngineHost.DataRoot; } }
 		public static string loadedLevelName { get { return s_loadedLevel; } }
 		public static int targetFrameRate { get; set; } = -1;

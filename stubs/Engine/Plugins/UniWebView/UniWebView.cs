@@ -1,4 +1,4 @@
-// Stands in for the UniWebView plug-in's native web view: nothing is drawn; it keeps the page it was asked to show with its back/forward history, and a URL in a registered scheme comes back as OnReceivedMessage.
+// Stands in for the UniWebView plug-in's native web view: nothing is drawn; it keeps the page it was asked to show with its back/forward history and whether it is shown, and a URL in a registered scheme comes back as OnReceivedMessage.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,6 +14,7 @@ public class UniWebView : MonoBehaviour
 	List<string> schemes = new List<string>();
 	List<string> history = new List<string>();
 	int current = -1;
+	internal bool shown;
 
 	public void Load(string aUrl)
 	{
@@ -56,10 +57,12 @@ public class UniWebView : MonoBehaviour
 
 	public void Show()
 	{
+		shown = true;
 	}
 
 	public void Hide()
 	{
+		shown = false;
 	}
 
 	public void CleanCache()
