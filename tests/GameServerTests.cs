@@ -1,6 +1,7 @@
 extern alias gameserver;
 using System;
 using DS_ServerClient;
+using UnityEngine;
 using Xunit;
 using StandIn = gameserver::GameServer;
 
@@ -27,9 +28,24 @@ public class GameServerTests : ClientTest
     public void LoginOfAnUnknownMachineAsksForACharacterAndAKnownOneReachesTheInn()
     {
         BootToTitle();
+        // the back key asks to quit on the title and leaves character creation where it is
+        EngineHost.Command("key Escape");
+        Assert.True(Until(() => GALRALIX.UI.IsShowDialog()), "no quit question, at " + Page);
+        Assert.Contains(DSUtil.OutputString("BACK_GAME_EXIT_MSG", StringTableType.UI), EngineHost.ScreenText());
+        Send(Pages + "SystemPage/dialog OnCancelButtonClicked");
         TapTitle();
-        Assert.True(Until(() => Page == "Common_ChangeCharacter", 10f), "no character creation page, at " + Page);
+        Assert.True(Until(() => Page == "Common_ChangeCharacter" && Idle() && !DSSceneManager.Instance.IsTransition, 10f), "no character creation page, at " + Page);
         Assert.Equal(UIChangeCharacter.Mode.Create, UIChangeCharacter.m_mode);
+        EngineHost.Command("key Escape");
+        EngineHost.RunFor(1f);
+        Assert.Equal("Common_ChangeCharacter", Page);
+
+        // the class turns with the arrows; the second character is picked by its icon
+        UIChangeCharacter page = Find("Common_ChangeCharacter").GetComponent<UIChangeCharacter>();
+        Send(Pages + "Common_ChangeCharacter OnClickRight");
+        Assert.True(Until(() => page.m_classname.text == DSUtil.OutputString("STR_UI_PC_ROG", StringTableType.UI)), "class not turned: " + page.m_classname.text);
+        page.SendMessage("OnPCIconClicked", Find("Common_ChangeCharacter/m_icongrid/PCIcon001"));
+        Assert.True(Find("Common_ChangeCharacter/m_icongrid/PCIcon001").GetComponent<UIPCIcon>().glow.activeSelf);
 
         Seed("Known");
         LoginToInn();

@@ -85,6 +85,7 @@ public class MiscJobTests : ClientTest
         Assert.True(Find("Common_FirstRegulation/UnassentedWindows").activeSelf);
         terms.SendMessage("OnOkClicked");
         EngineHost.RunFor(1f);
+        EngineHost.Command("key Escape");
         Assert.Equal("Common_FirstRegulation", Page);
         Assert.False(File.Exists(Path.Combine(docs, "UseAgreement")));
 

@@ -242,10 +242,8 @@ public class SocialJobTests : ClientTest
 			bruno.Send(new Shared.CSPacket.SendMessageReqPacket { Message = "hi Alice" });
 			Assert.True(Until(() => Logged("<Bruno>", "hi Alice")), "the other player's line did not arrive");
 
-			var button = new GameObject("Channel2");
-			new GameObject("Label", typeof(UILabel)).transform.parent = button.transform;
-			button.GetComponentInChildren<UILabel>().text = "2";
-			chat.OnSubmitEnteredChannel(button);
+			Send("SystemPage/Chat OnOpenChannelWindow");
+			chat.OnSubmitEnteredChannel(Find("SystemPage/Chat/m_channelWindow/Channel2"));
 			Assert.True(Until(() => ServerMgr_Chat.Instance.ChatChannelId == "2"), "channel not changed");
 			bruno.Send(new Shared.CSPacket.SendMessageReqPacket { Message = "left behind" });
 			bruno.Send(new Shared.CSPacket.ChangeChannelReqPacket { ChannelId = "2" });
