@@ -61,6 +61,9 @@ public class StageJobTests : ClientTest
         Do("send " + Pages + "DungeonGate/m_partypopup/m_list/PartyFriendBar(Clone) OnSelectFriend");
         Do("send " + Pages + "DungeonGate/m_partypopup OnStart");
         Assert.True(EngineHost.RunUntil(() => Page == "Dungeon", 20f), "no dungeon, at " + Page);
+        // the stage's first encounter, then the free-auto button fights on
+        Assert.True(EngineHost.RunUntil(() => Dungeon.Instance != null && Dungeon.Instance.m_currentstate == DungeonState.Battle && EnemyLayer.Instance.EnemyCount > 0, 20f), "no monster met");
+        Do("send " + Pages + "Dungeon OnFreeAuto");
         Assert.True(EngineHost.RunUntil(() => Page == "DungeonResult" && !DSSceneManager.Instance.IsTransition, 120f), "no result, at " + Page);
     }
 
