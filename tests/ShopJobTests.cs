@@ -124,6 +124,10 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		Assert.Equal(count, Stored.Items.Count);
 		Answer(true);
 		Stored.Account.Rubit = rubit - 100;
+		// the Etc tab, by its own object, lists the level's potions
+		shop.SendMessage("OnFilterClicked", shop.radioEtc.gameObject);
+		EngineHost.RunFor(0.5f);
+		Assert.Equal(new[] { "ITEM_POTION_01", "ITEM_POTION_02" }, shop.container.GetComponentsInChildren<UIItemShopBar>().Select(r => r.GetItemData().Name).OrderBy(n => n));
 
 		// the Item menu marks the new item until the inventory has been looked at
 		GALRALIX.UI.PopPage();
@@ -143,14 +147,13 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 	}
 
 	/// <summary>
-	/// An inventory slot (the list's own ItemInventorySlot prefab) filled and enabled as UIItemInventoryBundle does, under the page, tapped.
+	/// The slot of the page's own list that shows the item, tapped.
 	/// </summary>
 	static void TapSlot(Component page, ItemData item)
 	{
-		GameObject slot = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("UI/Prefab/ItemInventorySlot"));
-		slot.transform.parent = page.transform;
-		slot.GetComponent<UIItemInventorySlot>().SetItemData(item, false);
-		slot.GetComponent<UIItemInventorySlot>().GetIconSlot().SetDisable(false);
+		UIItemInventorySlot slot = null;
+		Until(() => (slot = page.GetComponentsInChildren<UIItemInventorySlot>().FirstOrDefault(s => s.GetItemData() == item)) != null, 2f);
+		Assert.True(slot != null, "no slot shows " + item.Name + " on " + Page);
 		slot.SendMessage("OnClick");
 		EngineHost.RunFor(0.5f);
 	}
@@ -191,6 +194,16 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		Settle("ChangeUsableItemSlot");
 		Assert.Equal(13, Stored.UsableItemSlot[0]);
 		Assert.Equal(13, (int)PlayerData.Instance.EquipConsumeItem[0].UniqueId);
+
+		// unequip: the slot's own button empties it, a potion's and a weapon's alike
+		equip = Find<UIItemEquip>("Item_Equip");
+		equip.SendMessage("OnUnequipSlotClicked", equip.unequip[6]);
+		Settle("ChangeUsableItemSlot");
+		Assert.Equal(0, Stored.UsableItemSlot[0]);
+		equip.SendMessage("OnUnequipSlotClicked", equip.unequip[0]);
+		Settle("RequestEquipItem");
+		Assert.Equal(0, Stored.EquipItemSlot[(int)ItemEquipType.PRIMARY]);
+		AssertSameItems();
 
 		// sell: a locked item keeps its sell button off; unlocked, it sells for the price the page showed
 		Tap("send " + Menu + " OnClick43");
@@ -252,6 +265,7 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 			Tap("send " + Pages + "ItemRefine/ItemInventoryPanel OnClickSkipInfo");
 		TapSlot(refine, Owned(10));
 		TapSlot(refine, Owned(16));
+		Assert.Same(Owned(16), refine.sourceSlots[0].GetItemData());
 		int cost = (int)Call(refine, "CalculateCost");
 		Assert.Equal(180, cost);
 		rubit = Stored.Account.Rubit;
@@ -265,13 +279,17 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		Assert.True(Owned(10).RefineLevel > 1 || Owned(10).EXP > 0);
 		AssertSameItems();
 		Assert.True(Until(() => Page == "ItemRefine_Movie0", 5f), "no refine movie, at " + Page);
+		Assert.True(Until(() => Page == "ItemRefine_Result", 10f), "no refine result after the movie, at " + Page);
 	}
 
 	/// <summary>
-	/// Each tap shows the next result; after the last the movie returns to the draw page.
+	/// The movie shows what was drawn; each tap shows the next result; after the last the movie returns to the draw page.
 	/// </summary>
 	static void SkipMovie()
 	{
+		UIUseTokenMovie movie = Find<UIUseTokenMovie>("UseToken_Movie");
+		DropItem drawn = UIUseTokenEnter.resultItemList.First();
+		Assert.True(Until(() => movie.resultRoot.activeSelf && drawn.Id == (drawn.Type == DropItemType.PET ? (int?)movie.resultPetBar.GetPetData()?.m_tableid : (int?)movie.resultItemBar.GetItemData()?.TableID), 15f), "the draw's result not shown");
 		for (int i = 0; i < 3 && Page == "UseToken_Movie"; i++)
 		{
 			EngineHost.RunFor(5f);
@@ -343,6 +361,7 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		Assert.True(PlayerData.Instance.m_parentagree);
 		List<UIItem> bars = shop.container.GetComponentsInChildren<UIItem>().Where(b => b is UIMagicStoneBar && b.gameObject.activeInHierarchy).ToList();
 		Assert.Equal(5, bars.Count);
+		Assert.DoesNotContain(bars.Cast<UIMagicStoneBar>(), b => b.title.text.StartsWith("STR_") || b.desc.text.StartsWith("STR_"));
 
 		// a magic-stone good: stamina filled, stones taken
 		int stones = Stored.Account.TotalMagicStone;
