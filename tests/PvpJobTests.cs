@@ -75,6 +75,10 @@ public class PvpJobTests : ClientTest
 		Assert.True(UIDungeonResultDuel.isWin);
 		Assert.Equal(20, UIDungeonResultDuel.m_resultpacket.GainPoint);
 		Assert.Equal(20, UIDungeonResultDuel.m_resultpacket.CurrentPoint);
+		Assert.True(Until(() => Find("DungeonResult_Duel") != null), "no result page");
+		UIDungeonResultDuel duel = Find("DungeonResult_Duel").GetComponent<UIDungeonResultDuel>();
+		Assert.Equal("20", duel.m_playergainedpoint.text);
+		Assert.Contains("20", duel.m_playertotalpoint.text);
 		Assert.Equal(new[] { 20, 1, 1 }, new[] { me.Pvp.Point, me.Pvp.BattleCount, me.Pvp.WinCount });
 		Assert.Equal(stamina - 5, (int)((DateTime.UtcNow - me.Account.LastStaminaRegenTime).TotalSeconds / 360));
 		Assert.True(me.Pvp.History.Single().Win);

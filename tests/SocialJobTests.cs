@@ -144,8 +144,10 @@ public class SocialJobTests : ClientTest
 		Open("Friend", "send " + Menu + " OnClick15");
 		Open("Friend_List", "tap " + Pages + "Friend/ListButton");
 		UIFriendBar bar = Bar("Bruno");
+		Assert.Equal(new[] { "Bruno", "3" }, new[] { bar.friendName.text, bar.friendLevel.text });
 		Popup(bar, "OnPopupCommandView");
 		Assert.True(Until(() => Page == "Friend_Info" && Idle()), "no detail page, at " + Page);
+		Assert.Equal("3 Bruno", Find("Friend_Info").GetComponent<UIFriendInfo>().levelAndName.text);
 		Assert.Equal(UserRelation.FREIND, UIFriendInfo.data.relation);
 		Assert.Equal(49, (int)UIFriendInfo.data.items[(int)ItemEquipType.PRIMARY].TableID);
 		Assert.Equal(3223, (int)UIFriendInfo.data.pets[0].m_tableid);
