@@ -151,8 +151,10 @@ public class SocialJobTests : ClientTest
 		Open("Friend", "send " + Menu + " OnClick15");
 		Open("Friend_List", "tap " + Pages + "Friend/ListButton");
 		UIFriendBar bar = Bar("Bruno");
+		Assert.Equal(new[] { "Bruno", "3" }, new[] { bar.friendName.text, bar.friendLevel.text });
 		Popup(bar, "OnPopupCommandView");
 		Assert.True(Until(() => Page == "Friend_Info" && Idle()), "no detail page, at " + Page);
+		Assert.Equal("3 Bruno", Find("Friend_Info").GetComponent<UIFriendInfo>().levelAndName.text);
 		Assert.Equal(UserRelation.FREIND, UIFriendInfo.data.relation);
 		Assert.Equal(49, (int)UIFriendInfo.data.items[(int)ItemEquipType.PRIMARY].TableID);
 		Assert.Equal(6, UIFriendInfo.data.pets.Count);
@@ -250,10 +252,8 @@ public class SocialJobTests : ClientTest
 			bruno.Send(new Shared.CSPacket.SendMessageReqPacket { Message = "hi Alice" });
 			Assert.True(Until(() => Logged("<Bruno>", "hi Alice")), "the other player's line did not arrive");
 
-			var button = new GameObject("Channel2");
-			new GameObject("Label", typeof(UILabel)).transform.parent = button.transform;
-			button.GetComponentInChildren<UILabel>().text = "2";
-			chat.OnSubmitEnteredChannel(button);
+			Send("SystemPage/Chat OnOpenChannelWindow");
+			chat.OnSubmitEnteredChannel(Find("SystemPage/Chat/m_channelWindow/Channel2"));
 			Assert.True(Until(() => ServerMgr_Chat.Instance.ChatChannelId == "2"), "channel not changed");
 			bruno.Send(new Shared.CSPacket.SendMessageReqPacket { Message = "left behind" });
 			bruno.Send(new Shared.CSPacket.ChangeChannelReqPacket { ChannelId = "2" });
