@@ -487,6 +487,8 @@ public class Dungeon : MonoBehaviour {
     }
     else if (DungeonManager.Instance.IsTutorial) {
       DungeonManager.Instance.InitScore();
+      // InitScore clears IsGameEnd; the end event stays pending while the page fades out, so this run stays ended
+      DungeonManager.Instance.IsGameEnd = true;
       PlayerData.Instance.TutorialComplete(TutorialType.PROLOGUE);
       PlayerData.Instance.ResetAll();
       DungeonManager.Instance.m_prologueprogress = false;

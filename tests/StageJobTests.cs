@@ -1,5 +1,6 @@
 extern alias gameserver;
 using System;
+using System.IO;
 using DS_ServerClient;
 using UnityEngine;
 using Xunit;
@@ -40,11 +41,11 @@ public class StageJobTests : ClientTest
     }
 
     // the world map's first spot, its stage at a map index (else the one it selects), the first friend or stranger taken along,
-    // and the run to its result page
-    void ClearAStage(int index = -1)
+    // and the stage's first encounter
+    void EnterAStage(int index = -1)
     {
         Do("send " + Pages + "SystemPage/BotButtons OnClickDungeonGate");
-        Assert.True(EngineHost.RunUntil(() => Page == "DungeonGate" && !DSSceneManager.Instance.IsTransition && !GALRALIX.UI.IsShowConnecting(), 20f), "no gate, at " + Page);
+        Assert.True(EngineHost.RunUntil(() => Page == "DungeonGate" && !DSSceneManager.Instance.IsTransition && !GALRALIX.UI.IsShowConnecting() && Find("DungeonGate/m_pageroot/SpotButton(Clone)") != null, 20f), "no gate, at " + Page);
         Do("tap " + Pages + "DungeonGate/m_pageroot/SpotButton(Clone)");
         Assert.True(EngineHost.RunUntil(() => GameObject.Find(Pages + "DungeonGate/m_spotpopup") != null && !GALRALIX.UI.IsShowConnecting(), 10f), "no spot popup");
         if (index >= 0)
@@ -56,15 +57,33 @@ public class StageJobTests : ClientTest
         }
         else
             Do("send " + Pages + "DungeonGate/m_spotpopup OnStart");
-        Assert.True(EngineHost.RunUntil(() => GameObject.Find(Pages + "DungeonGate/m_partypopup/m_list/PartyFriendBar(Clone)") != null, 10f), "no stranger offered");
+        // a class the stage does not recommend is asked about first
+        Assert.True(EngineHost.RunUntil(() =>
+        {
+            if (GALRALIX.UI.IsShowDialog())
+                Do("send " + Pages + "SystemPage/dialog OnOkButtonClicked");
+            return GameObject.Find(Pages + "DungeonGate/m_partypopup/m_list/PartyFriendBar(Clone)") != null;
+        }, 10f), "no stranger offered");
         EngineHost.RunFor(1f);
         Do("send " + Pages + "DungeonGate/m_partypopup/m_list/PartyFriendBar(Clone) OnSelectFriend");
         Do("send " + Pages + "DungeonGate/m_partypopup OnStart");
         Assert.True(EngineHost.RunUntil(() => Page == "Dungeon", 20f), "no dungeon, at " + Page);
-        // the stage's first encounter, then the free-auto button fights on
         Assert.True(EngineHost.RunUntil(() => Dungeon.Instance != null && Dungeon.Instance.m_currentstate == DungeonState.Battle && EnemyLayer.Instance.EnemyCount > 0, 20f), "no monster met");
+    }
+
+    // the free-auto button fights on to the result page
+    void ClearAStage(int index = -1)
+    {
+        EnterAStage(index);
         Do("send " + Pages + "Dungeon OnFreeAuto");
-        Assert.True(EngineHost.RunUntil(() => Page == "DungeonResult" && !DSSceneManager.Instance.IsTransition, 120f), "no result, at " + Page);
+        // the chest waits on the way for a swipe across it
+        Assert.True(EngineHost.RunUntil(() =>
+        {
+            if (Page == "Dungeon" && Dungeon.Instance.m_currentstate == DungeonState.Move && Dungeon.m_waitinginput)
+                Do("swipe " + Pages + "Dungeon 560 315 720 315");
+            return Page == "DungeonResult" && !DSSceneManager.Instance.IsTransition;
+        }, 120f), "no result, at " + Page);
+        Assert.Equal(1, (int)DungeonManager.Instance.m_totalchest);
     }
 
     // taps a page until the next one shows
@@ -121,22 +140,88 @@ public class StageJobTests : ClientTest
     }
 
     [Fact]
-    public void AFriendTakenAlongGivesAdventurePointsShownAtTheInn()
+    public void AFriendWithNoPetTakenAlongEarnsAdventurePointsToldAtItsNextLogin()
     {
         StandIn.Player me = LoginToInn("Leader");
+        // a friend with no leader pet is offered all the same
         StandIn.Player friend = Seed("Companion", "friend-machine", 22);
+        friend.EquipPetIds[0] = 0;
         me.Friends[friend.Account.Id] = false;
         friend.Friends[me.Account.Id] = false;
         ClearAStage();
+        // the leader earns the 20 its party bar showed, with no notice; the friend as many
         Assert.Equal(20, (int)PlayerData.Instance.m_advpoint);
-        Assert.True(FriendManager.Instance.GetFriendData(friend.Account.Id).EndCoolTime > DateTime.Now.AddHours(4));
-
-        TapUntil("DungeonResult", "OnScreenTouchToResultFinish", "DungeonResult_Chest");
-        TapUntil("DungeonResult_Chest", "OnChestClicked", "DungeonGate");
-        Do("key Escape");
-        Assert.True(EngineHost.RunUntil(() => Page == "Inn" && GALRALIX.UI.IsShowDialog(), 20f), "no bonus dialog at " + Page);
         Assert.Null(DungeonManager.Instance.m_givenadp);
+        Assert.True(FriendManager.Instance.GetFriendData(friend.Account.Id).EndCoolTime > DateTime.Now.AddHours(4));
+        Assert.Equal(20, friend.Account.AdventurePoint);
+
+        // the friend logs in on this device: the Inn tells of the points
+        BootToTitle();
+        m_server.Store.Players[ServerMgr.Instance.MachineId] = friend;
+        ToInn();
+        Assert.True(EngineHost.RunUntil(() => GALRALIX.UI.IsShowDialog(), 20f), "no notice at " + Page);
         Assert.Contains("20", EngineHost.ScreenText().Substring(EngineHost.ScreenText().IndexOf("dialog")));
+        Assert.Equal(20, (int)PlayerData.Instance.m_advpoint);
+    }
+
+    // Escape asks as the return button does, the page staying, and OK gives up: the result page, then the gate
+    static void GiveUp()
+    {
+        Do("key Escape");
+        Assert.True(EngineHost.RunUntil(() => GALRALIX.UI.IsShowDialog(), 5f), "no return question at " + Page);
+        Assert.Equal("Dungeon", Page);
+        Do("send " + Pages + "SystemPage/dialog OnOkButtonClicked");
+        TapUntil("DungeonResult", "OnScreenTouchToResultFinish", "DungeonGate");
+    }
+
+    [Fact]
+    public void EachTutorialAfterThePetOneRunsAndCompletesOnTheWayIntoStages()
+    {
+        BootToTitle();
+        StandIn.Player me = Seed("Pupil", ServerMgr.Instance.MachineId, 20);
+        me.Account.TutorialProgress = (1L << (int)TutorialType.PROLOGUE) | (1L << (int)TutorialType.PET_SET);
+        // the spot's first and third stages once cleared
+        me.Stages[2] = 1;
+        me.Stages[4] = 1;
+        Seed("Stranger", "stranger-machine", 22);
+        ToInn();
+        // the Inn, the gate and each opening of the spot start the next one, which closes the spot popup
+        Do("send " + Pages + "SystemPage/BotButtons OnClickDungeonGate");
+        for (int i = 0; i < 10 && (i == 0 || Find("DungeonGate/m_spotpopup") == null); i++)
+        {
+            Assert.True(EngineHost.RunUntil(() => Page == "DungeonGate" && !UISystemPage.Instance.m_tutorial.IsRunning && Idle(), 30f), "no gate, at " + Page);
+            Do("tap " + Pages + "DungeonGate/m_pageroot/SpotButton(Clone)");
+            EngineHost.RunFor(2f);
+        }
+        // the spot's first stage starts the class one, and once won this round, the second the chest one
+        ClearAStage(0);
+        TapUntil("DungeonResult", "OnScreenTouchToResultFinish", "DungeonResult_Chest");
+        TapUntil("DungeonResult_Chest", "OnChestClicked", "DungeonResult_StrangerRequest");
+        TapUntil("DungeonResult_StrangerRequest", "OnNextPage", "DungeonGate");
+        EnterAStage(1);
+        GiveUp();
+        foreach (TutorialType type in new[] { TutorialType.ITEM_EQUIP, TutorialType.STAGE_ENTER, TutorialType.CLASS_CORRELATE, TutorialType.CHEST,
+            TutorialType.STAGE_ENTER_REWARD, TutorialType.GACHA, TutorialType.GACHA_REWARD, TutorialType.ARENA, TutorialType.SPOTOPEN })
+            Assert.True((me.Account.TutorialProgress & (1L << (int)type)) != 0, type + " not completed");
+    }
+
+    [Fact]
+    public void ARunIsGivenUpWithTheReturnButtonAndEndsAsAFailureWhenThePlayerDies()
+    {
+        StandIn.Player me = LoginToInn("Quitter");
+        Seed("Stranger", "stranger-machine", 22);
+        EnterAStage();
+        GiveUp();
+        Assert.Equal(StageFinishReason.GIVE_UP, DungeonManager.Instance.StageFinishResult.Reason);
+        Assert.Empty(me.Stages);
+
+        // a player with 1 hp left and no turn taken falls to the monsters
+        EnterAStage();
+        PlayerData.Instance.m_hp = 1;
+        Assert.True(Play(() => Page != "Dungeon" && !DSSceneManager.Instance.IsTransition, 120f), "still alive");
+        Assert.True(DungeonManager.Instance.m_dungeonfailed);
+        Assert.Equal(StageFinishReason.TIMEOVER, DungeonManager.Instance.StageFinishResult.Reason);
+        Assert.Empty(me.Stages);
     }
 
     // taps on whatever the tutorial and the stage chat wait for, and the attack button, until the page shows
@@ -173,11 +258,23 @@ public class StageJobTests : ClientTest
         Assert.Equal("STAGE_TUTORIAL_01", DungeonManager.Instance.m_stagetabledata.NAME);
         Assert.Equal(25, (int)PlayerData.Instance.m_level);
 
-        PlayUntil("Inn", 120f);
-        Assert.True(PlayerData.Instance.GetTutorialFlag(TutorialType.PROLOGUE));
-        Assert.Equal(1L << (int)TutorialType.PROLOGUE, me.Account.TutorialProgress);
-        // the stored account comes back in place of the prologue's level 25 and gear
-        Assert.True(EngineHost.RunUntil(() => (int)PlayerData.Instance.m_level == 1 && PlayerData.Instance.ItemInventory.Count == 2, 30f), "stored account not back");
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(TextWriter.Synchronized(log));
+        try
+        {
+            PlayUntil("Inn", 120f);
+            Assert.True(PlayerData.Instance.GetTutorialFlag(TutorialType.PROLOGUE));
+            Assert.Equal(1L << (int)TutorialType.PROLOGUE, me.Account.TutorialProgress);
+            // the stored account comes back in place of the prologue's level 25 and gear, with one login
+            Assert.True(EngineHost.RunUntil(() => (int)PlayerData.Instance.m_level == 1 && PlayerData.Instance.ItemInventory.Count == 2, 30f), "stored account not back");
+            EngineHost.RunFor(5f);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "Send Packet : CS_LoginId"));
     }
 
     [Fact]

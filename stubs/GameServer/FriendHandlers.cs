@@ -70,7 +70,7 @@ namespace GameServer
 				LoginTime = other.Account.LastLoginDate,
 				CharId = other.Account.CharId,
 				PrimaryItemId = primary != null ? primary.TableId : 0,
-				LeaderPet = other.Pets.Find(x => x.PetUID == leader) ?? new PetInfo(),
+				LeaderPet = other.Pets.Find(x => x.PetUID != 0 && x.PetUID == leader),
 				IsNew = isNew,
 				EndCoolTime = me.PartyCoolTime.TryGetValue(other.Account.Id, out cool) ? cool : DateTime.MinValue
 			};

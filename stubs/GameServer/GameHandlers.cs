@@ -69,6 +69,10 @@ namespace GameServer
 				BannerValue = SaleBanners,
 				MyUserData = p.Account
 			});
+			// the adventure points others gave by taking this player along since its last login
+			if (p.GivenAdventurePoint > 0)
+				c.Send(new OtherGivenAdventurePointPacket { Point = p.GivenAdventurePoint });
+			p.GivenAdventurePoint = 0;
 		}
 
 		/// <summary>

@@ -27,6 +27,7 @@ namespace GameServer
 		public int RaidPoint;
 		public Dictionary<int, List<int>> SpotProgress = new Dictionary<int, List<int>>();
 		public Dictionary<long, DateTime> PartyCoolTime = new Dictionary<long, DateTime>();
+		public int GivenAdventurePoint;
 		public StageRun Run;
 		public List<int> GainPetIds = new List<int>();
 		public string MachineChangePassword;

@@ -24,6 +24,7 @@ namespace GameServer
 	{
 		const int StaminaSeconds = 360;
 		const int StrangerCount = 10;
+		const short EventHold = 4;
 		static readonly int[] KickPoint = { 1, 2, 3, 5, 7, 10, 13, 17, 21, 26, 31, 37 };
 		readonly Random m_stageRandom = new Random();
 
@@ -95,7 +96,7 @@ namespace GameServer
 					LoginTime = other.Account.LastLoginDate,
 					CharId = other.Account.CharId,
 					PrimaryItemId = primary != null ? primary.TableId : 0,
-					LeaderPet = other.Pets.Find(x => x.PetUID == leader) ?? new PetInfo(),
+					LeaderPet = other.Pets.Find(x => x.PetUID != 0 && x.PetUID == leader),
 					EndCoolTime = me != null && me.PartyCoolTime.TryGetValue(other.Account.Id, out cool) ? cool : DateTime.MinValue
 				});
 			}
@@ -187,17 +188,23 @@ namespace GameServer
 				if (monster != null)
 					monsters.Add(monster);
 			}
+			// a trap strikes and a chest opens EventHold ticks after theirs (Dungeon.AddTrap, DungeonMove.CheckTickEvent), and the client
+			// reads no tick event while a chest waits: the next event comes after that
 			short tick = 0;
 			for (int wave = 0; wave < 3 && monsters.Count > 0; wave++)
 			{
 				var mobs = Enumerable.Range(0, 1 + m_stageRandom.Next(3)).Select(_ => monsters[m_stageRandom.Next(monsters.Count)]).ToList();
 				progress.TickList.Add(Encounter(++tick, mobs, level, run));
 				if (wave == 0)
+				{
 					progress.TickList.Add(new StageTickEvent { Tick = ++tick, EventType = DungeonEventType.LeftTrapped + m_stageRandom.Next(2), Value = 5 * level });
+					tick += EventHold;
+				}
 				if (wave == 1)
 				{
 					run.PlacedRubit = Tables.Int(stage, "GOLD") / 2;
 					progress.TickList.Add(new StageTickEvent { Tick = ++tick, EventType = DungeonEventType.GatherRubit, Value = run.PlacedRubit });
+					tick += EventHold;
 				}
 			}
 			var boss = Tables.Find("Monster", "NAME", Tables.Str(stage, "BOSS"));
@@ -401,7 +408,8 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// A friend taken along gives 20 adventure points and a stranger 10 (UIPartyFriendBar), none while its 5-hour cooldown runs.
+		/// A friend taken along gives 20 adventure points and a stranger 10 (UIPartyFriendBar), none while its 5-hour cooldown runs;
+		/// the player taken earns as many, told at its next login.
 		/// </summary>
 		void GiveAdventurePoints(Connection c, Player p, StageRun run)
 		{
@@ -411,14 +419,20 @@ namespace GameServer
 				DateTime cool;
 				if (p.PartyCoolTime.TryGetValue(member.Id, out cool) && cool > DateTime.UtcNow)
 					continue;
-				point += member.Type == PartyMemberType.PARTYMEMBER ? 20 : 10;
+				int given = member.Type == PartyMemberType.PARTYMEMBER ? 20 : 10;
+				point += given;
 				p.PartyCoolTime[member.Id] = DateTime.UtcNow.AddHours(5);
+				Player other = Store.Players.Values.FirstOrDefault(x => x.Account.Id == member.Id);
+				if (other != null)
+				{
+					other.Account.AdventurePoint += given;
+					other.GivenAdventurePoint += given;
+				}
 			}
 			if (point == 0)
 				return;
 			p.Account.AdventurePoint += point;
 			c.Send(new UpdateAdventurePointPacket { Total = p.Account.AdventurePoint });
-			c.Send(new OtherGivenAdventurePointPacket { Point = point });
 		}
 
 		/// <summary>
