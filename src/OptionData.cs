@@ -38,7 +38,7 @@ public class OptionData
     public int ReviewCheckDay = 0;
     public LanguageType SelectLangGuage = LanguageType.JP;
 
-    public List<DailyBannerOption> DailyBannerList;
+    public List<DailyBannerOption> DailyBannerList = new List<DailyBannerOption>();
     [System.NonSerialized]
     public bool ShowReview = false;
 
@@ -60,8 +60,7 @@ public class OptionData
 
     /// <summary>
     /// Writes every field comma-terminated, ending with the banner count and the banners. Field
-    /// order must match Load. Any exception, including a null banner list, leaves the old file as
-    /// it is.
+    /// order must match Load. Any exception leaves the old file as it is.
     /// </summary>
     public static void Save()
     {
@@ -147,8 +146,6 @@ public class OptionData
             }
 
             int lCount = int.Parse(split[index++]);
-            // DailyBannerList starts null; it is only created here when a file exists, so a new
-            // install keeps it null until set elsewhere.
             if(obj.DailyBannerList == null) {
                 obj.DailyBannerList = new List<DailyBannerOption>();
             }

@@ -535,8 +535,8 @@ public class UserData : Unit
         get
         {
             // Every local save file name is this value plus a suffix, such as "_l", "_s", "_g",
-            // "_f" or "_fav", so all of them depend on the account name.
-            return LoginInfo.Instance.accountName.GetHashCode().ToString();
+            // "_f" or "_fav", so all of them depend on the account name, hashed the same in every run.
+            return System.Linq.Enumerable.Aggregate(LoginInfo.Instance.accountName, 0, (h, c) => h * 31 + c).ToString();
         }
     }
 

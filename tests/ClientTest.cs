@@ -48,15 +48,16 @@ public abstract class ClientTest : IDisposable
 
     protected static bool Idle() { return !GALRALIX.UI.IsShowConnecting() && GALRALIX.UI.IsButtonActive; }
 
-    // the host's start with a fresh documents folder, the terms agreed unless told otherwise
-    protected string StartClient(bool agreed = true, string patch = null)
+    // the host's start with a fresh documents folder (or the one given, for a restart), the terms agreed unless told otherwise
+    protected string StartClient(bool agreed = true, string patch = null, string docs = null)
     {
-        // a fresh process: no tables loaded, no verify pending, the title button free
+        // a fresh process: no tables loaded, no options read, no verify pending, the title button free
         DSTableDB.isLoaded = false;
         DSTableDB.numCurrentLoaded = 0;
         UserData.m_lastverifytype = Shared.VerifyDataErrorType.ALL;
         UITitle.m_buttonenable = 0f;
-        string docs = Directory.CreateTempSubdirectory("client").FullName;
+        typeof(OptionData).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        docs = docs ?? Directory.CreateTempSubdirectory("client").FullName;
         if (agreed)
             File.WriteAllText(Path.Combine(docs, "UseAgreement"), "OK");
         Host.Boot(DataRoot(), docs, patch, "127.0.0.1", m_server.GamePort, "127.0.0.1", m_server.RaidPort);
@@ -96,7 +97,7 @@ public abstract class ClientTest : IDisposable
         ToInn();
     }
 
-    // an account as the stand-in keeps it, stored under its device
+    // an account as the stand-in keeps it, stored under its device, given today's login bonus already
     protected StandIn.Player Seed(string name, string machineId, int level, long tutorial = -1)
     {
         var p = new StandIn.Player();
@@ -110,6 +111,7 @@ public abstract class ClientTest : IDisposable
         a.PetSlotCount = 30;
         a.TutorialProgress = tutorial;
         a.LastStaminaRegenTime = DateTime.UtcNow;
+        p.LoginBonusDay = int.Parse(DateTime.UtcNow.AddHours(9).ToString("yyyyMMdd"));
         m_server.Store.Players[machineId] = p;
         return p;
     }

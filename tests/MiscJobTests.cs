@@ -42,21 +42,22 @@ public class MiscJobTests : ClientTest
     }
 
     // the start as the host runs it, up to the title; a device other than this machine is set before anything connects
-    string Boot(bool agreed = true, string machineId = null)
+    string Boot(bool agreed = true, string machineId = null, string docs = null)
     {
-        string docs = StartClient(agreed);
+        docs = StartClient(agreed, null, docs);
         typeof(ServerMgr).GetField("m_MachineId", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ServerMgr.Instance, machineId ?? string.Empty);
         if (agreed)
             ToTitle();
         return docs;
     }
 
-    void LoginToInn(string machineId = null, bool closeNotice = true)
+    string LoginToInn(string machineId = null, bool closeNotice = true, string docs = null)
     {
-        Boot(true, machineId);
+        docs = Boot(true, machineId, docs);
         ToInn();
         if (closeNotice)
             CloseWebView();
+        return docs;
     }
 
     // closes the web view the title opened, as the back key does on a page
@@ -186,21 +187,17 @@ public class MiscJobTests : ClientTest
     }
 
     [Fact]
-    public void TheLoginBonusComesOnceADayWithTheMonthsRewardAndItsCalendar()
+    public void TheLoginBonusComesAtTheDaysFirstLoginWithTheMonthsRewardAndItsCalendar()
     {
         StandIn.Player p = Seed();
+        p.LoginBonusDay = 0;    // none yet today
         LoginToInn();
-        int stones = (int)PlayerData.Instance.MagicStoneTotal;
-
-        // a day passes while the game stays open: the Inn asks once
-        PlayerData.Instance.ServerStandardTime = DateTime.Now.AddDays(-1.5);
-        Open("OnClick11", "Inn");
         GameObject calendar = UISystemPage.Instance.LoginEvent;
         Assert.True(Until(() => calendar.activeSelf && UILoginEvent.IsLoginEvent, 10f), "no calendar");
         int month = DateTime.UtcNow.AddHours(9).Month;
         Assert.Equal(month, ServerMgr.Instance.LoginBonusInfo.Month);
         Assert.Equal(1, ServerMgr.Instance.LoginBonusInfo.AccumulatedDay);
-        Assert.Equal(stones + 1, (int)PlayerData.Instance.MagicStoneTotal);
+        Assert.Equal(1, (int)PlayerData.Instance.MagicStoneTotal);
         Assert.Equal(1, p.LoginBonusCount);
 
         // the stamp, the reward window, then the month's page in the web view
@@ -215,13 +212,13 @@ public class MiscJobTests : ClientTest
         loginEvent.SendMessage("CloseButtonClicked", new GameObject("ButtonClose"));
         Assert.Null(ServerMgr.Instance.LoginBonusInfo);
 
-        // the same game day asks again: nothing more is given
-        PlayerData.Instance.ServerStandardTime = DateTime.Now.AddDays(-1.5);
-        Open("OnClick11", "Inn");
+        // the second login that day: nothing more is given
+        LoginToInn();
         EngineHost.RunFor(1f);
         Assert.Null(ServerMgr.Instance.LoginBonusInfo);
+        Assert.False(UISystemPage.Instance.LoginEvent.activeSelf);
         Assert.Equal(1, p.LoginBonusCount);
-        Assert.Equal(stones + 1, (int)PlayerData.Instance.MagicStoneTotal);
+        Assert.Equal(1, (int)PlayerData.Instance.MagicStoneTotal);
     }
 
     [Fact]
@@ -229,7 +226,7 @@ public class MiscJobTests : ClientTest
     {
         Seed();
         m_server.SaleBanners = 1;
-        LoginToInn();
+        string docs = LoginToInn();
         UIDialog_Banner banner = UISystemPage.Instance.DialogBanner;
         Assert.True(Until(() => banner.gameObject.activeSelf), "no sale banner");
         Assert.Equal("patch/Banner/sale1.png", OptionData.Instance.DailyBannerList[0].ResourceName);
@@ -238,8 +235,8 @@ public class MiscJobTests : ClientTest
         Assert.False(banner.gameObject.activeSelf);
         Assert.Equal(DateTime.Now.Day, OptionData.Load().DailyBannerList[0].ToggleCheckDay);
 
-        // the next login the same day keeps it away
-        LoginToInn();
+        // the next start the same day keeps it away
+        LoginToInn(null, true, docs);
         EngineHost.RunFor(1f);
         Assert.False(UISystemPage.Instance.DialogBanner.gameObject.activeSelf);
     }
@@ -298,40 +295,32 @@ public class MiscJobTests : ClientTest
     [Fact]
     public void EachOptionIsAppliedSavedAndThePushStateReachesTheServer()
     {
+        // before the supply-box tutorial, which sets up the daily banners
         StandIn.Player p = Seed();
+        p.Account.TutorialProgress &= ~(1L << (int)TutorialType.GACHA);
         LoginToInn();
         Open("OnClick51", "Option");
         GameObject option = Find("Option");
         OptionData o = OptionData.Instance;
         bool effect = o.effectSound, bgm = o.bgm, push = o.push, saver = o.offScreenSaver, locked = o.LockPayment;
-        try
-        {
-            option.SendMessage("EffectSoundApplyAndSave");
-            Assert.Equal(effect ? 0f : 1f, NGUITools.soundVolume);
-            option.SendMessage("BGMApplyAndSave");
-            Assert.Equal(bgm ? 0f : 0.75f, SoundMgr.Instance.GetComponents<AudioSource>()[1].volume);
-            option.SendMessage("TurnOffScreenApplyAndSave");
-            Assert.Equal(saver ? SleepTimeout.SystemSetting : SleepTimeout.NeverSleep, Screen.sleepTimeout);
-            option.SendMessage("LockPaymentApplyAndSave");
-            option.SendMessage("PushApplyAndSave");
-            Assert.True(Until(() => p.PushOn == !push && Idle()), "push state not sent");
+        option.SendMessage("EffectSoundApplyAndSave");
+        Assert.Equal(effect ? 0f : 1f, NGUITools.soundVolume);
+        option.SendMessage("BGMApplyAndSave");
+        Assert.Equal(bgm ? 0f : 0.75f, SoundMgr.Instance.GetComponents<AudioSource>()[1].volume);
+        option.SendMessage("TurnOffScreenApplyAndSave");
+        Assert.Equal(saver ? SleepTimeout.SystemSetting : SleepTimeout.NeverSleep, Screen.sleepTimeout);
+        option.SendMessage("LockPaymentApplyAndSave");
+        option.SendMessage("PushApplyAndSave");
+        Assert.True(Until(() => p.PushOn == !push && Idle()), "push state not sent");
 
-            OptionData saved = OptionData.Load();
-            Assert.Equal(!effect, saved.effectSound);
-            Assert.Equal(!bgm, saved.bgm);
-            Assert.Equal(!saver, saved.offScreenSaver);
-            Assert.Equal(!locked, saved.LockPayment);
-            Assert.Equal(!push, saved.push);
-            Assert.Equal(!bgm, option.GetComponent<UIOption>().toggleBGM.activeSelf);
-        }
-        finally
-        {
-            o.effectSound = effect;
-            o.bgm = bgm;
-            o.push = push;
-            o.offScreenSaver = saver;
-            o.LockPayment = locked;
-        }
+        // what the next start reads
+        OptionData saved = OptionData.Load();
+        Assert.Equal(!effect, saved.effectSound);
+        Assert.Equal(!bgm, saved.bgm);
+        Assert.Equal(!saver, saved.offScreenSaver);
+        Assert.Equal(!locked, saved.LockPayment);
+        Assert.Equal(!push, saved.push);
+        Assert.Equal(!bgm, option.GetComponent<UIOption>().toggleBGM.activeSelf);
     }
 
     [Fact]

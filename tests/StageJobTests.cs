@@ -111,6 +111,8 @@ public class StageJobTests : ClientTest
         TapUntil("DungeonResult_Chest", "OnChestClicked", "DungeonResult_Reward");
         TapUntil("DungeonResult_Reward", "OnClick", "DungeonResult_StrangerRequest");
         TapUntil("DungeonResult_StrangerRequest", "OnNextPage", "DungeonGate");
+        // the review stage's first clear shows the review banner
+        Assert.True(Until(() => UISystemPage.Instance.DialogBanner.gameObject.activeSelf), "no review banner");
         Assert.Equal(1, PlayerData.Instance.GetStageClearInfo(4));
         // the spot counts as cleared and starts its next round with no stage won
         Assert.True(PlayerData.Instance.GetSpotClearInfo(1));

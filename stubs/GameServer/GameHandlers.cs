@@ -58,6 +58,8 @@ namespace GameServer
 				return;
 			}
 
+			// the first login of a game day gives its bonus before the full data, which then holds the reward
+			LoginBonusCheck(c, o);
 			SendFullData(c, p, false);
 			p.Account.LastLoginDate = DateTime.UtcNow;
 			c.Send(new UserLoginDataPacket
