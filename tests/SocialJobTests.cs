@@ -245,7 +245,7 @@ public class SocialJobTests : ClientTest
 			Assert.True(Until(() => Logged("<Bruno>", "hi Alice")), "the other player's line did not arrive");
 
 			Send("SystemPage/Chat OnOpenChannelWindow");
-			chat.OnSubmitEnteredChannel(Find("SystemPage/Chat/m_channelWindow/Channel2"));
+			Send("SystemPage/Chat OnSubmitEnteredChannel " + Pages + "SystemPage/Chat/m_channelWindow/Channel2");
 			Assert.True(Until(() => ServerMgr_Chat.Instance.ChatChannelId == "2"), "channel not changed");
 			bruno.Send(new Shared.CSPacket.SendMessageReqPacket { Message = "left behind" });
 			bruno.Send(new Shared.CSPacket.ChangeChannelReqPacket { ChannelId = "2" });
