@@ -64,6 +64,13 @@ public abstract class ClientTest : IDisposable
         return docs;
     }
 
+    // a chest met on the way stops the run until a swipe crosses it
+    protected static void SwipeAWaitingChest()
+    {
+        if (Page == "Dungeon" && Dungeon.Instance != null && Dungeon.Instance.m_currentstate == DungeonState.Move && Dungeon.m_waitinginput)
+            EngineHost.Command("swipe " + Pages + "Dungeon 560 315 720 315");
+    }
+
     // a fresh cache asks before downloading; then the title, connected
     protected static void ToTitle()
     {

@@ -116,7 +116,11 @@ public class PvpJobTests : ClientTest
 		Send(Pages + popup + " OnAuto");
 		Send(Pages + popup + " OnStart");
 		Fight();
-		Assert.True(Until(() => Page != "Dungeon", 180f), "fight not over");
+		Assert.True(Until(() =>
+		{
+			SwipeAWaitingChest();
+			return Page != "Dungeon";
+		}, 180f), "fight not over");
 	}
 
 	[Fact]

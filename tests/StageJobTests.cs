@@ -76,11 +76,9 @@ public class StageJobTests : ClientTest
     {
         EnterAStage(index);
         Do("send " + Pages + "Dungeon OnFreeAuto");
-        // the chest waits on the way for a swipe across it
         Assert.True(EngineHost.RunUntil(() =>
         {
-            if (Page == "Dungeon" && Dungeon.Instance.m_currentstate == DungeonState.Move && Dungeon.m_waitinginput)
-                Do("swipe " + Pages + "Dungeon 560 315 720 315");
+            SwipeAWaitingChest();
             return Page == "DungeonResult" && !DSSceneManager.Instance.IsTransition;
         }, 120f), "no result, at " + Page);
         Assert.Equal(1, (int)DungeonManager.Instance.m_totalchest);
