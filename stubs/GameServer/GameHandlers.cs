@@ -58,6 +58,8 @@ namespace GameServer
 				return;
 			}
 
+			// the first login of a game day gives its bonus before the full data, which then holds the reward
+			LoginBonusCheck(c, o);
 			SendFullData(c, p, false);
 			p.Account.LastLoginDate = DateTime.UtcNow;
 			c.Send(new UserLoginDataPacket
@@ -69,6 +71,10 @@ namespace GameServer
 				BannerValue = SaleBanners,
 				MyUserData = p.Account
 			});
+			// the adventure points others gave by taking this player along since its last login
+			if (p.GivenAdventurePoint > 0)
+				c.Send(new OtherGivenAdventurePointPacket { Point = p.GivenAdventurePoint });
+			p.GivenAdventurePoint = 0;
 		}
 
 		/// <summary>
