@@ -55,6 +55,7 @@ public abstract class ClientTest : IDisposable
         DSTableDB.isLoaded = false;
         DSTableDB.numCurrentLoaded = 0;
         UserData.m_lastverifytype = Shared.VerifyDataErrorType.ALL;
+        UserData.m_waitingverify = false;
         UITitle.m_buttonenable = 0f;
         typeof(OptionData).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         docs = docs ?? Directory.CreateTempSubdirectory("client").FullName;
@@ -92,10 +93,15 @@ public abstract class ClientTest : IDisposable
         Send(Pages + "Common_Title OnClickedTitle");
     }
 
+    // the Inn once the login's check of the local files has passed, after the full data's reload when they differ; paced as
+    // the host runs it, so that reload ends within the Inn's fade as it does there
     protected static void ToInn()
     {
+        EngineHost.RealTime = true;
         TapTitle();
-        Assert.True(Until(() => Page == "Inn" && Find("Inn") != null && Idle(), 30f), "Inn not reached, at " + Page);
+        bool reached = Until(() => Page == "Inn" && Find("Inn") != null && Idle() && !UserData.m_waitingverify && !LoginManager.instance.IsVerifyData, 30f);
+        EngineHost.RealTime = false;
+        Assert.True(reached, "Inn not reached, at " + Page);
     }
 
     protected void LoginToInn()

@@ -104,8 +104,7 @@ public class MiscJobTests : ClientTest
         ToTitle();
 
         Seed();
-        TapTitle();
-        Assert.True(Until(() => Page == "Inn" && Idle(), 30f), "Inn not reached, at " + Page);
+        ToInn();
         GameObject etc = Open("OnClick17", "Etc");
         etc.SendMessage("OnPrivacyPolicyClicked", etc);
         Assert.True(Until(() => Page == "Etc_TextViewBoard"), "no text viewer, at " + Page);

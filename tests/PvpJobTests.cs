@@ -107,6 +107,39 @@ public class PvpJobTests : ClientTest
 		Assert.Equal("Rival", Find("Arena_ArenaWorldRanking/m_grid/FriendBar001").GetComponent<UIFriendBar>().friendNameStr);
 	}
 
+	// the arena history and a pet's lock are kept on the device: a start with the same documents folder shows them again
+	[Fact]
+	public void TheArenaHistoryAndALockedPetAreThereAtTheNextStart()
+	{
+		LoginToInn("Keeper", 20);
+		Seed("Rival", "rival-machine-0003", 1);
+		Send(Menu + " OnClick14");
+		Assert.True(Until(() => Page == "Arena" && Idle()), "no arena, at " + Page);
+		Send(Pages + "Arena OnStartButtonClicked");
+		Fight();
+		Assert.True(Until(() => Page == "DungeonResult_Duel", 120f), "fight not over, at " + Page);
+		ConfirmResult();
+		Assert.True(Until(() => Page == "Arena" && Idle()), "not back at the arena, at " + Page);
+		string slot = "Pet_Select/PetIBundleRootPanel/PetIBundleRoot/Bundle0/Slot0/PetInventorySlot(Clone)";
+		Send(Menu + " OnClick35");
+		Assert.True(Until(() => Page == "Pet_Select" && Find(slot) != null && Idle()), "no pet list, at " + Page);
+		EngineHost.Command("tap " + Pages + slot);
+		Assert.True(Until(() => Page == "Pet_Info" && Idle()), "no pet info, at " + Page);
+		Send(Pages + "Pet_Info OnClickFavorite");
+
+		StartClient(true, null, Application.persistentDataPath);
+		ToTitle();
+		ToInn();
+		Send(Menu + " OnClick35");
+		Assert.True(Until(() => Page == "Pet_Select" && Find(slot) != null && Idle()), "no pet list, at " + Page);
+		Assert.NotNull(Find(slot + "/IconSlot(Clone)/PetIcon(Clone)/m_favorite"));
+		Send(Menu + " OnClick14");
+		Assert.True(Until(() => Page == "Arena" && Idle()), "no arena, at " + Page);
+		EngineHost.Command("tap " + Pages + "Arena/m_resultbutton");
+		Assert.True(Until(() => Page == "Arena_Stats" && Idle()), "no arena history, at " + Page);
+		Assert.Equal("Rival", Find("Arena_Stats").GetComponentInChildren<UIArenaResultBar>().m_name.text);
+	}
+
 	// the pages after a fight, confirmed one after another as a person taps them, until the page wanted
 	void TapThrough(string page, float seconds = 60f)
 	{

@@ -22,7 +22,7 @@ namespace GameServer
 		{
 			On(PacketIdEnum.CS_LoginId, Login);
 			On(PacketIdEnum.CS_MakeUserAnsId, MakeUser);
-			On(PacketIdEnum.CS_RequestUserFullDataId, (c, o) => SendFullData(c, c.Player, true));
+			On(PacketIdEnum.CS_RequestUserFullDataId, (c, o) => SendFullData(c, c.Player));
 			On(PacketIdEnum.CS_VerifyDataReqId, VerifyData);
 			On(PacketIdEnum.CS_GetMailListId, GetMailList);
 			On(PacketIdEnum.CS_PetPowerUpReqId, PetPowerUp);
@@ -58,9 +58,8 @@ namespace GameServer
 				return;
 			}
 
-			// the first login of a game day gives its bonus before the full data, which then holds the reward
-			LoginBonusCheck(c, o);
-			SendFullData(c, p, false);
+			// the login answer alone: the client loads its local files and checks them with VerifyDataReq, asking for the
+			// full data only when they differ from the stored state
 			p.Account.LastLoginDate = DateTime.UtcNow;
 			c.Send(new UserLoginDataPacket
 			{
@@ -122,14 +121,14 @@ namespace GameServer
 				Store.Players[req.MachineId] = p;
 			}
 			c.Player = p;
-			SendFullData(c, p, true);
+			SendFullData(c, p);
 		}
 
 		/// <summary>
 		/// The full data in the order the client reads it (network notes section 4): 1001, 1011 pages, 1018, 1062, 1029 pages,
-		/// 1031, 1046, 1114, 1069, and 1025 when the request waits for it.
+		/// 1031, 1046, 1114, 1069, and 1025.
 		/// </summary>
-		void SendFullData(Connection c, Player p, bool end)
+		void SendFullData(Connection c, Player p)
 		{
 			if (p == null)
 			{
@@ -147,8 +146,7 @@ namespace GameServer
 			c.Send(new FullSpotInfoPacket { SpotClearInfo = p.Spots, IsFirst = true });
 			c.Send(new FullStageInfoPacket { FullStageInfo = p.Stages.Select(s => new StageHistoryInfo(s.Key, s.Value)).ToList(), IsFirst = true });
 			c.Send(new CollectionDataRetPacket { BitData = p.CollectionBits });
-			if (end)
-				c.Send(new PacketBase(PacketIdEnum.SC_UserFullDataEndId));
+			c.Send(new PacketBase(PacketIdEnum.SC_UserFullDataEndId));
 		}
 
 		/// <summary>
@@ -196,6 +194,9 @@ namespace GameServer
 				ErrorCode = wrong == VerifyDataErrorType.NONE ? ContentsErrorCode.SUCCESS : ContentsErrorCode.INVALID_VALUE,
 				DataErrorType = (byte)wrong
 			});
+			// the first login of a game day gives its bonus once the login's check has passed, so the checked data lacks the reward
+			if (req.IsLogin && wrong == VerifyDataErrorType.NONE)
+				LoginBonusCheck(c, o);
 		}
 
 		/// <summary>
