@@ -64,11 +64,17 @@ public abstract class ClientTest : IDisposable
         return docs;
     }
 
+    // a swipe along the screen's middle row (the field's y 0, Dungeon.GetLocalPos), across the monsters and a waiting chest
+    protected static void SwipeAcrossTheField()
+    {
+        EngineHost.Command("swipe " + Pages + "Dungeon 100 360 1180 360");
+    }
+
     // a chest met on the way stops the run until a swipe crosses it
     protected static void SwipeAWaitingChest()
     {
         if (Page == "Dungeon" && Dungeon.Instance != null && Dungeon.Instance.m_currentstate == DungeonState.Move && Dungeon.m_waitinginput)
-            EngineHost.Command("swipe " + Pages + "Dungeon 560 315 720 315");
+            SwipeAcrossTheField();
     }
 
     // a fresh cache asks before downloading; then the title, connected

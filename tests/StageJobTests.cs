@@ -50,10 +50,9 @@ public class StageJobTests : ClientTest
         Assert.True(EngineHost.RunUntil(() => GameObject.Find(Pages + "DungeonGate/m_spotpopup") != null && !GALRALIX.UI.IsShowConnecting(), 10f), "no spot popup");
         if (index >= 0)
         {
-            // a stage icon's button sends its object to the popup: the first tap selects the stage, the second starts it
-            GameObject popup = GameObject.Find(Pages + "DungeonGate/m_spotpopup");
-            popup.SendMessage("OnStageMapOffsetClick", GameObject.Find(Pages + "DungeonGate/m_spotpopup/" + index));
-            popup.SendMessage("OnStageMapOffsetClick", GameObject.Find(Pages + "DungeonGate/m_spotpopup/" + index));
+            // the first tap on a stage icon selects the stage, the second starts it
+            Do("tap " + Pages + "DungeonGate/m_spotpopup/" + index);
+            Do("tap " + Pages + "DungeonGate/m_spotpopup/" + index);
         }
         else
             Do("send " + Pages + "DungeonGate/m_spotpopup OnStart");
@@ -71,10 +70,17 @@ public class StageJobTests : ClientTest
         Assert.True(EngineHost.RunUntil(() => Dungeon.Instance != null && Dungeon.Instance.m_currentstate == DungeonState.Battle && EnemyLayer.Instance.EnemyCount > 0, 20f), "no monster met");
     }
 
-    // the free-auto button fights on to the result page
+    // a swipe across the field swings the weapon at the monsters, then the free-auto button fights on to the result page
     void ClearAStage(int index = -1)
     {
         EnterAStage(index);
+        Assert.True(EngineHost.RunUntil(() => Dungeon.m_waitinginput && PlayerData.Instance.IsMainActive, 20f), "no turn to swing");
+        Assert.True(EngineHost.RunUntil(() =>
+        {
+            if (Dungeon.m_waitinginput)
+                SwipeAcrossTheField();
+            return !PlayerData.Instance.IsMainActive;
+        }, 10f), "no swipe met a monster");
         Do("send " + Pages + "Dungeon OnFreeAuto");
         Assert.True(EngineHost.RunUntil(() =>
         {

@@ -1,5 +1,6 @@
 // Stands in for the Unity engine: Resources, AssetBundle (a folder), WWW, Caching and the asset types (textures, materials, shaders, audio clips).
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -66,7 +67,12 @@ namespace UnityEngine
 				case ".asset":
 					return Placeholder.LoadScriptable(File.ReadAllText(file), name);
 				case ".png":
-					return new Texture2D(1, 1) { name = name };
+				{
+					// as Unity does, the image's own size: big-endian width and height in the IHDR header
+					byte[] png = File.ReadAllBytes(file);
+					return png.Length < 24 ? new Texture2D(1, 1) { name = name }
+						: new Texture2D(BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16)), BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(20))) { name = name };
+				}
 				default:
 					return null;
 			}
