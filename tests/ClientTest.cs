@@ -38,6 +38,9 @@ public abstract class ClientTest : IDisposable
         throw new DirectoryNotFoundException("data/patch/ServerList.xml");
     }
 
+    // the game day as the stand-in counts it (UTC+9), yyyyMMdd
+    public static int Today { get { return int.Parse(DateTime.UtcNow.AddHours(9).ToString("yyyyMMdd")); } }
+
     public static string Page { get { return GALRALIX.UI.GetCurrentPage().ToString(); } }
 
     public static bool Until(Func<bool> condition, float seconds = 10f) { return EngineHost.RunUntil(condition, seconds); }
@@ -130,7 +133,7 @@ public abstract class ClientTest : IDisposable
         a.PetSlotCount = 30;
         a.TutorialProgress = tutorial;
         a.LastStaminaRegenTime = DateTime.UtcNow;
-        p.LoginBonusDay = int.Parse(DateTime.UtcNow.AddHours(9).ToString("yyyyMMdd"));
+        p.LoginBonusDay = Today;
         m_server.Store.Players[machineId] = p;
         return p;
     }

@@ -25,7 +25,7 @@ public class PvpJobTests : ClientTest
 		a.FriendSlotCount = 11;
 		a.LastStaminaRegenTime = DateTime.UtcNow.AddHours(-10);
 		a.LastLoginDate = DateTime.UtcNow;
-		a.ResetSpotDay = int.Parse(DateTime.UtcNow.AddHours(9).ToString("yyyyMMdd"));
+		a.ResetSpotDay = Today;
 		int uid = m_server.Store.NextUid;
 		p.Items.Add(new Shared.SharedItemData { ItemUniqueId = uid, TableId = 49, Amount = 1 });
 		p.EquipItemSlot[(int)ItemEquipType.PRIMARY] = uid;

@@ -21,7 +21,7 @@ public class StageJobTests : ClientTest
         p.Account.FriendSlotCount = 11;
         p.Account.LastStaminaRegenTime = DateTime.UtcNow.AddHours(-10);
         p.Account.LastLoginDate = DateTime.UtcNow;
-        p.Account.ResetSpotDay = int.Parse(DateTime.UtcNow.AddHours(9).ToString("yyyyMMdd"));
+        p.Account.ResetSpotDay = Today;
         int uid = m_server.Store.NextUid;
         p.Items.Add(new Shared.SharedItemData { ItemUniqueId = uid, TableId = 49, Amount = 1 });
         p.Items.Add(new Shared.SharedItemData { ItemUniqueId = uid + 1, TableId = 500003, Amount = 5 });

@@ -190,7 +190,7 @@ namespace GameServer
 			pvp.Match = null;
 			bool win = req.Reason == StageFinishReason.CLEAR;
 			int before = pvp.Point;
-			Player opponent = match != null ? Store.Players.Values.FirstOrDefault(x => x.Account.Id == match.OpponentId) : null;
+			Player opponent = match != null ? ById(match.OpponentId) : null;
 
 			if (match != null && opponent != null)
 			{

@@ -84,14 +84,9 @@ namespace GameServer
 			return Store.RaidBosses.Find(b => b.UniqueString == uniqueString);
 		}
 
-		Player PlayerById(long id)
-		{
-			return Store.Players.Values.FirstOrDefault(x => x.Account.Id == id);
-		}
-
 		RaidBossData BossData(RaidBoss boss, Player p)
 		{
-			Player finder = PlayerById(boss.FindUserId);
+			Player finder = ById(boss.FindUserId);
 			return new RaidBossData
 			{
 				UniqueString = boss.UniqueString,
@@ -260,7 +255,7 @@ namespace GameServer
 			var followers = new List<SharedUserData>();
 			foreach (PartyMemberData member in req.PartyMemberList ?? new List<PartyMemberData>())
 			{
-				Player other = member.Type == PartyMemberType.MERCENARY ? null : PlayerById(member.Id);
+				Player other = member.Type == PartyMemberType.MERCENARY ? null : ById(member.Id);
 				if (other != null)
 					followers.Add(Shared(other));
 			}
@@ -352,7 +347,7 @@ namespace GameServer
 			}
 			foreach (long userId in boss.TimeLine.Select(t => t.UserId).Distinct())
 			{
-				Player fighter = PlayerById(userId);
+				Player fighter = ById(userId);
 				foreach (RaidRewardInfoData award in Awards(boss, userId))
 					RaidMail(fighter, "STR_RAID_MAIL_SENDER", "STR_RAID_MAIL_" + award.AwardKind, award);
 			}

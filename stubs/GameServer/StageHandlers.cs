@@ -170,7 +170,7 @@ namespace GameServer
 			var answer = new EnterStagePacket();
 			foreach (PartyMemberData member in req.PartyMemberList ?? new List<PartyMemberData>())
 			{
-				Player other = member.Type == PartyMemberType.MERCENARY ? null : Store.Players.Values.FirstOrDefault(x => x.Account.Id == member.Id);
+				Player other = member.Type == PartyMemberType.MERCENARY ? null : ById(member.Id);
 				if (member.Type != PartyMemberType.MERCENARY && other == null)
 					continue;
 				run.Party.Add(member);
@@ -422,7 +422,7 @@ namespace GameServer
 				int given = member.Type == PartyMemberType.PARTYMEMBER ? 20 : 10;
 				point += given;
 				p.PartyCoolTime[member.Id] = DateTime.UtcNow.AddHours(5);
-				Player other = Store.Players.Values.FirstOrDefault(x => x.Account.Id == member.Id);
+				Player other = ById(member.Id);
 				if (other != null)
 				{
 					other.Account.AdventurePoint += given;
