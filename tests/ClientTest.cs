@@ -102,15 +102,21 @@ public abstract class ClientTest : IDisposable
         Send(Pages + "Common_Title OnClickedTitle");
     }
 
-    // the Inn once the login's check of the local files has passed, after the full data's reload when they differ; paced as
-    // the host runs it, so that reload ends within the Inn's fade as it does there
-    protected static void ToInn()
+    // the title tapped and the login run until the condition holds, paced as the host runs it, so that the full data's
+    // reload (when the local files differ from the account) ends within the Inn's fade as it does there
+    protected static bool LoginUntil(Func<bool> condition)
     {
         EngineHost.RealTime = true;
         TapTitle();
-        bool reached = Until(() => Page == "Inn" && Find("Inn") != null && Idle() && !UserData.m_waitingverify && !LoginManager.instance.IsVerifyData, 30f);
+        bool reached = Until(condition, 30f);
         EngineHost.RealTime = false;
-        Assert.True(reached, "Inn not reached, at " + Page);
+        return reached;
+    }
+
+    // the Inn once the login's check of the local files has passed
+    protected static void ToInn()
+    {
+        Assert.True(LoginUntil(() => Page == "Inn" && Find("Inn") != null && Idle() && !UserData.m_waitingverify && !LoginManager.instance.IsVerifyData), "Inn not reached, at " + Page);
     }
 
     protected void LoginToInn()

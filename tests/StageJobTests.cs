@@ -304,8 +304,7 @@ public class StageJobTests : ClientTest
         BootToTitle();
         StandIn.Player me = Seed("Learner", ServerMgr.Instance.MachineId, 5);
         me.Account.TutorialProgress = 1L << (int)TutorialType.PROLOGUE;
-        TapTitle();
-        Assert.True(EngineHost.RunUntil(() => UISystemPage.Instance.m_tutorial.IsRunning, 30f), "no tutorial, at " + Page);
+        Assert.True(LoginUntil(() => UISystemPage.Instance.m_tutorial.IsRunning), "no tutorial, at " + Page);
         Assert.Equal(TutorialType.PET_SET, (TutorialType)(int)DungeonManager.Instance.m_tutorialid);
 
         PlayUntil("Inn", 60f);
