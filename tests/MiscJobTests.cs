@@ -204,12 +204,18 @@ public class MiscJobTests : ClientTest
         UILoginEvent loginEvent = calendar.GetComponent<UILoginEvent>();
         Assert.True(Until(() => loginEvent.m_rewardWindow.activeSelf, 5f), "no reward window");
         EngineHost.RunFor(0.5f);
-        loginEvent.SendMessage("CloseButtonClicked", new GameObject("ButtonOk"));
+        string buttons = Pages + "SystemPage/LoginEvent/";
+        EngineHost.Command("tap " + buttons + "ButtonClose");
+        Assert.True(calendar.activeSelf);
+        EngineHost.Command("tap " + buttons + "m_rewardWindow/ButtonOk");
+        Assert.False(loginEvent.m_rewardWindow.activeSelf);
+        Assert.False(loginEvent.m_resultRoot.activeInHierarchy);
         loginEvent.SendMessage("EventConfirmButtonClicked");
         Assert.True(UIWebViewPage.GetVisible());
         Assert.Equal(DSTableDB.Login_Bonus.rowsByMONTH[month].REWARD_URL, UIWebViewPage.Instance.uniWebView.url);
         CloseWebView();
-        loginEvent.SendMessage("CloseButtonClicked", new GameObject("ButtonClose"));
+        EngineHost.Command("tap " + buttons + "ButtonClose");
+        Assert.False(calendar.activeSelf);
         Assert.Null(ServerMgr.Instance.LoginBonusInfo);
 
         // the second login that day: nothing more is given
@@ -254,6 +260,8 @@ public class MiscJobTests : ClientTest
         int stones = (int)PlayerData.Instance.MagicStoneTotal;
         Find("Inn").SendMessage("OnClick", Find("Inn/CollectionButton"));
         Assert.True(Until(() => Page == "Collection" && Find("Collection") != null && Idle()), "no collection page, at " + Page);
+        GameObject confirm = Find("Collection").GetComponent<UICollection>().uiGetCollectionYesOrNo.gameObject;
+        Assert.False(confirm.activeSelf);
 
         // COL_FIRST_PARTY: an archer and a nekonyang, not in a deck, give 5 magic stones once
         const int firstParty = 4;
@@ -262,6 +270,7 @@ public class MiscJobTests : ClientTest
         Find("Collection").SendMessage("OnClickCollectionBar", bar.gameObject);
         Assert.Equal(Ui("STR_UI_COLLECTION_ACQUIRE_MESSAGE"), Answer());
         Assert.True(Until(() => PlayerData.Instance.CollectionBitFlag.BitData[firstParty] == 1 && Idle()), "collection not rewarded");
+        Assert.True(confirm.activeSelf);
         Assert.Equal(1, p.CollectionBits[firstParty]);
         Assert.Equal(stones + 5, (int)PlayerData.Instance.MagicStoneTotal);
         Assert.Null(PlayerData.Instance.GetPetData(9));
@@ -284,8 +293,17 @@ public class MiscJobTests : ClientTest
         GALRALIX.UI.PopPage();
         Assert.True(Until(() => Page == "MyInfo" && Idle()), "no hero page, at " + Page);
         UIHero hero = Component<UIHero>();
-        Assert.Equal(7, (int)hero.m_itemslot[(int)Shared.ItemEquipType.CHEST].GetItemData().UniqueId);
+        UIItemEquipSlot chest = hero.m_itemslot[(int)Shared.ItemEquipType.CHEST];
+        Assert.Equal(7, (int)chest.GetItemData().UniqueId);
+        Assert.False(hero.itemUI.gameObject.activeInHierarchy);
+        Assert.False(hero.helloInputText.gameObject.activeInHierarchy);
+        hero.SendMessage("OnEquipSlotClicked", chest.gameObject);
+        Assert.True(hero.itemUI.gameObject.activeInHierarchy);
+        hero.SendMessage("OnClickCloseItemWindow");
+        Assert.False(hero.itemUI.gameObject.activeInHierarchy);
 
+        hero.SendMessage("OnHandClicked", hero.gameObject);
+        Assert.True(hero.helloInputText.gameObject.activeInHierarchy);
         hero.helloInputText.value = "hello\tthere\n";
         hero.SendMessage("OnHelloSubmit", hero.gameObject);
         Assert.True(Until(() => p.Account.Memo == "hellothere"), "memo not stored");

@@ -246,6 +246,9 @@ public class PvpJobTests : ClientTest
 		Assert.Equal(0, (int)PlayerData.Instance.duelPoint);
 		Assert.Equal(new[] { 0, 0 }, new[] { UIDungeonResultDuel.m_resultpacket.GainPoint, me.Pvp.Point });
 		Assert.Equal(PvpType.DUEL, me.Pvp.History.Single().PvpType);
+		// a duel shows no arena rows
+		Assert.True(Until(() => Find("DungeonResult_Duel") != null), "no result page");
+		Assert.DoesNotContain(Find("DungeonResult_Duel").GetComponentsInChildren<UILabel>(), l => l.text.Contains("{0}"));
 		UIDungeonResultDuel.m_resultpacket.RewardList.Add(new DropItemEx { Type = DropItemType.ITEM, Id = 49, Amount = 1, Level = 1 });
 		ConfirmResult();
 		Assert.True(Until(() => Page == "DungeonResult_Reward" && Find("DungeonResult_Reward") != null && Idle()), "no reward page, at " + Page);

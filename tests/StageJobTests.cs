@@ -281,6 +281,13 @@ public class StageJobTests : ClientTest
             Console.SetOut(console);
         }
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(log.ToString(), "Send Packet : CS_LoginId"));
+
+        // the Inn's talk goes on by taps on its message, its last one starting the pet tutorial
+        Assert.False(UISystemPage.Instance.m_tutorial.IsRunning);
+        for (int i = 0; i < 6; i++)
+            Do("tap " + Pages + "Inn/InnKeeper/message");
+        Assert.True(EngineHost.RunUntil(() => UISystemPage.Instance.m_tutorial.IsRunning, 10f), "no pet tutorial");
+        Assert.Equal(TutorialType.PET_SET, UISystemPage.Instance.m_tutorial.m_type);
     }
 
     [Fact]
