@@ -113,6 +113,7 @@ public class StageJobTests : ClientTest
         me.Stages[2] = 3;
         me.Stages[3] = 3;
         me.SpotProgress[1] = new System.Collections.Generic.List<int> { 2, 3 };
+        int was = PlayerData.Instance.m_level;
         ClearAStage(2);
 
         // the server's answer: the boss stage row's 90 exp past level 24's 2400, its 60 rubit, the chest potion REWARD_ICON shows,
@@ -131,6 +132,10 @@ public class StageJobTests : ClientTest
         Assert.Equal(1, me.Stages[4]);
         Assert.Equal(3, me.Spots[1]);
         Assert.True(PlayerData.Instance.IsOpenedSpot(2));
+        // the level-up line: its numbered string (DSStr) with the level the client had and the new one, not the string's number
+        UILabel level = Find("DungeonResult").GetComponent<UIDungeonResult>().m_playerLevel;
+        Assert.True(EngineHost.RunUntil(() => level.text == string.Format(DSUtil.OutputString("STR_UI_DUNGEONRESULT_LEVELUP_A_TO_B", StringTableType.NORMAL), was, 25), 10f), "level-up line: " + level.text);
+        Assert.NotEqual(DSStr.Get(DSStrID.STR_UI_DUNGEONRESULT_LEVELUP_A_TO_B), level.text);
 
         // the result, the chest, the spot reward, the stranger to befriend, then back to the gate
         TapUntil("DungeonResult", "OnScreenTouchToResultFinish", "DungeonResult_Chest");
