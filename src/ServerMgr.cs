@@ -1126,7 +1126,11 @@ public class ServerMgr : MonoBehaviour
     private string m_Command;
     private void OnCommand(string p_Command)
     {
+        m_Command = p_Command;
 
+        var packet = new DS_ServerClient.CSPacket.AdminCommandPacket();
+        packet.Command = m_Command;
+        GALRALIX.Server.Send(packet, null);
     }
     
     public bool IsUsePacketEncrypt

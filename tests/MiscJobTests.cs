@@ -428,7 +428,7 @@ public class MiscJobTests : ClientTest
     }
 
     [Fact]
-    public void TheCommandLineOpensByEnterOrAnUpwardDragAndRunsItsLocalCommands()
+    public void TheCommandLineOpensByEnterOrAnUpwardDragAndRunsItsLocalCommandsAndSendsTheRestToTheServer()
     {
         Seed();
         LoginToInn();
@@ -442,15 +442,15 @@ public class MiscJobTests : ClientTest
         EngineHost.RunFor(0.5f);
         Assert.Equal(-1000f, line.inputRoot.transform.localPosition.y);
 
-        // an upward drag opens it; other text goes to the controller, which has no command receiver
+        // an upward drag opens it; other text, typed and submitted as the host's lines do, goes to the game server as an admin
+        // command, which the stand-in refuses: its error is shown
         GameObject screen = new GameObject("Screen", typeof(UIEventHandler));
         screen.GetComponent<UIEventHandler>().dragDelta = new Vector2(0f, 11f);
         line.SendMessage("OnScreenDrag", screen);
         Assert.True(line.input.isSelected);
-        line.input.value = "levelup 30";
-        line.OnCommandSubmit();
-        EngineHost.RunFor(0.5f);
-        Assert.False(GALRALIX.UI.IsShowDialog());
+        EngineHost.Command("type " + Pages + "SystemPage/commandInput/input levelup 30");
+        Send(Pages + "SystemPage/commandInput OnCommandSubmit");
+        Assert.Equal(DSUtil.OuputShareErrorString(Shared.ContentsErrorCode.INVALID_VALUE), Answer());
         Assert.False(line.input.isSelected);
         Assert.Equal("Inn", Page);
     }

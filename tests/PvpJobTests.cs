@@ -107,6 +107,16 @@ public class PvpJobTests : ClientTest
 		Assert.Equal("Rival", Find("Arena_ArenaWorldRanking/m_grid/FriendBar001").GetComponent<UIFriendBar>().friendNameStr);
 	}
 
+	// a fight from the arena's start button, its result confirmed, back to the arena
+	static void FightFromTheArena()
+	{
+		Send(Pages + "Arena OnStartButtonClicked");
+		Fight();
+		Assert.True(Until(() => Page == "DungeonResult_Duel", 120f), "fight not over, at " + Page);
+		ConfirmResult();
+		Assert.True(Until(() => Page == "Arena" && Idle()), "not back at the arena, at " + Page);
+	}
+
 	// the arena history and a pet's lock are kept on the device: a start with the same documents folder shows them again
 	[Fact]
 	public void TheArenaHistoryAndALockedPetAreThereAtTheNextStart()
@@ -115,11 +125,10 @@ public class PvpJobTests : ClientTest
 		Seed("Rival", "rival-machine-0003", 1);
 		Send(Menu + " OnClick14");
 		Assert.True(Until(() => Page == "Arena" && Idle()), "no arena, at " + Page);
-		Send(Pages + "Arena OnStartButtonClicked");
-		Fight();
-		Assert.True(Until(() => Page == "DungeonResult_Duel", 120f), "fight not over, at " + Page);
-		ConfirmResult();
-		Assert.True(Until(() => Page == "Arena" && Idle()), "not back at the arena, at " + Page);
+		FightFromTheArena();
+		// then a player with the points this win gave is the nearest
+		Seed("Second", "second-machine-0003", 1).Pvp.Point = 20;
+		FightFromTheArena();
 		string slot = "Pet_Select/PetIBundleRootPanel/PetIBundleRoot/Bundle0/Slot0/PetInventorySlot(Clone)";
 		Send(Menu + " OnClick35");
 		Assert.True(Until(() => Page == "Pet_Select" && Find(slot) != null && Idle()), "no pet list, at " + Page);
@@ -137,7 +146,14 @@ public class PvpJobTests : ClientTest
 		Assert.True(Until(() => Page == "Arena" && Idle()), "no arena, at " + Page);
 		EngineHost.Command("tap " + Pages + "Arena/m_resultbutton");
 		Assert.True(Until(() => Page == "Arena_Stats" && Idle()), "no arena history, at " + Page);
-		Assert.Equal("Rival", Find("Arena_Stats").GetComponentInChildren<UIArenaResultBar>().m_name.text);
+		Assert.Equal("Second", Find("Arena_Stats").GetComponentInChildren<UIArenaResultBar>().m_name.text);
+		// the older fight's row, the second of the same name, opens its player's details
+		string row = Pages + "Arena_Stats/m_scrollview/m_grid/FriendBar(Clone)#2";
+		EngineHost.Command("send " + row + " OnPopupOpenButtonClicked");
+		Assert.True(Until(Idle));
+		EngineHost.Command("send " + row + " OnPopupCommandView");
+		Assert.True(Until(() => Page == "Friend_Info" && Idle()), "no details, at " + Page);
+		Assert.Equal("1 Rival", Find("Friend_Info").GetComponent<UIFriendInfo>().levelAndName.text);
 	}
 
 	// the pages after a fight, confirmed one after another as a person taps them, until the page wanted

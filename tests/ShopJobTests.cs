@@ -363,9 +363,11 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		Assert.Equal(5, bars.Count);
 		Assert.DoesNotContain(bars.Cast<UIMagicStoneBar>(), b => b.title.text.StartsWith("STR_") || b.desc.text.StartsWith("STR_"));
 
-		// a magic-stone good: stamina filled, stones taken
+		// a magic-stone good, its price in stones in the buy window: stamina filled, stones taken
 		int stones = Stored.Account.TotalMagicStone;
-		shop.SendMessage("OnItemShopBarClicked", bars.First(b => b.GetItemData().Name == "ITEM_STAMINA_01").gameObject);
+		shop.SendMessage("OnItemShopBarClicked", bars.First(b => b.GetItemData().Name == "STAMINA_RECOVER").gameObject);
+		Assert.True(shop.windowCashBuy.itemBar.magicstoneroot.activeSelf);
+		Assert.Equal("5", shop.windowCashBuy.itemBar.magicstone.text);
 		shop.windowCashBuy.SendMessage("OnBuyClicked", shop.windowCashBuy.gameObject);
 		Settle("BuyCashItemReq");
 		Assert.Equal(stones - 5, Stored.Account.TotalMagicStone);

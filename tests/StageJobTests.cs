@@ -40,9 +40,9 @@ public class StageJobTests : ClientTest
         return p;
     }
 
-    // the world map's first spot, its stage at a map index (else the one it selects), the first friend or stranger taken along,
-    // and the stage's first encounter
-    void EnterAStage(int index = -1)
+    // the world map's first spot, its stage at a map index (else the one it selects), the friend or stranger of the party bar
+    // picked (the first by default), and the stage's first encounter
+    void EnterAStage(int index = -1, int bar = 1)
     {
         Do("send " + Pages + "SystemPage/BotButtons OnClickDungeonGate");
         Assert.True(EngineHost.RunUntil(() => Page == "DungeonGate" && !DSSceneManager.Instance.IsTransition && !GALRALIX.UI.IsShowConnecting() && Find("DungeonGate/m_pageroot/SpotButton(Clone)") != null, 20f), "no gate, at " + Page);
@@ -64,16 +64,16 @@ public class StageJobTests : ClientTest
             return GameObject.Find(Pages + "DungeonGate/m_partypopup/m_list/PartyFriendBar(Clone)") != null;
         }, 10f), "no stranger offered");
         EngineHost.RunFor(1f);
-        Do("send " + Pages + "DungeonGate/m_partypopup/m_list/PartyFriendBar(Clone) OnSelectFriend");
+        Do("send " + Pages + "DungeonGate/m_partypopup/m_list/PartyFriendBar(Clone)#" + bar + " OnSelectFriend");
         Do("send " + Pages + "DungeonGate/m_partypopup OnStart");
         Assert.True(EngineHost.RunUntil(() => Page == "Dungeon", 20f), "no dungeon, at " + Page);
         Assert.True(EngineHost.RunUntil(() => Dungeon.Instance != null && Dungeon.Instance.m_currentstate == DungeonState.Battle && EnemyLayer.Instance.EnemyCount > 0, 20f), "no monster met");
     }
 
     // a swipe across the field swings the weapon at the monsters, then the free-auto button fights on to the result page
-    void ClearAStage(int index = -1)
+    void ClearAStage(int index = -1, int bar = 1)
     {
-        EnterAStage(index);
+        EnterAStage(index, bar);
         Assert.True(EngineHost.RunUntil(() => Dungeon.m_waitinginput && PlayerData.Instance.IsMainActive, 20f), "no turn to swing");
         Assert.True(EngineHost.RunUntil(() =>
         {
@@ -106,6 +106,10 @@ public class StageJobTests : ClientTest
     {
         StandIn.Player me = LoginToInn("Runner");
         Seed("Stranger", "stranger-machine", 22);
+        // a friend's bar comes first: the stranger is picked on the second
+        StandIn.Player friend = Seed("Companion", "friend-machine", 22);
+        me.Friends[friend.Account.Id] = false;
+        friend.Friends[me.Account.Id] = false;
         // the spot cleared twice, this round's first two stages won: its boss stage is open and its third clear earns the spot reward
         me.Account.Level = 24;
         me.Account.Exp = 2390;
@@ -113,7 +117,7 @@ public class StageJobTests : ClientTest
         me.Stages[2] = 3;
         me.Stages[3] = 3;
         me.SpotProgress[1] = new System.Collections.Generic.List<int> { 2, 3 };
-        ClearAStage(2);
+        ClearAStage(2, 2);
 
         // the server's answer: the boss stage row's 90 exp past level 24's 2400, its 60 rubit, the chest potion REWARD_ICON shows,
         // and the first spot's third-clear magic stone
@@ -128,6 +132,8 @@ public class StageJobTests : ClientTest
         Assert.Equal(60 + result.GainAddRubit, (int)PlayerData.Instance.Rubit);
         Assert.Equal(1, (int)PlayerData.Instance.MagicStoneTotal);
         Assert.Equal(6, (int)PlayerData.Instance.ItemInventory[1].Amount);
+        // the stranger taken along earns the leader 10 adventure points, half of what a friend does
+        Assert.Equal(10, (int)PlayerData.Instance.m_advpoint);
         Assert.Equal(1, me.Stages[4]);
         Assert.Equal(3, me.Spots[1]);
         Assert.True(PlayerData.Instance.IsOpenedSpot(2));

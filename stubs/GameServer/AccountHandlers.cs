@@ -1,4 +1,4 @@
-// Stand-in game server: device change, the daily login bonus, coupons, the review reward, the greeting memo and the push state.
+// Stand-in game server: device change, the daily login bonus, coupons, the review reward, the greeting memo, the push state and the refused admin commands.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,6 +39,8 @@ namespace GameServer
 			On(PacketIdEnum.CS_WriteReviewRewardReqId, WriteReviewReward);
 			On(PacketIdEnum.CS_UpdateMemoReqId, (c, o) => { if (c.Player != null) c.Player.Account.Memo = o.ToObject<UpdateMemoReqPacket>().Memo; });
 			On(PacketIdEnum.CS_UpdatePushStateReqId, UpdatePushState);
+			// a game's server is not rebuilt: no operator's command is run here, so each is refused
+			On(PacketIdEnum.CS_AdminCommandId, (c, o) => c.Send(new AdminCommandErrorPacket { ErrorCode = ContentsErrorCode.INVALID_VALUE }));
 		}
 
 		void RegisterMachineChangeInfo(Connection c, JObject o)

@@ -96,7 +96,7 @@ namespace UnityEngine
 					GameObject go = Target(w, 1, w.Length - 1, out int used);
 					if (go == null) return null;
 					string arg = used + 2 < w.Length ? string.Join(" ", w, used + 2, w.Length - used - 2) : null;
-					GameObject argObject = arg != null && arg.Contains("/") ? GameObject.Find(arg) : null;
+					GameObject argObject = arg != null && arg.Contains("/") ? Find(arg) : null;
 					go.SendMessage(w[used + 1], argObject != null ? argObject : (object)arg, SendMessageOptions.RequireReceiver);
 					Frame();
 					return null;
@@ -162,10 +162,28 @@ namespace UnityEngine
 		{
 			for (last = from; last < to; last++)
 			{
-				GameObject go = GameObject.Find(string.Join(" ", w, from, last - from + 1));
+				GameObject go = Find(string.Join(" ", w, from, last - from + 1));
 				if (go != null) return go;
 			}
 			Debug.LogWarning(string.Join(" ", w) + ": no active object at that path");
+			return null;
+		}
+
+		// a part NAME#N of a path is the Nth (from 1) of the shown children of that name, as rows made by code share one name
+		static GameObject Find(string path)
+		{
+			int hash = path.LastIndexOf('#'), start = hash < 0 ? -1 : path.LastIndexOf('/', hash), end = hash < 0 ? -1 : path.IndexOf('/', hash);
+			if (end < 0) end = path.Length;
+			if (start < 0 || !int.TryParse(path.Substring(hash + 1, end - hash - 1), out int n)) return GameObject.Find(path);
+			GameObject parent = Find(path.Substring(0, start));
+			string name = path.Substring(start + 1, hash - start - 1);
+			if (parent != null)
+				foreach (Transform c in parent.transform.m_children)
+					if (c.name == name && c.gameObject.activeInHierarchy && --n == 0)
+					{
+						Transform t = end < path.Length ? c.Find(path.Substring(end + 1)) : c;
+						return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
+					}
 			return null;
 		}
 
