@@ -89,6 +89,9 @@ public class PetJobTests : ClientTest
         Assert.False(emptied.level.gameObject.activeInHierarchy || emptied.m_grade.gameObject.activeInHierarchy);
         equip.SendMessage("OnClickMultiSelect");
         GameObject select = Shown("Pet_Select");
+        // the sell bar and the skip-info box are hidden with what they hold
+        UIPetSelect page = select.GetComponent<UIPetSelect>();
+        Assert.False(page.m_price.gameObject.activeInHierarchy || page.m_skipinfotext.gameObject.activeInHierarchy);
         select.SendMessage("OnInventorySlotClicked", SlotOf(ranger.PetUID));
         select.SendMessage("OnInventorySlotClicked", SlotOf(archer.PetUID));
         Assert.Equal(new[] { ranger.PetUID, archer.PetUID }, UIPetSelect.m_selectedpetlist.Take(2).Select(pet => pet == null ? 0 : (int)pet.UniqueId));
@@ -153,6 +156,7 @@ public class PetJobTests : ClientTest
         SkipInfo(select, false);
         Tap(SlotOf(wizard.PetUID));
         GameObject info = Shown("Pet_Info");
+        Assert.Equal(8, info.GetComponentsInChildren<UIPetSkillBar>().Length);
         info.SendMessage("OnClickFavorite");
         Assert.True(PlayerData.Instance.CheckLock(Mine(wizard.PetUID)));
         Assert.False(info.GetComponent<UIPetInfomation>().buttonSell.isEnabled);
@@ -237,6 +241,7 @@ public class PetJobTests : ClientTest
         page.SendMessage("OnStartButtonClicked", (object)null);
         Answer(true);
         Assert.True(Until(() => Page == "PetCompose_Result" && Find("PetCompose_Result/Skill0") != null, 20f), "no compose result, at " + Page);
+        Assert.Equal(2, Find("PetCompose_Result").GetComponentsInChildren<UIPetBar>().Length);
 
         // 250 x 1.5 for the same class and 150: level 1 takes 200, 325 of level 2's 400 left
         PetData pet = Mine(target.PetUID);
@@ -271,7 +276,8 @@ public class PetJobTests : ClientTest
         Assert.Equal("3000", page.GetComponent<UIPetTraining>().cost.text);
         page.SendMessage("OnStartButtonClicked", (object)null);
         Answer(true);
-        Assert.True(Until(() => Page == "PetTraining_Movie0" || Page == "PetTraining_Result", 20f), "no training result, at " + Page);
+        Assert.True(Until(() => Page == "PetTraining_Result" && Find("PetTraining_Result") != null, 20f), "no training result, at " + Page);
+        Assert.Equal(8, Find("PetTraining_Result").GetComponentsInChildren<UIPetSkillBar>().Length);
 
         Assert.Equal(2, (int)Mine(target.PetUID).m_trainingstep);
         Assert.Equal(2, target.TrainingStep);
@@ -296,7 +302,9 @@ public class PetJobTests : ClientTest
         Assert.Equal("1000", page.GetComponent<UIPetBuildUp>().cost.text);
         page.SendMessage("OnStartButtonClicked", (object)null);
         Answer(true);
-        Assert.True(Until(() => Page == "PetBuildUp_Movie0" || Page == "PetBuildUp_Result", 20f), "no build-up result, at " + Page);
+        Assert.True(Until(() => Page == "PetBuildUp_Result" && Find("PetBuildUp_Result") != null, 20f), "no build-up result, at " + Page);
+        GameObject result = Find("PetBuildUp_Result");
+        Assert.Equal((2, 8), (result.GetComponentsInChildren<UIPetBar>().Length, result.GetComponentsInChildren<UIPetSkillBar>().Length));
 
         // 4500 experience of grade 1 makes a grade 2 ranger of level 7 with 300 over
         PetData pet = Mine(target.PetUID);
@@ -353,6 +361,8 @@ public class PetJobTests : ClientTest
         var shown = UIPetGuide.ShownPetGuideList.Where(g => g.toshow).Select(g => (int)g.pettabledata.ID).ToList();
         Assert.Equal(new[] { 3223, 6239 }, shown.OrderBy(id => id));
         Assert.Equal(new[] { 3223, 6239 }, m_player.GainPetIds.OrderBy(id => id));
+        // the book's icons carry no new or lock mark
+        Assert.DoesNotContain(Find("Etc_PetGuide").GetComponentsInChildren<UIPetIcon>(), icon => icon.newIcon.activeInHierarchy || icon.m_favorite.activeInHierarchy);
     }
 
     [Fact]
@@ -380,6 +390,10 @@ public class PetJobTests : ClientTest
         Shown("Pet_Set");
         Send(Pages + "Pet_Set OnClickExists");
         Assert.Equal(new[] { 1 }, UIPetSet.m_petsetdatalist.Select(set => (int)set.ID));
+        // the set replaces a class skill: the leader skill's row is hidden, its text with it
+        UIPetSetBar row = Find("Pet_Set").GetComponentInChildren<UIPetSetBar>();
+        Assert.True(row.m_dfskilldesc.gameObject.activeInHierarchy);
+        Assert.False(row.m_leaderskilldesc.gameObject.activeInHierarchy);
         GALRALIX.UI.PopPage();
         Shown("Pet_Equip");
         Send(Pages + "Pet_Equip OnDecide");

@@ -106,6 +106,8 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		shop.SendMessage("OnItemShopBarClicked", sword.gameObject);
 		shop.windowBuy.SendMessage("OnBuyClicked", shop.windowBuy.gameObject);
 		Settle("BuyItem");
+		// the bought and the equipped item's bars close with their windows
+		Assert.False(shop.windowBuy.itemBar.gameObject.activeInHierarchy || shop.windowBuy.itemBarEquiped.gameObject.activeInHierarchy);
 		Assert.Equal(rubit - 100, Stored.Account.Rubit);
 		Assert.Equal(rubit - 100, (int)PlayerData.Instance.Rubit);
 		ItemData bought = PlayerData.Instance.ItemInventory.Last();
@@ -174,6 +176,8 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		UIItemEquip equip = Find<UIItemEquip>("Item_Equip");
 		equip.SendMessage("OnEquipSlotClicked", equip.slots[1].gameObject);
 		UIItemSelect select = Find<UIItemSelect>("Item_Select");
+		// no item window, and so no item bar or sale price, before an item is tapped
+		Assert.False(select.m_selecteditembar.gameObject.activeInHierarchy || select.m_equippeditembar.gameObject.activeInHierarchy || select.m_price.gameObject.activeInHierarchy);
 		TapSlot(select, Owned(12));
 		Assert.Same(Owned(12), select.m_selecteditem);
 		Tap("send " + Pages + "Item_Select OnClickEquip");

@@ -299,11 +299,18 @@ public class SocialJobTests : ClientTest
 		StandIn.Player bruno = Seed("Bruno", "bruno-machine");
 		StandIn.Player carl = Seed("Carl", "carl-machine");
 		alice.FriendRequests[bruno.Account.Id] = false;
+		foreach (string name in new[] { "Dan", "Eve", "Fay" })
+			alice.FriendRequests[Seed(name, name + "-machine").Account.Id] = false;
 		LoginToInn(alice);
 		Assert.Equal(11, FriendManager.Instance.friendCoutnMax);
 
+		// each list shows its first row (Bar0), however many rows follow
+		Open("Friend", "send " + Menu + " OnClick15");
+		Open("Friend_List", "tap " + Pages + "Friend/ListButton");
+		Bar(FriendManager.Instance.friendList[0].Name);
 		Open("Friend", "send " + Menu + " OnClick15");
 		Open("Friend_Accept", "tap " + Pages + "Friend/AcceptButton");
+		Bar(FriendManager.Instance.friendAcceptList[0].Name);
 		Send("Friend_Accept OnAllAcceptButtonClicked");
 		Assert.True(Until(() => GALRALIX.UI.IsShowDialog()), "accepted past the cap");
 		Send("SystemPage/dialog OnOkButtonClicked");
