@@ -233,11 +233,17 @@ public class PetJobTests : ClientTest
 
         Open("OnClick32", "PetCompose");
         GameObject page = Find("PetCompose");
+        // empty slots and the list show no lock or check mark, and no expected level (alpha 0) before a feed
+        string shown = EngineHost.ScreenText();
+        Assert.DoesNotContain("lockIcon", shown);
+        Assert.DoesNotContain("m_check", shown);
+        Assert.DoesNotContain("m_expectedlevel", shown);
         SkipInfo(page, true);
         Tap(SlotOf(target.PetUID));
         Tap(SlotOf(feedWar.PetUID));
         Tap(SlotOf(feedRogue.PetUID));
         Assert.Equal("80", page.GetComponent<UIPetCompose>().cost.text);
+        Assert.Contains("m_expectedlevel : ", EngineHost.ScreenText());
         page.SendMessage("OnStartButtonClicked", (object)null);
         Answer(true);
         Assert.True(Until(() => Page == "PetCompose_Result" && Find("PetCompose_Result/Skill0") != null, 20f), "no compose result, at " + Page);
@@ -269,6 +275,7 @@ public class PetJobTests : ClientTest
 
         Open("OnClick33", "PetTraining");
         GameObject page = Find("PetTraining");
+        Assert.DoesNotContain("lockIcon", EngineHost.ScreenText());
         SkipInfo(page, true);
         Tap(SlotOf(target.PetUID));
         Tap(SlotOf(feed.PetUID));
@@ -297,6 +304,7 @@ public class PetJobTests : ClientTest
 
         Open("OnClick34", "PetBuildUp");
         GameObject page = Find("PetBuildUp");
+        Assert.DoesNotContain("lockIcon", EngineHost.ScreenText());
         SkipInfo(page, true);
         Tap(SlotOf(target.PetUID));
         Assert.Equal("1000", page.GetComponent<UIPetBuildUp>().cost.text);

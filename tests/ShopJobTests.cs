@@ -104,6 +104,8 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		UIItem sword = rows.First(r => r.GetItemData().Name == "ITEM_SWORD_01");
 		int rubit = Stored.Account.Rubit;
 		shop.SendMessage("OnItemShopBarClicked", sword.gameObject);
+		// the equipped item's bar shows no price: its labels sit in the roots the window hides
+		Assert.False(shop.windowBuy.itemBarEquiped.rubitOnBuy.gameObject.activeInHierarchy || shop.windowBuy.itemBarEquiped.rubitOnSale.gameObject.activeInHierarchy);
 		shop.windowBuy.SendMessage("OnBuyClicked", shop.windowBuy.gameObject);
 		Settle("BuyItem");
 		// the bought and the equipped item's bars close with their windows
@@ -174,10 +176,12 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		// equip: an Item_Equip slot opens Item_Select for its part; a two-hand primary frees the secondary; a potion takes a slot
 		Tap("send " + Menu + " OnClick41");
 		UIItemEquip equip = Find<UIItemEquip>("Item_Equip");
+		// the page's slots show no lock, glow or equip mark, which it never sets
+		Assert.DoesNotContain(equip.slots, s => s.GetIconSlot().lockIcon.activeInHierarchy || s.GetIconSlot().glow.activeInHierarchy || s.GetIconSlot().equip.activeInHierarchy);
 		equip.SendMessage("OnEquipSlotClicked", equip.slots[1].gameObject);
 		UIItemSelect select = Find<UIItemSelect>("Item_Select");
-		// no item window, and so no item bar or sale price, before an item is tapped
-		Assert.False(select.m_selecteditembar.gameObject.activeInHierarchy || select.m_equippeditembar.gameObject.activeInHierarchy || select.m_price.gameObject.activeInHierarchy);
+		// no item window, and so no item bar, sale price or window buttons, before an item is tapped
+		Assert.False(select.m_selecteditembar.gameObject.activeInHierarchy || select.m_equippeditembar.gameObject.activeInHierarchy || select.m_price.gameObject.activeInHierarchy || select.m_equiproot.activeInHierarchy);
 		TapSlot(select, Owned(12));
 		Assert.Same(Owned(12), select.m_selecteditem);
 		Tap("send " + Pages + "Item_Select OnClickEquip");
@@ -216,6 +220,8 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		int price = chest.GetRubitSale();
 		int rubit = Stored.Account.Rubit;
 		TapSlot(select, chest);
+		// the item's bar shows its sale price, not its shop price
+		Assert.False(select.m_selecteditembar.rubitOnBuy.gameObject.activeInHierarchy);
 		Tap("send " + Pages + "Item_Select OnClickFavorite");
 		Assert.True(PlayerData.Instance.CheckLock(chest));
 		Assert.False(select.m_buttonsell1.isEnabled);
@@ -270,6 +276,8 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		TapSlot(refine, Owned(10));
 		TapSlot(refine, Owned(16));
 		Assert.Same(Owned(16), refine.sourceSlots[0].GetItemData());
+		// this list checks no slot (only the item select page numbers its picks)
+		Assert.DoesNotContain(refine.GetComponentsInChildren<UIItemInventorySlot>(), s => s.m_check.activeInHierarchy);
 		int cost = (int)Call(refine, "CalculateCost");
 		Assert.Equal(180, cost);
 		rubit = Stored.Account.Rubit;

@@ -197,7 +197,9 @@ namespace UnityEngine
 
 		static void Print(GameObject go, int depth, StringBuilder sb)
 		{
-			if (!go.activeInHierarchy) return;
+			// NGUI draws nothing of a widget or panel at alpha 0, nor of what it holds
+			UIRect rect = go.GetComponent<UIRect>();
+			if (!go.activeInHierarchy || rect != null && rect.alpha <= 0f) return;
 			sb.Append(' ', depth * 2).Append(go.name);
 			foreach (Component c in go.m_components)
 			{
