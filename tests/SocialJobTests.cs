@@ -307,9 +307,11 @@ public class SocialJobTests : ClientTest
 		// each list shows its first row (Bar0), however many rows follow
 		Open("Friend", "send " + Menu + " OnClick15");
 		Open("Friend_List", "tap " + Pages + "Friend/ListButton");
+		Assert.True(Until(() => FriendManager.Instance.friendList.Count == 11), "friends not listed");
 		Bar(FriendManager.Instance.friendList[0].Name);
 		Open("Friend", "send " + Menu + " OnClick15");
 		Open("Friend_Accept", "tap " + Pages + "Friend/AcceptButton");
+		Assert.True(Until(() => FriendManager.Instance.friendAcceptList.Count == 4), "requests not listed");
 		Bar(FriendManager.Instance.friendAcceptList[0].Name);
 		Send("Friend_Accept OnAllAcceptButtonClicked");
 		Assert.True(Until(() => GALRALIX.UI.IsShowDialog()), "accepted past the cap");
