@@ -208,13 +208,18 @@ public class SocialJobTests : ClientTest
 	public void AcceptAllTakesEveryGiftOfTheGiftBoxAndLeavesTheMailBox()
 	{
 		StandIn.Player bruno = Seed("Bruno", "bruno-machine");
-		foreach (int rubit in new[] { 100, 250 })
-			bruno.Mails.Add(new Shared.MailInfo { MailUID = m_server.Store.NextUid++, SenderName = "GM", Content = "gift", IsPresent = true, ItemType = DropItemType.ITEM, ItemId = 900002, ItemAmount = rubit, CharId = 10000, SendTime = DateTime.UtcNow, ExpireTime = DateTime.UtcNow.AddDays(7) });
+		int[] rubits = { 100, 250, 10, 20, 30, 40 };
+		for (int i = 0; i < rubits.Length; i++)
+			bruno.Mails.Add(new Shared.MailInfo { MailUID = m_server.Store.NextUid++, SenderName = "GM" + i, Content = "gift", IsPresent = true, ItemType = DropItemType.ITEM, ItemId = 900002, ItemAmount = rubits[i], CharId = 10000, SendTime = DateTime.UtcNow, ExpireTime = DateTime.UtcNow.AddDays(7) });
 		bruno.Mails.Add(new Shared.MailInfo { MailUID = m_server.Store.NextUid++, SenderUID = 77, SenderName = "Alice", Content = "hi", CharId = 10000, SendTime = DateTime.UtcNow, ExpireTime = DateTime.UtcNow.AddDays(7) });
 		LoginToInn(bruno);
-		Assert.True(Until(() => MailManager.Instance.m_maillist.Count == 3), "mail not received");
+		Assert.True(Until(() => MailManager.Instance.m_maillist.Count == 7), "mail not received");
 		Find("Inn").SendMessage("OnClick", Find("Inn/MailboxButton"));
 		Assert.True(Until(() => Page == "MailBox" && Idle()), "MailBox not reached, at " + Page);
+		// the gift box lists the newest gift first, and a swipe up the list brings the oldest
+		Bar("GM5");
+		EngineHost.Command("swipe " + Pages + "MailBox/MailBundleRootPanel 640 100 640 600");
+		Bar("GM0");
 		Send("MailBox AllOkButtonClicked");
 		Assert.True(Until(() => GALRALIX.UI.IsShowDialog()), "no confirmation");
 		Send("SystemPage/dialog OnOkButtonClicked");
@@ -224,9 +229,9 @@ public class SocialJobTests : ClientTest
 			shown.Add(MailManager.Instance.m_giftpacket);
 			Send("SystemPage/maildialog OnOkButtonClicked");
 		}
-		Assert.Equal(new[] { 100, 250 }, shown.Select(g => g.Amount).OrderBy(x => x));
-		Assert.Equal(350, bruno.Account.Rubit);
-		Assert.True(Until(() => (int)PlayerData.Instance.Rubit == 350), "rubit not pushed");
+		Assert.Equal(rubits.OrderBy(x => x), shown.Select(g => g.Amount).OrderBy(x => x));
+		Assert.Equal(450, bruno.Account.Rubit);
+		Assert.True(Until(() => (int)PlayerData.Instance.Rubit == 450), "rubit not pushed");
 		Assert.Equal("Alice", Assert.Single(bruno.Mails).SenderName);
 		Assert.Equal(new[] { "Alice" }, MailManager.Instance.m_maillist.Values.Select(m => m.SenderName));
 	}
@@ -299,20 +304,24 @@ public class SocialJobTests : ClientTest
 		StandIn.Player bruno = Seed("Bruno", "bruno-machine");
 		StandIn.Player carl = Seed("Carl", "carl-machine");
 		alice.FriendRequests[bruno.Account.Id] = false;
-		foreach (string name in new[] { "Dan", "Eve", "Fay" })
+		foreach (string name in new[] { "Dan", "Eve", "Fay", "Gus", "Hal" })
 			alice.FriendRequests[Seed(name, name + "-machine").Account.Id] = false;
 		LoginToInn(alice);
 		Assert.Equal(11, FriendManager.Instance.friendCoutnMax);
 
-		// each list shows its first row (Bar0), however many rows follow
+		// each list shows its first row (Bar0), however many rows follow, and a swipe up the list brings its last
 		Open("Friend", "send " + Menu + " OnClick15");
 		Open("Friend_List", "tap " + Pages + "Friend/ListButton");
 		Assert.True(Until(() => FriendManager.Instance.friendList.Count == 11), "friends not listed");
 		Bar(FriendManager.Instance.friendList[0].Name);
+		EngineHost.Command("swipe " + Pages + "Friend_List/MailBundleRootPanel 640 10 640 710");
+		Bar(FriendManager.Instance.friendList[10].Name);
 		Open("Friend", "send " + Menu + " OnClick15");
 		Open("Friend_Accept", "tap " + Pages + "Friend/AcceptButton");
-		Assert.True(Until(() => FriendManager.Instance.friendAcceptList.Count == 4), "requests not listed");
+		Assert.True(Until(() => FriendManager.Instance.friendAcceptList.Count == 6), "requests not listed");
 		Bar(FriendManager.Instance.friendAcceptList[0].Name);
+		EngineHost.Command("swipe " + Pages + "Friend_Accept/m_bundlerootPanel 640 100 640 600");
+		Bar(FriendManager.Instance.friendAcceptList[5].Name);
 		Send("Friend_Accept OnAllAcceptButtonClicked");
 		Assert.True(Until(() => GALRALIX.UI.IsShowDialog()), "accepted past the cap");
 		Send("SystemPage/dialog OnOkButtonClicked");

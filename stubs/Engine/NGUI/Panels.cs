@@ -139,17 +139,25 @@ public class UIScrollView : MonoBehaviour
 			if (sp != null) sp.enabled = false;
 			return;
 		}
-		if (restrictWithinPanel && panel != null)
-		{
-			Bounds b = bounds;
-			Vector3 offset = Allowed(panel.CalculateConstrainOffset(b.min, b.max));
-			if (offset.sqrMagnitude > 0.01f)
-			{
-				if (dragEffect == DragEffect.MomentumAndSpring) SpringPanel.Begin(gameObject, transform.localPosition + offset, 13f);
-				else MoveRelative(offset);
-			}
-		}
+		if (restrictWithinPanel && panel != null) RestrictWithinBounds(dragEffect == DragEffect.None);
 		if (onDragFinished != null) onDragFinished();
+	}
+
+	// The touch's move since the last frame (screen pixels, one per unit) moves the content along the allowed axis.
+	public void Drag()
+	{
+		Vector2 delta = UICamera.currentTouch.delta;
+		MoveRelative(Allowed(new Vector3(delta.x, delta.y, 0f)));
+		if (restrictWithinPanel && panel != null && dragEffect != DragEffect.MomentumAndSpring) RestrictWithinBounds(true);
+	}
+
+	void RestrictWithinBounds(bool instant)
+	{
+		Bounds b = bounds;
+		Vector3 offset = Allowed(panel.CalculateConstrainOffset(b.min, b.max));
+		if (offset.sqrMagnitude <= 0.01f) return;
+		if (!instant && dragEffect == DragEffect.MomentumAndSpring) SpringPanel.Begin(gameObject, transform.localPosition + offset, 13f);
+		else MoveRelative(offset);
 	}
 }
 
@@ -223,6 +231,12 @@ public class UIDragScrollView : MonoBehaviour
 	{
 		UIScrollView sv = NGUITools.FindInParents<UIScrollView>(gameObject);
 		if (sv != null) sv.Press(pressed);
+	}
+
+	void OnDrag(Vector2 delta)
+	{
+		UIScrollView sv = NGUITools.FindInParents<UIScrollView>(gameObject);
+		if (sv != null) sv.Drag();
 	}
 }
 
