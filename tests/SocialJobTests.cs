@@ -97,6 +97,17 @@ public class SocialJobTests : ClientTest
 		return bar;
 	}
 
+	// the friend page's list behind that button: its first row shown, and its last after a swipe up the list
+	void FirstAndLastRow(string button, string panel, Func<List<FriendData>> rows, int count)
+	{
+		Open("Friend", "send " + Menu + " OnClick15");
+		Open(panel.Split('/')[0], "tap " + Pages + "Friend/" + button);
+		Assert.True(Until(() => rows().Count == count), panel + ": rows not listed");
+		Bar(rows()[0].Name);
+		EngineHost.Command("swipe " + Pages + panel + " 640 10 640 710");
+		Bar(rows()[count - 1].Name);
+	}
+
 	static void Popup(UIFriendBar bar, string command)
 	{
 		bar.SendMessage("OnPopupOpenButtonClicked", bar.gameObject);
@@ -310,18 +321,8 @@ public class SocialJobTests : ClientTest
 		Assert.Equal(11, FriendManager.Instance.friendCoutnMax);
 
 		// each list shows its first row (Bar0), however many rows follow, and a swipe up the list brings its last
-		Open("Friend", "send " + Menu + " OnClick15");
-		Open("Friend_List", "tap " + Pages + "Friend/ListButton");
-		Assert.True(Until(() => FriendManager.Instance.friendList.Count == 11), "friends not listed");
-		Bar(FriendManager.Instance.friendList[0].Name);
-		EngineHost.Command("swipe " + Pages + "Friend_List/MailBundleRootPanel 640 10 640 710");
-		Bar(FriendManager.Instance.friendList[10].Name);
-		Open("Friend", "send " + Menu + " OnClick15");
-		Open("Friend_Accept", "tap " + Pages + "Friend/AcceptButton");
-		Assert.True(Until(() => FriendManager.Instance.friendAcceptList.Count == 6), "requests not listed");
-		Bar(FriendManager.Instance.friendAcceptList[0].Name);
-		EngineHost.Command("swipe " + Pages + "Friend_Accept/m_bundlerootPanel 640 100 640 600");
-		Bar(FriendManager.Instance.friendAcceptList[5].Name);
+		FirstAndLastRow("ListButton", "Friend_List/MailBundleRootPanel", () => FriendManager.Instance.friendList, 11);
+		FirstAndLastRow("AcceptButton", "Friend_Accept/m_bundlerootPanel", () => FriendManager.Instance.friendAcceptList, 6);
 		Send("Friend_Accept OnAllAcceptButtonClicked");
 		Assert.True(Until(() => GALRALIX.UI.IsShowDialog()), "accepted past the cap");
 		Send("SystemPage/dialog OnOkButtonClicked");
