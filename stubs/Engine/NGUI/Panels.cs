@@ -139,7 +139,7 @@ public class UIScrollView : MonoBehaviour
 			if (sp != null) sp.enabled = false;
 			return;
 		}
-		if (restrictWithinPanel && panel != null) RestrictWithinBounds(dragEffect == DragEffect.None);
+		if (restrictWithinPanel && panel != null) RestrictWithinBounds();
 		if (onDragFinished != null) onDragFinished();
 	}
 
@@ -148,15 +148,15 @@ public class UIScrollView : MonoBehaviour
 	{
 		Vector2 delta = UICamera.currentTouch.delta;
 		MoveRelative(Allowed(new Vector3(delta.x, delta.y, 0f)));
-		if (restrictWithinPanel && panel != null && dragEffect != DragEffect.MomentumAndSpring) RestrictWithinBounds(true);
+		if (restrictWithinPanel && panel != null && dragEffect != DragEffect.MomentumAndSpring) RestrictWithinBounds();
 	}
 
-	void RestrictWithinBounds(bool instant)
+	void RestrictWithinBounds()
 	{
 		Bounds b = bounds;
 		Vector3 offset = Allowed(panel.CalculateConstrainOffset(b.min, b.max));
 		if (offset.sqrMagnitude <= 0.01f) return;
-		if (!instant && dragEffect == DragEffect.MomentumAndSpring) SpringPanel.Begin(gameObject, transform.localPosition + offset, 13f);
+		if (dragEffect == DragEffect.MomentumAndSpring) SpringPanel.Begin(gameObject, transform.localPosition + offset, 13f);
 		else MoveRelative(offset);
 	}
 }
