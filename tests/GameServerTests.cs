@@ -28,14 +28,10 @@ public class GameServerTests : ClientTest
     public void LoginOfAnUnknownMachineAsksForACharacterAndAKnownOneReachesTheInn()
     {
         BootToTitle();
-        // the back key asks to quit on the title and leaves character creation where it is
-        EngineHost.Command("key Escape");
-        Assert.True(Until(() => GALRALIX.UI.IsShowDialog()), "no quit question, at " + Page);
-        Assert.Contains(DSUtil.OutputString("BACK_GAME_EXIT_MSG", StringTableType.UI), EngineHost.ScreenText());
-        Send(Pages + "SystemPage/dialog OnCancelButtonClicked");
         TapTitle();
         Assert.True(Until(() => Page == "Common_ChangeCharacter" && Idle() && !DSSceneManager.Instance.IsTransition, 10f), "no character creation page, at " + Page);
         Assert.Equal(UIChangeCharacter.Mode.Create, UIChangeCharacter.m_mode);
+        // the back key leaves character creation where it is
         EngineHost.Command("key Escape");
         EngineHost.RunFor(1f);
         Assert.Equal("Common_ChangeCharacter", Page);
@@ -47,8 +43,19 @@ public class GameServerTests : ClientTest
         Send(Pages + "Common_ChangeCharacter OnPCIconClicked " + Pages + "Common_ChangeCharacter/m_icongrid/PCIcon001");
         Assert.True(Find("Common_ChangeCharacter/m_icongrid/PCIcon001").GetComponent<UIPCIcon>().glow.activeSelf);
 
+        // a restart with the files kept: the back key asks to quit on the title each time it is pressed
         Seed("Known");
-        LoginToInn();
+        StartClient(true, null, Application.persistentDataPath);
+        ToTitle();
+        for (int i = 0; i < 2; i++)
+        {
+            EngineHost.Command("key Escape");
+            EngineHost.RunFor(1f);
+            Assert.True(GALRALIX.UI.IsShowDialog(), "no quit question, at " + Page);
+            Assert.Contains(DSUtil.OutputString("BACK_GAME_EXIT_MSG", StringTableType.UI), EngineHost.ScreenText());
+            Send(Pages + "SystemPage/dialog OnCancelButtonClicked");
+        }
+        ToInn();
         Assert.Equal("Known", PlayerData.Instance.m_name);
         Assert.Equal(7, (int)PlayerData.Instance.EquipItem[(int)ItemEquipType.CHEST].UniqueId);
         Assert.Equal(8, (int)PlayerData.Instance.PetInventory[0].UniqueId);
