@@ -128,6 +128,14 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		Assert.Equal(count, Stored.Items.Count);
 		Answer(true);
 		Stored.Account.Rubit = rubit - 100;
+		// the shield, with no secondary equipped, is offered to equip once bought; a tap on the close button closes the window, and the next shows no offer
+		shop.SendMessage("OnItemShopBarClicked", rows.First(r => r.GetItemData().Name == "ITEM_SHIELD_01").gameObject);
+		shop.windowBuy.SendMessage("OnBuyClicked", shop.windowBuy.gameObject);
+		Settle("BuyItem");
+		Tap("tap " + Pages + "ItemShop/windowBuy/windowBuyCloseButton");
+		Assert.False(shop.windowBuy.gameObject.activeSelf);
+		shop.SendMessage("OnItemShopBarClicked", sword.gameObject);
+		Assert.False(shop.windowBuy.windowEquip.activeInHierarchy);
 		// the Etc tab, by its own object, lists the level's potions
 		shop.SendMessage("OnFilterClicked", shop.radioEtc.gameObject);
 		EngineHost.RunFor(0.5f);
@@ -162,6 +170,14 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		EngineHost.RunFor(0.5f);
 	}
 
+	/// <summary>
+	/// The primary weapon's skill (icon, name, description) or the empty-skill marker, never both: each sits in the root the page shows.
+	/// </summary>
+	static void AssertSkillShown(UIItemEquip equip, bool skill)
+	{
+		Assert.Equal(new[] { skill, skill, skill, !skill }, new Component[] { equip.m_mainskillicon, equip.m_mainskillname, equip.m_mainskilldesc, equip.m_emptyskillname }.Select(c => c.gameObject.activeInHierarchy));
+	}
+
 	void AssertSameItems()
 	{
 		Assert.Equal(Stored.Items.Select(i => i.ItemUniqueId).OrderBy(u => u), PlayerData.Instance.ItemInventory.Select(i => (int)i.UniqueId).OrderBy(u => u));
@@ -176,6 +192,7 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		// equip: an Item_Equip slot opens Item_Select for its part; a two-hand primary frees the secondary; a potion takes a slot
 		Tap("send " + Menu + " OnClick41");
 		UIItemEquip equip = Find<UIItemEquip>("Item_Equip");
+		AssertSkillShown(equip, true);
 		// the page's slots show no lock, glow or equip mark, which it never sets
 		Assert.DoesNotContain(equip.slots, s => s.GetIconSlot().lockIcon.activeInHierarchy || s.GetIconSlot().glow.activeInHierarchy || s.GetIconSlot().equip.activeInHierarchy);
 		equip.SendMessage("OnEquipSlotClicked", equip.slots[1].gameObject);
@@ -211,6 +228,7 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		equip.SendMessage("OnUnequipSlotClicked", equip.unequip[0]);
 		Settle("RequestEquipItem");
 		Assert.Equal(0, Stored.EquipItemSlot[(int)ItemEquipType.PRIMARY]);
+		AssertSkillShown(equip, false);
 		AssertSameItems();
 
 		// sell: a locked item keeps its sell button off; unlocked, it sells for the price the page showed
