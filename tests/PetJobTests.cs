@@ -335,6 +335,8 @@ public class PetJobTests : ClientTest
         Assert.Equal("32", Find("Pet_Bunhae").GetComponent<UIPetBunhae>().m_itemamount[0].text);
         Send(Pages + "Pet_Bunhae OnPetCombine1");
         GameObject page = Shown("Pet_Combine");
+        // each row shows just the three icons it fills
+        Assert.All(page.GetComponentsInChildren<UIPetCombineBar>(), bar => Assert.Equal(bar.m_peticon, bar.GetComponentsInChildren<UIPetCombineIcon>()));
         UIPetCombineIcon war = page.GetComponentsInChildren<UIPetCombineIcon>().First(icon => icon.m_collectiondata != null && icon.m_collectiondata.ID == 1);
         page.SendMessage("OnClickIcon", war.gameObject);
         Answer(true, "dialogvar");

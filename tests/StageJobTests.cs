@@ -145,6 +145,10 @@ public class StageJobTests : ClientTest
 
         // the result, the chest, the spot reward, the stranger to befriend, then back to the gate
         TapUntil("DungeonResult", "OnScreenTouchToResultFinish", "DungeonResult_Chest");
+        // a chest with no rate shows no rate line
+        UIChest chest = Find("DungeonResult_Chest").GetComponent<UIDungeonResultChest>().m_chest;
+        Assert.True(Until(() => chest.gameObject.activeInHierarchy), "no chest");
+        Assert.False(chest.m_ratelabel.gameObject.activeInHierarchy);
         TapUntil("DungeonResult_Chest", "OnChestClicked", "DungeonResult_Reward");
         TapUntil("DungeonResult_Reward", "OnClick", "DungeonResult_StrangerRequest");
         TapUntil("DungeonResult_StrangerRequest", "OnNextPage", "DungeonGate");
