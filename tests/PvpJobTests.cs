@@ -202,6 +202,10 @@ public class PvpJobTests : ClientTest
 		Assert.True(bar != null, "no spot bar");
 		GameObject.Find(Pages + "Raid_SpotList").SendMessage("OnClickSpot", bar.gameObject);
 		Assert.True(Until(() => GameObject.Find(Pages + "Raid_SpotList/m_spotpopup") != null && Idle()), "no spot popup");
+		// the raid bonus shows, with none of the clear bonus, the random bonus's line, the item bar's price labels or the pet info
+		UIDungeonSpotPopup popup = Find("Raid_SpotList/m_spotpopup").GetComponent<UIDungeonSpotPopup>();
+		Assert.False(popup.m_clearbonusitem.gameObject.activeInHierarchy || popup.m_clearbonuspet.gameObject.activeInHierarchy || popup.m_clearbonusrandom.activeInHierarchy || popup.m_bonusrandombardesc.gameObject.activeInHierarchy || popup.m_bonuspetinfo.activeInHierarchy);
+		Assert.False(popup.m_bonusitembar.rubitOnBuy.gameObject.activeInHierarchy || popup.m_bonusitembar.rubitOnSale.gameObject.activeInHierarchy || popup.m_bonusitembar.magicstone.gameObject.activeInHierarchy || popup.m_bonusitembar.cash.gameObject.activeInHierarchy);
 		Send(Pages + "Raid_SpotList/m_spotpopup OnStart");
 		StartParty("Raid_SpotList/m_partypopup");
 		TapThrough("Raid_Boss");

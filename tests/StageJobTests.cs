@@ -48,9 +48,9 @@ public class StageJobTests : ClientTest
         Assert.True(EngineHost.RunUntil(() => Page == "DungeonGate" && !DSSceneManager.Instance.IsTransition && !GALRALIX.UI.IsShowConnecting() && Find("DungeonGate/m_pageroot/SpotButton(Clone)") != null, 20f), "no gate, at " + Page);
         Do("tap " + Pages + "DungeonGate/m_pageroot/SpotButton(Clone)");
         Assert.True(EngineHost.RunUntil(() => GameObject.Find(Pages + "DungeonGate/m_spotpopup") != null && !GALRALIX.UI.IsShowConnecting(), 10f), "no spot popup");
-        // the spot's clear bonus shows, with none of the raid bonus nor the random bonus's line
+        // the spot's clear bonus shows, with none of the raid bonus nor the random bonus's line, its pet info hidden until tapped
         UIDungeonSpotPopup popup = Find("DungeonGate/m_spotpopup").GetComponent<UIDungeonSpotPopup>();
-        Assert.False(popup.m_raidbonusitem.gameObject.activeInHierarchy || popup.m_raidbonuspet.gameObject.activeInHierarchy || popup.m_raidbonusrandom.activeInHierarchy || popup.m_bonusrandombardesc.gameObject.activeInHierarchy);
+        Assert.False(popup.m_raidbonusitem.gameObject.activeInHierarchy || popup.m_raidbonuspet.gameObject.activeInHierarchy || popup.m_raidbonusrandom.activeInHierarchy || popup.m_bonusrandombardesc.gameObject.activeInHierarchy || popup.m_bonuspetinfo.activeInHierarchy);
         if (index >= 0)
         {
             // the first tap on a stage icon selects the stage, the second starts it
