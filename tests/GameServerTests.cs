@@ -57,8 +57,9 @@ public class GameServerTests : ClientTest
         }
         ToInn();
         Assert.Equal("Known", PlayerData.Instance.m_name);
-        // the adventure gacha's count shows within its root, hidden while the points buy no draw
+        // the adventure gacha's counts (the Inn's and the menu's) show within their roots, hidden while the points buy no draw
         Assert.False(Find("Inn").GetComponent<UIInn>().m_gachacount.gameObject.activeInHierarchy);
+        Assert.False(Find("SystemPage/BotButtons").GetComponent<UIBotButtons>().m_gachacount.gameObject.activeInHierarchy);
         Assert.Equal(7, (int)PlayerData.Instance.EquipItem[(int)ItemEquipType.CHEST].UniqueId);
         Assert.Equal(8, (int)PlayerData.Instance.PetInventory[0].UniqueId);
 
