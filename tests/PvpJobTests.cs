@@ -94,6 +94,8 @@ public class PvpJobTests : ClientTest
 		EngineHost.Command("tap " + Pages + "Arena/m_resultbutton");
 		Assert.True(Until(() => Page == "Arena_Stats" && Idle()), "no arena history, at " + Page);
 		Assert.Equal("Rival", Find("Arena_Stats").GetComponentInChildren<UIArenaResultBar>().m_name.text);
+		// a history row shows no friend's last login
+		Assert.False(Find("Arena_Stats").GetComponentInChildren<UIFriendBar>().friendLastLoginTime.gameObject.activeInHierarchy);
 		GALRALIX.UI.PopPage();
 		Assert.True(Until(() => Page == "Arena" && Idle()));
 		EngineHost.Command("tap " + Pages + "Arena/InfoButton");
@@ -104,7 +106,10 @@ public class PvpJobTests : ClientTest
 		Send(Pages + "Arena OnClickArenaRanking");
 		Assert.True(Until(() => Page == "Arena_ArenaWorldRanking" && UIArenaRanking.m_ranklist.Count == 2 && Idle()), "no ranking, at " + Page);
 		Assert.Equal(new[] { "Challenger", "Rival" }, UIArenaRanking.m_ranklist.Select(r => r.Name));
-		Assert.Equal("Rival", Find("Arena_ArenaWorldRanking/m_grid/FriendBar001").GetComponent<UIFriendBar>().friendNameStr);
+		UIFriendBar rank = Find("Arena_ArenaWorldRanking/m_grid/FriendBar001").GetComponent<UIFriendBar>();
+		Assert.Equal("Rival", rank.friendNameStr);
+		// a ranking row shows no mail line
+		Assert.False(rank.mailTitle.gameObject.activeInHierarchy);
 	}
 
 	// a fight from the arena's start button, its result confirmed, back to the arena

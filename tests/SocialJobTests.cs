@@ -163,6 +163,9 @@ public class SocialJobTests : ClientTest
 		Open("Friend_List", "tap " + Pages + "Friend/ListButton");
 		UIFriendBar bar = Bar("Bruno");
 		Assert.Equal(new[] { "Bruno", "3" }, new[] { bar.friendName.text, bar.friendLevel.text });
+		// a friend row shows no mail line, and its popup's buttons only within the popup
+		Assert.False(bar.mailTitle.gameObject.activeInHierarchy || bar.mailText.gameObject.activeInHierarchy);
+		Assert.False(bar.popupMenuRemove.activeInHierarchy);
 		Popup(bar, "OnPopupCommandView");
 		Assert.True(Until(() => Page == "Friend_Info" && Idle()), "no detail page, at " + Page);
 		Assert.Equal("3 Bruno", Find("Friend_Info").GetComponent<UIFriendInfo>().levelAndName.text);
@@ -206,6 +209,8 @@ public class SocialJobTests : ClientTest
 		Assert.True(Until(() => Page == "MailBox" && Idle()), "MailBox not reached, at " + Page);
 		Assert.True(Until(() => MailManager.Instance.m_maillist.ContainsKey(mail.MailUID)), "the mail did not arrive");
 		Send("MailBox OnClickMailBox");
+		// a mail row shows no friend's last login
+		Assert.False(Bar("Alice").friendLastLoginTime.gameObject.activeInHierarchy);
 		Bar("Alice").SendMessage("OnModeMailClicked", null);
 		Assert.True(Until(() => Idle() && bruno.Account.AdventurePoint > points), "present not opened");
 		Assert.Equal(bruno.Account.AdventurePoint, (int)PlayerData.Instance.m_advpoint);
