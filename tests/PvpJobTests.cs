@@ -202,11 +202,20 @@ public class PvpJobTests : ClientTest
 		Assert.True(bar != null, "no spot bar");
 		GameObject.Find(Pages + "Raid_SpotList").SendMessage("OnClickSpot", bar.gameObject);
 		Assert.True(Until(() => GameObject.Find(Pages + "Raid_SpotList/m_spotpopup") != null && Idle()), "no spot popup");
+		// the spot list and its event bar close while the popup is open
+		UIRaidSpotList list = Find("Raid_SpotList").GetComponent<UIRaidSpotList>();
+		Assert.False(list.m_spotcontainer.gameObject.activeInHierarchy || list.m_eventbar.gameObject.activeInHierarchy);
 		// the raid bonus shows, with none of the clear bonus, the random bonus's line, the item bar's price labels or the pet info
 		UIDungeonSpotPopup popup = Find("Raid_SpotList/m_spotpopup").GetComponent<UIDungeonSpotPopup>();
 		Assert.False(popup.m_clearbonusitem.gameObject.activeInHierarchy || popup.m_clearbonuspet.gameObject.activeInHierarchy || popup.m_clearbonusrandom.activeInHierarchy || popup.m_bonusrandombardesc.gameObject.activeInHierarchy || popup.m_bonuspetinfo.activeInHierarchy);
 		Assert.False(popup.m_bonusitembar.rubitOnBuy.gameObject.activeInHierarchy || popup.m_bonusitembar.rubitOnSale.gameObject.activeInHierarchy || popup.m_bonusitembar.magicstone.gameObject.activeInHierarchy || popup.m_bonusitembar.cash.gameObject.activeInHierarchy);
 		Send(Pages + "Raid_SpotList/m_spotpopup OnStart");
+		// a tap on the friend's pet compares the leader skills under the friend's name
+		Assert.True(Until(() => Find("Raid_SpotList/m_partypopup/m_list/PartyFriendBar(Clone)") != null && Idle()), "no party popup");
+		Send(Pages + "Raid_SpotList/m_partypopup/m_list/PartyFriendBar(Clone) OnPetIconClick");
+		Assert.Contains("Helper", Find("Raid_SpotList/m_partypopup").GetComponent<UIPartyPopup>().m_leaderskillfriendname.text);
+		Assert.True(Find("Raid_SpotList/m_partypopup").GetComponent<UIPartyPopup>().m_leaderSkillCompare.activeInHierarchy);
+		Send(Pages + "Raid_SpotList/m_partypopup CloseLeaderSkillPopup");
 		StartParty("Raid_SpotList/m_partypopup");
 		TapThrough("Raid_Boss");
 		Assert.True(Until(() => DungeonManager.m_raidinfo.m_curbossdata.BossMaxHp == 1100 && Idle()), "boss info not shown");
@@ -272,6 +281,8 @@ public class PvpJobTests : ClientTest
 		UIDungeonResultDuel.m_resultpacket.RewardList.Add(new DropItemEx { Type = DropItemType.ITEM, Id = 49, Amount = 1, Level = 1 });
 		ConfirmResult();
 		Assert.True(Until(() => Page == "DungeonResult_Reward" && Find("DungeonResult_Reward") != null && Idle()), "no reward page, at " + Page);
+		// a duel's reward shows no spot title
+		Assert.False(Find("DungeonResult_Reward").GetComponent<UIDungeonReward>().m_titletext.gameObject.activeInHierarchy);
 
 		// the arena's duel history lists it, as the server keeps it
 		Send(Pages + "DungeonResult_Reward OnClick");

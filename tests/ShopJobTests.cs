@@ -352,6 +352,8 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		enter = Find<UIUseTokenEnter>("UseToken_Enter");
 
 		Tap("send " + Pages + "UseToken_Enter OnClickTicket");
+		// the ticket draws show no bonus pets: their list sits in the root only the premium draws show
+		Assert.False(enter.m_bonuspetgrid.gameObject.activeInHierarchy);
 		enter.m_grid.GetComponentsInChildren<UIGachaUnit>().Single().SendMessage("OnClick1");
 		Answer(true);
 		Assert.True(Until(() => Page == "UseToken_Movie", 20f), "no movie, at " + Page);
@@ -381,6 +383,8 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		Tap("send " + Pages + "ItemShop_Cash OnOkBirthday");
 		Assert.True(Until(() => Stored.Account.BirthDate == new DateTime(DateTime.Now.Year - 10, 1, 1), 5f), "birth date not registered");
 		Assert.True(shop.m_agreedlg.activeSelf);
+		// the birth date's fields and its confirmation close with their dialogs
+		Assert.False(shop.m_inputyear.gameObject.activeInHierarchy || shop.m_inputmonth.gameObject.activeInHierarchy || shop.m_birthday.gameObject.activeInHierarchy);
 		Tap("send " + Pages + "ItemShop_Cash OnNoAgree");
 		Answer(true);
 		Find<UICashMenu>("ItemShop_CashMenu");
@@ -395,6 +399,10 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 
 		// a magic-stone good, its price in stones in the buy window: stamina filled, stones taken
 		int stones = Stored.Account.TotalMagicStone;
+		// a tap on the buy window's close button closes it
+		shop.SendMessage("OnItemShopBarClicked", bars.First(b => b.GetItemData().Name == "STAMINA_RECOVER").gameObject);
+		Tap("tap " + Pages + "ItemShop_Cash/windowCashBuy/windowBuyCloseButton");
+		Assert.False(shop.windowCashBuy.gameObject.activeSelf);
 		shop.SendMessage("OnItemShopBarClicked", bars.First(b => b.GetItemData().Name == "STAMINA_RECOVER").gameObject);
 		Assert.True(shop.windowCashBuy.itemBar.magicstoneroot.activeSelf);
 		Assert.Equal("5", shop.windowCashBuy.itemBar.magicstone.text);

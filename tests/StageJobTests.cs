@@ -67,6 +67,8 @@ public class StageJobTests : ClientTest
             return GameObject.Find(Pages + "DungeonGate/m_partypopup/m_list/PartyFriendBar(Clone)") != null;
         }, 10f), "no stranger offered");
         EngineHost.RunFor(1f);
+        // no leader skill comparison, nor its friend's name, until a friend's pet is tapped
+        Assert.False(Find("DungeonGate/m_partypopup").GetComponent<UIPartyPopup>().m_leaderskillfriendname.gameObject.activeInHierarchy);
         Do("send " + Pages + "DungeonGate/m_partypopup/m_list/PartyFriendBar(Clone)#" + bar + " OnSelectFriend");
         Do("send " + Pages + "DungeonGate/m_partypopup OnStart");
         Assert.True(EngineHost.RunUntil(() => Page == "Dungeon", 20f), "no dungeon, at " + Page);
