@@ -325,6 +325,9 @@ public class SocialJobTests : ClientTest
 		LoginToInn(alice);
 		Assert.Equal(11, FriendManager.Instance.friendCoutnMax);
 
+		// the friend page asks for the friends, then the requests, and drops what is left of that once it closes
+		Open("Friend", "send " + Menu + " OnClick15");
+		Assert.True(Until(() => FriendManager.Instance.friendAcceptList.Count == 6), "requests not listed");
 		// each list shows its first row (Bar0), however many rows follow, and a swipe up the list brings its last
 		FirstAndLastRow("ListButton", "Friend_List/MailBundleRootPanel", () => FriendManager.Instance.friendList, 11);
 		FirstAndLastRow("AcceptButton", "Friend_Accept/m_bundlerootPanel", () => FriendManager.Instance.friendAcceptList, 6);
