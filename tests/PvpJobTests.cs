@@ -218,8 +218,9 @@ public class PvpJobTests : ClientTest
 		// a tap on the friend's pet compares the leader skills under the friend's name
 		Assert.True(Until(() => Find("Raid_SpotList/m_partypopup/m_list/PartyFriendBar(Clone)") != null && Idle()), "no party popup");
 		Send(Pages + "Raid_SpotList/m_partypopup/m_list/PartyFriendBar(Clone) OnPetIconClick");
-		Assert.Contains("Helper", Find("Raid_SpotList/m_partypopup").GetComponent<UIPartyPopup>().m_leaderskillfriendname.text);
-		Assert.True(Find("Raid_SpotList/m_partypopup").GetComponent<UIPartyPopup>().m_leaderSkillCompare.activeInHierarchy);
+		UIPartyPopup party = Find("Raid_SpotList/m_partypopup").GetComponent<UIPartyPopup>();
+		Assert.Contains("Helper", party.m_leaderskillfriendname.text);
+		Assert.True(party.m_leaderSkillCompare.activeInHierarchy);
 		Send(Pages + "Raid_SpotList/m_partypopup CloseLeaderSkillPopup");
 		StartParty("Raid_SpotList/m_partypopup");
 		TapThrough("Raid_Boss");

@@ -400,10 +400,11 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		// a magic-stone good, its price in stones in the buy window: stamina filled, stones taken
 		int stones = Stored.Account.TotalMagicStone;
 		// a tap on the buy window's close button closes it
-		shop.SendMessage("OnItemShopBarClicked", bars.First(b => b.GetItemData().Name == "STAMINA_RECOVER").gameObject);
+		GameObject stamina = bars.First(b => b.GetItemData().Name == "STAMINA_RECOVER").gameObject;
+		shop.SendMessage("OnItemShopBarClicked", stamina);
 		Tap("tap " + Pages + "ItemShop_Cash/windowCashBuy/windowBuyCloseButton");
 		Assert.False(shop.windowCashBuy.gameObject.activeSelf);
-		shop.SendMessage("OnItemShopBarClicked", bars.First(b => b.GetItemData().Name == "STAMINA_RECOVER").gameObject);
+		shop.SendMessage("OnItemShopBarClicked", stamina);
 		Assert.True(shop.windowCashBuy.itemBar.magicstoneroot.activeSelf);
 		Assert.Equal("5", shop.windowCashBuy.itemBar.magicstone.text);
 		shop.windowCashBuy.SendMessage("OnBuyClicked", shop.windowCashBuy.gameObject);
