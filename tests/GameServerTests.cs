@@ -44,7 +44,7 @@ public class GameServerTests : ClientTest
         Assert.True(Find("Common_ChangeCharacter/m_icongrid/PCIcon001").GetComponent<UIPCIcon>().glow.activeSelf);
 
         // a restart with the files kept: the back key asks to quit on the title each time it is pressed
-        Seed("Known");
+        Seed("Known").Account.AdventurePoint = 450;
         StartClient(true, null, Application.persistentDataPath);
         ToTitle();
         for (int i = 0; i < 2; i++)
@@ -57,9 +57,9 @@ public class GameServerTests : ClientTest
         }
         ToInn();
         Assert.Equal("Known", PlayerData.Instance.m_name);
-        // the adventure gacha's counts (the Inn's and the menu's) show within their roots, hidden while the points buy no draw
-        Assert.False(Find("Inn").GetComponent<UIInn>().m_gachacount.gameObject.activeInHierarchy);
-        Assert.False(Find("SystemPage/BotButtons").GetComponent<UIBotButtons>().m_gachacount.gameObject.activeInHierarchy);
+        // the adventure gacha's counts (the Inn's and the menu's) show in their roots, from the open gambles the server sends at login: 450 points buy 2 draws
+        Assert.Equal("2", Find("Inn/m_gachacountroot/m_gachacount").GetComponent<UILabel>().text);
+        Assert.Equal("2", Find("SystemPage/BotButtons/m_gachacountroot/m_gachacount").GetComponent<UILabel>().text);
         Assert.Equal(7, (int)PlayerData.Instance.EquipItem[(int)ItemEquipType.CHEST].UniqueId);
         Assert.Equal(8, (int)PlayerData.Instance.PetInventory[0].UniqueId);
 

@@ -74,6 +74,8 @@ namespace GameServer
 			if (p.GivenAdventurePoint > 0)
 				c.Send(new OtherGivenAdventurePointPacket { Point = p.GivenAdventurePoint });
 			p.GivenAdventurePoint = 0;
+			// the open gambles, unasked, so the Inn and the menu count the adventure gacha's draws before the gacha page asks
+			c.Send(new AvailableGamblePacket { GambleList = OpenGambles() });
 		}
 
 		/// <summary>
