@@ -260,6 +260,25 @@ public class PvpJobTests : ClientTest
 		Assert.Equal(new[] { RaidBossResult.SUPPRESSION, RaidBossResult.REPULSE }, UIRaidLog.m_timelinelist.Select(t => t.Result));
 		Assert.Equal(new[] { RaidResultAward.FIND, RaidResultAward.LASTHIT, RaidResultAward.JOIN }, UIRaidLog.m_rewardlist.Select(r => r.AwardKind));
 		Assert.Equal(3, me.Mails.Count);
+
+		// the raid ranking's rows and the past raids' support rows show their own lines, with no arena mark, raid result or popup button
+		Send(Pages + "Raid_Log OnClickReturn");
+		Assert.True(Until(() => Page == "Raid" && Idle()), "not back at the raid menu, at " + Page);
+		Send(Pages + "Raid OnRanking");
+		Assert.True(Until(() => Page == "Raid_Ranking" && Find("Raid_Ranking/m_grid/FriendBar000") != null && Idle()), "no raid ranking, at " + Page);
+		UIFriendBar rank = Find("Raid_Ranking").GetComponentsInChildren<UIFriendBar>().Single(b => b.friendNameStr == "Finder");
+		Assert.True(rank.raidrankinglevelname.gameObject.activeInHierarchy);
+		Assert.False(rank.arenaOutOfRank.activeInHierarchy || rank.raidresult.gameObject.activeInHierarchy || rank.popupMenuViewFree.activeInHierarchy);
+		Send(Pages + "Raid_Ranking OnClickReturn");
+		Assert.True(Until(() => Page == "Raid" && Idle()), "not back at the raid menu, at " + Page);
+		Send(Pages + "Raid OnPast");
+		Assert.True(Until(() => Page == "Raid_Past" && Idle()), "no past raids, at " + Page);
+		Send(Pages + "Raid_Past OnClickSupport");
+		string supportRow = "Raid_Past/m_supportroot/m_supportrecyclinglistPanel/m_supportrecyclinglist/Bar0/FriendBar";
+		Assert.True(Until(() => Find(supportRow) != null && Find(supportRow).GetComponent<UIFriendBar>().friendNameStr == "Helper" && Idle()), "no support row, at " + Page);
+		UIFriendBar support = Find(supportRow).GetComponent<UIFriendBar>();
+		Assert.True(support.raidsupportlevelname.gameObject.activeInHierarchy);
+		Assert.False(support.arenaOutOfRank.activeInHierarchy || support.raidresult.gameObject.activeInHierarchy || support.popupMenuViewFree.activeInHierarchy);
 	}
 
 	// the rules under the fights: no duel is left for the day, then a result with rewards goes on to their page (without, back, as above)
