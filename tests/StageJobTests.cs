@@ -75,8 +75,9 @@ public class StageJobTests : ClientTest
         Assert.True(EngineHost.RunUntil(() => Dungeon.Instance != null && Dungeon.Instance.m_currentstate == DungeonState.Battle && EnemyLayer.Instance.EnemyCount > 0, 20f), "no monster met");
     }
 
-    // a swipe across the field swings the weapon at the monsters, then the free-auto button fights on to the result page
-    void ClearAStage(int index = -1, int bar = 1)
+    // a swipe across the field swings the weapon at the monsters (using the turn, or winning the battle), then the free-auto button
+    // fights on to the result page (evading the trap on the way if told)
+    void ClearAStage(int index = -1, int bar = 1, bool evade = false)
     {
         EnterAStage(index, bar);
         Assert.True(EngineHost.RunUntil(() => Dungeon.m_waitinginput && PlayerData.Instance.IsMainActive, 20f), "no turn to swing");
@@ -84,15 +85,37 @@ public class StageJobTests : ClientTest
         {
             if (Dungeon.m_waitinginput)
                 SwipeAcrossTheField();
-            return !PlayerData.Instance.IsMainActive;
+            return !PlayerData.Instance.IsMainActive || Dungeon.Instance.m_currentstate != DungeonState.Battle;
         }, 10f), "no swipe met a monster");
         Do("send " + Pages + "Dungeon OnFreeAuto");
+        if (evade)
+            EvadeTheTrap();
         Assert.True(EngineHost.RunUntil(() =>
         {
             SwipeAWaitingChest();
             return Page == "DungeonResult" && !DSSceneManager.Instance.IsTransition;
         }, 120f), "no result, at " + Page);
         Assert.Equal(1, (int)DungeonManager.Instance.m_totalchest);
+    }
+
+    // a trap met on the way strikes 4 ticks later (Dungeon.AddTrap); a swipe its way in the tick before evades it, and the DP that
+    // gives shows as a number on the effect layer, outside a battle, for a moment: it has left before the next monsters are met
+    static void EvadeTheTrap()
+    {
+        DungeonTrap trap = null;
+        Assert.True(EngineHost.RunUntil(() => (trap = (DungeonTrap)UnityEngine.Object.FindObjectOfType(typeof(DungeonTrap))) != null, 60f), "no trap met");
+        int strike = (int)DungeonManager.Instance.m_currenttick + 4;
+        Assert.True(EngineHost.RunUntil(() => (int)DungeonManager.Instance.m_currenttick == strike - 1 && DungeonManager.Instance.m_tickcounter > 0.3f, 10f), "trap not near");
+        Do(trap.m_dir == InputDirection.RIGHT ? "swipe " + Pages + "Dungeon 100 360 1180 360" : "swipe " + Pages + "Dungeon 1180 360 100 360");
+        Transform effects = EffectLayer.Instance.transform;
+        Assert.True(EngineHost.RunUntil(() => effects.Find("DPNumber(Clone)") != null, 5f), "no DP number shown");
+        EngineHost.RunFor(0.25f);
+        Transform number = effects.Find("DPNumber(Clone)");
+        Assert.NotNull(number);
+        Assert.Matches(@"^\+\d+%$", number.GetComponentInChildren<UILabel>().text);
+        Assert.Equal(DungeonState.Move, Dungeon.Instance.m_currentstate);
+        Assert.True(EngineHost.RunUntil(() => effects.Find("DPNumber(Clone)") == null || Dungeon.Instance.m_currentstate == DungeonState.Battle, 10f), "no monsters met");
+        Assert.Null(effects.Find("DPNumber(Clone)"));
     }
 
     // taps a page until the next one shows
@@ -109,7 +132,12 @@ public class StageJobTests : ClientTest
     [Fact]
     public void AStageIsClearedFromTheDungeonGateToItsResultPages()
     {
-        StandIn.Player me = LoginToInn("Runner");
+        BootToTitle();
+        StandIn.Player me = Seed("Runner", ServerMgr.Instance.MachineId, 20);
+        // the Ranger beside the Amazoness makes their pet set: the DP gauge shows, and each DP gained as a number
+        me.Pets.Add(new Shared.PetInfo { PetUID = m_server.Store.NextUid, PetTableID = 3202, Lv = 30, Grade = 2 });
+        me.EquipPetIds[1] = m_server.Store.NextUid++;
+        ToInn();
         Seed("Stranger", "stranger-machine", 22);
         // a friend's bar comes first: the stranger is picked on the second
         StandIn.Player friend = Seed("Companion", "friend-machine", 22);
@@ -123,7 +151,8 @@ public class StageJobTests : ClientTest
         me.Stages[3] = 3;
         me.SpotProgress[1] = new System.Collections.Generic.List<int> { 2, 3 };
         int was = PlayerData.Instance.m_level;
-        ClearAStage(2, 2);
+        // a DP number shown outside a battle leaves the effect layer, so the chest met after it gives its coins and the run goes on
+        ClearAStage(2, 2, true);
 
         // the server's answer: the boss stage row's 90 exp past level 24's 2400, its 60 rubit, the chest potion REWARD_ICON shows,
         // and the first spot's third-clear magic stone

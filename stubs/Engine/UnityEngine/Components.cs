@@ -55,14 +55,25 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		bool m_playing;
-		public bool loop { get; set; } = true;
+		float m_playedAt;
+		[SerializeField] bool m_playOnAwake = true;
+		[SerializeField] float m_duration = 5f;
+		[SerializeField] bool m_loop = true;
+		[SerializeField] float m_startLifetime = 5f;
+		// played whenever its object becomes active (EngineCore.WakeTree)
+		public bool playOnAwake { get { return m_playOnAwake; } set { m_playOnAwake = value; } }
+		// read-only to scripts; a prefab sets it
+		public float duration { get { return m_duration; } private set { m_duration = value; } }
+		public bool loop { get { return m_loop; } set { m_loop = value; } }
+		public float startLifetime { get { return m_startLifetime; } set { m_startLifetime = value; } }
 		public float startDelay { get; set; }
 		public bool isPlaying { get { return m_playing; } }
-		public void Play() { m_playing = true; }
+		public void Play() { m_playing = true; m_playedAt = Time.time; }
 		public void Stop() { m_playing = false; }
 		public void Clear() { }
 		public void Emit(int count) { }
-		public bool IsAlive() { return m_playing; }
+		// a system that does not loop emits for its duration, and its last particles live their lifetime after that
+		public bool IsAlive() { return m_playing && (m_loop || Time.time - m_playedAt < startDelay + m_duration + m_startLifetime); }
 	}
 
 	public class Animator : Behaviour
