@@ -106,7 +106,10 @@ public class StageJobTests : ClientTest
         Assert.True(EngineHost.RunUntil(() => (trap = (DungeonTrap)UnityEngine.Object.FindObjectOfType(typeof(DungeonTrap))) != null, 60f), "no trap met");
         int strike = (int)DungeonManager.Instance.m_currenttick + 4;
         Assert.True(EngineHost.RunUntil(() => (int)DungeonManager.Instance.m_currenttick == strike - 1 && DungeonManager.Instance.m_tickcounter > 0.3f, 10f), "trap not near");
-        Do(trap.m_dir == InputDirection.RIGHT ? "swipe " + Pages + "Dungeon 100 360 1180 360" : "swipe " + Pages + "Dungeon 1180 360 100 360");
+        if (trap.m_dir == InputDirection.RIGHT)
+            SwipeAcrossTheField();
+        else
+            Do("swipe " + Pages + "Dungeon 1180 360 100 360");
         Transform effects = EffectLayer.Instance.transform;
         Assert.True(EngineHost.RunUntil(() => effects.Find("DPNumber(Clone)") != null, 5f), "no DP number shown");
         EngineHost.RunFor(0.25f);
