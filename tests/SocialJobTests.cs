@@ -230,8 +230,14 @@ public class SocialJobTests : ClientTest
 		bruno.Mails.Add(new Shared.MailInfo { MailUID = m_server.Store.NextUid++, SenderUID = 77, SenderName = "Alice", Content = "hi", CharId = 10000, SendTime = DateTime.UtcNow, ExpireTime = DateTime.UtcNow.AddDays(7) });
 		LoginToInn(bruno);
 		Assert.True(Until(() => MailManager.Instance.m_maillist.Count == 7), "mail not received");
-		Find("Inn").SendMessage("OnClick", Find("Inn/MailboxButton"));
-		Assert.True(Until(() => Page == "MailBox" && Idle()), "MailBox not reached, at " + Page);
+		// the box left and reopened within the list's three-minute refresh: take-all then asks from the oldest (-1)
+		for (int visit = 0; visit < 2; visit++)
+		{
+			if (visit > 0)
+				Open("Inn", "send " + Menu + " OnClick11");
+			Find("Inn").SendMessage("OnClick", Find("Inn/MailboxButton"));
+			Assert.True(Until(() => Page == "MailBox" && Idle()), "MailBox not reached, at " + Page);
+		}
 		// the gift box lists the newest gift first, and a swipe up the list brings the oldest
 		Bar("GM5");
 		EngineHost.Command("swipe " + Pages + "MailBox/MailBundleRootPanel 640 100 640 600");

@@ -109,7 +109,8 @@ namespace GameServer
 
 		/// <summary>
 		/// Takes every mail of one box (system mail has no sender) from EndMailUID to BeginMailUID: the presents are opened
-		/// (each answer pushed for the client's gift queue) and the mails removed.
+		/// (each answer pushed for the client's gift queue) and the mails removed. The answer holds the range of the mails taken
+		/// (-1 when none), which the client clears from its list.
 		/// </summary>
 		void ReadAllMail(Connection c, JObject o)
 		{
@@ -121,7 +122,8 @@ namespace GameServer
 					c.Send(OpenPresent(c, mail.MailUID));
 				c.Player.Mails.Remove(mail);
 			}
-			c.Send(new ReadAllMailRetPacket { BeginMailUID = req.BeginMailUID, EndMailUID = req.EndMailUID, IsSystemMailBox = req.ReadSystemMail });
+			IEnumerable<int> taken = box.Select(m => m.MailUID).DefaultIfEmpty(-1);
+			c.Send(new ReadAllMailRetPacket { BeginMailUID = taken.Max(), EndMailUID = taken.Min(), IsSystemMailBox = req.ReadSystemMail });
 		}
 	}
 }
