@@ -212,10 +212,11 @@ public class SocialJobTests : ClientTest
 		// a mail row shows no friend's last login
 		Assert.False(Bar("Alice").friendLastLoginTime.gameObject.activeInHierarchy);
 		Bar("Alice").SendMessage("OnModeMailClicked", null);
-		Assert.True(Until(() => Idle() && bruno.Account.AdventurePoint > points), "present not opened");
+		// the gift shows once the client has the answer, and the points the server pushes before it
+		Assert.True(Until(() => Idle() && UISystemPage.Instance.maildialog.windowReceiveGift.activeInHierarchy), "no gift dialog");
+		Assert.True(bruno.Account.AdventurePoint > points, "present not opened");
 		Assert.Equal(bruno.Account.AdventurePoint, (int)PlayerData.Instance.m_advpoint);
 		Assert.Equal(0, MailManager.Instance.m_maillist[mail.MailUID].ItemId);
-		Assert.True(Until(() => GALRALIX.UI.IsShowMailDialog()), "no gift dialog");
 		Send("SystemPage/maildialog OnOkButtonClicked");
 		Assert.True(Until(() => !GALRALIX.UI.IsShowMailDialog()));
 	}
