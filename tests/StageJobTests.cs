@@ -76,11 +76,13 @@ public class StageJobTests : ClientTest
     }
 
     // a swipe across the field swings the weapon at the monsters (using the turn, or winning the battle), then the free-auto button
-    // fights on to the result page (evading the trap on the way if told)
-    void ClearAStage(int index = -1, int bar = 1, bool evade = false)
+    // fights on to the result page (evading the trap on the way if told; first watching an attack effect and a kick if told)
+    void ClearAStage(int index = -1, int bar = 1, bool evade = false, bool kick = false)
     {
         EnterAStage(index, bar);
         Assert.True(EngineHost.RunUntil(() => Dungeon.m_waitinginput && PlayerData.Instance.IsMainActive, 20f), "no turn to swing");
+        if (kick)
+            AttackAndKick();
         Assert.True(EngineHost.RunUntil(() =>
         {
             if (Dungeon.m_waitinginput)
@@ -96,6 +98,26 @@ public class StageJobTests : ClientTest
             return Page == "DungeonResult" && !DSSceneManager.Instance.IsTransition;
         }, 120f), "no result, at " + Page);
         Assert.Equal(1, (int)DungeonManager.Instance.m_totalchest);
+    }
+
+    // while the battle waits for the swing: an enemy's attack effect (as DungeonBattle adds it for EnemyAtkFX) flies to the player
+    // and is gone a moment later, the battle still on; a monster finished by a skill's damage over time is kicked away, its coins
+    // thrown up and off the screen
+    static void AttackAndKick()
+    {
+        Transform effects = EffectLayer.Instance.transform;
+        Enemy enemy = EnemyLayer.Instance.GetEnemy(0);
+        EffectLayer.Instance.AddAtkFx(enemy.transform.localPosition);
+        Assert.NotNull(effects.Find("AtkFX(Clone)"));
+        Assert.True(EngineHost.RunUntil(() => effects.Find("AtkFX(Clone)") == null, 1f), "the attack effect stays");
+        Assert.Equal(DungeonState.Battle, Dungeon.Instance.m_currentstate);
+        enemy.AttackedByInterval(enemy.m_hp);
+        Transform coin = effects.Find("KickCoin(Clone)");
+        Assert.NotNull(coin);
+        Vector3 kicked = coin.localPosition;
+        EngineHost.RunFrames(1);
+        Assert.NotEqual(kicked, coin.localPosition);
+        Assert.True(EngineHost.RunUntil(() => effects.Find("KickCoin(Clone)") == null, 2f), "coins stay");
     }
 
     // a trap met on the way strikes 4 ticks later (Dungeon.AddTrap); a swipe its way in the tick before evades it, and the DP that
@@ -154,8 +176,9 @@ public class StageJobTests : ClientTest
         me.Stages[3] = 3;
         me.SpotProgress[1] = new System.Collections.Generic.List<int> { 2, 3 };
         int was = PlayerData.Instance.m_level;
-        // a DP number shown outside a battle leaves the effect layer, so the chest met after it gives its coins and the run goes on
-        ClearAStage(2, 2, true);
+        // a DP number shown outside a battle leaves the effect layer, so the chest met after it gives its coins and the run goes on;
+        // an enemy's attack effect and a kicked monster's coins leave it too
+        ClearAStage(2, 2, true, true);
 
         // the server's answer: the boss stage row's 90 exp past level 24's 2400, its 60 rubit, the chest potion REWARD_ICON shows,
         // and the first spot's third-clear magic stone
