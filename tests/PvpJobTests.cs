@@ -152,6 +152,7 @@ public class PvpJobTests : ClientTest
 		EngineHost.Command("tap " + Pages + "Arena/m_resultbutton");
 		Assert.True(Until(() => Page == "Arena_Stats" && Idle()), "no arena history, at " + Page);
 		Assert.Equal("Second", Find("Arena_Stats").GetComponentInChildren<UIArenaResultBar>().m_name.text);
+		Assert.DoesNotContain(Find("Arena_Stats").GetComponentsInChildren<UIFriendBar>(), b => b.m_itemicon.gameObject.activeInHierarchy || b.m_peticon.gameObject.activeInHierarchy);
 		// the older fight's row, the second of the same name, opens its player's details
 		string row = Pages + "Arena_Stats/m_scrollview/m_grid/FriendBar(Clone)#2";
 		EngineHost.Command("send " + row + " OnPopupOpenButtonClicked");
@@ -261,14 +262,16 @@ public class PvpJobTests : ClientTest
 		Assert.Equal(new[] { RaidResultAward.FIND, RaidResultAward.LASTHIT, RaidResultAward.JOIN }, UIRaidLog.m_rewardlist.Select(r => r.AwardKind));
 		Assert.Equal(3, me.Mails.Count);
 
-		// the raid ranking's rows and the past raids' support rows show their own lines, with no arena mark, raid result or popup button
+		// the raid ranking's rows and the past raids' support rows show their own lines, with no arena mark, raid result, popup button,
+		// item or pet icon
 		Send(Pages + "Raid_Log OnClickReturn");
 		Assert.True(Until(() => Page == "Raid" && Idle()), "not back at the raid menu, at " + Page);
 		Send(Pages + "Raid OnRanking");
 		Assert.True(Until(() => Page == "Raid_Ranking" && Find("Raid_Ranking/m_grid/FriendBar000") != null && Idle()), "no raid ranking, at " + Page);
 		UIFriendBar rank = Find("Raid_Ranking").GetComponentsInChildren<UIFriendBar>().Single(b => b.friendNameStr == "Finder");
 		Assert.True(rank.raidrankinglevelname.gameObject.activeInHierarchy);
-		Assert.False(rank.arenaOutOfRank.activeInHierarchy || rank.raidresult.gameObject.activeInHierarchy || rank.popupMenuViewFree.activeInHierarchy);
+		Assert.False(rank.arenaOutOfRank.activeInHierarchy || rank.raidresult.gameObject.activeInHierarchy || rank.popupMenuViewFree.activeInHierarchy
+			|| rank.m_itemicon.gameObject.activeInHierarchy || rank.m_peticon.gameObject.activeInHierarchy);
 		Send(Pages + "Raid_Ranking OnClickReturn");
 		Assert.True(Until(() => Page == "Raid" && Idle()), "not back at the raid menu, at " + Page);
 		Send(Pages + "Raid OnPast");
@@ -278,7 +281,8 @@ public class PvpJobTests : ClientTest
 		Assert.True(Until(() => Find(supportRow) != null && Find(supportRow).GetComponent<UIFriendBar>().friendNameStr == "Helper" && Idle()), "no support row, at " + Page);
 		UIFriendBar support = Find(supportRow).GetComponent<UIFriendBar>();
 		Assert.True(support.raidsupportlevelname.gameObject.activeInHierarchy);
-		Assert.False(support.arenaOutOfRank.activeInHierarchy || support.raidresult.gameObject.activeInHierarchy || support.popupMenuViewFree.activeInHierarchy);
+		Assert.False(support.arenaOutOfRank.activeInHierarchy || support.raidresult.gameObject.activeInHierarchy || support.popupMenuViewFree.activeInHierarchy
+			|| support.m_itemicon.gameObject.activeInHierarchy || support.m_peticon.gameObject.activeInHierarchy);
 	}
 
 	// the rules under the fights: no duel is left for the day, then a result with rewards goes on to their page (without, back, as above)

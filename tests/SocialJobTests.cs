@@ -239,8 +239,8 @@ public class SocialJobTests : ClientTest
 			Find("Inn").SendMessage("OnClick", Find("Inn/MailboxButton"));
 			Assert.True(Until(() => Page == "MailBox" && Idle()), "MailBox not reached, at " + Page);
 		}
-		// the gift box lists the newest gift first, and a swipe up the list brings the oldest
-		Bar("GM5");
+		// the gift box lists the newest gift first, its item's icon shown, and a swipe up the list brings the oldest
+		Assert.True(Bar("GM5").m_itemicon.gameObject.activeInHierarchy);
 		EngineHost.Command("swipe " + Pages + "MailBox/MailBundleRootPanel 640 100 640 600");
 		Bar("GM0");
 		Send("MailBox AllOkButtonClicked");
