@@ -390,7 +390,9 @@ public class StageJobTests : ClientTest
         Assert.Equal(TutorialType.PET_SET, (TutorialType)(int)DungeonManager.Instance.m_tutorialid);
 
         PlayUntil("Inn", 60f);
-        Assert.True(Play(() => !UISystemPage.Instance.m_tutorial.IsRunning && !UISystemPage.Instance.m_offerdlg.gameObject.activeInHierarchy, 20f), "tutorial not ended");
+        // its end goes to the server, whose answer offers the reward: the stones are there once that offer is taken
+        Assert.True(Play(() => !UISystemPage.Instance.m_tutorial.IsRunning && (int)PlayerData.Instance.MagicStoneTotal == 5
+            && !UISystemPage.Instance.m_offerdlg.gameObject.activeInHierarchy, 20f), "tutorial not ended or not rewarded");
         Assert.True(PlayerData.Instance.GetTutorialFlag(TutorialType.PET_SET));
         Assert.Equal((1L << (int)TutorialType.PROLOGUE) | (1L << (int)TutorialType.PET_SET), me.Account.TutorialProgress);
         // the offer (3 potions onto the 5 held) and the reward (5 magic stones) are given once
