@@ -162,7 +162,7 @@ public class PvpJobTests : ClientTest
 		Assert.Equal("1 Rival", Find("Friend_Info").GetComponent<UIFriendInfo>().levelAndName.text);
 	}
 
-	// the pages after a fight, confirmed one after another as a person taps them, until the page wanted
+	// the pages after a fight, confirmed one after another as a person taps them, until the page wanted is shown
 	void TapThrough(string page, float seconds = 60f)
 	{
 		string[] taps = { "OnScreenTouchToResultFinish", "OnNextPage", "OnClick" };
@@ -172,7 +172,7 @@ public class PvpJobTests : ClientTest
 			if (Page != page && Idle() && current != null && !GALRALIX.UI.IsShowDialog())
 				foreach (string tap in taps)
 					current.SendMessage(tap, SendMessageOptions.DontRequireReceiver);
-			return Page == page && Idle();
+			return Page == page && Find(page) != null && Idle();
 		}, seconds), page + " not reached, at " + Page);
 	}
 
