@@ -232,13 +232,9 @@ public class SocialJobTests : ClientTest
 		LoginToInn(bruno);
 		Assert.True(Until(() => MailManager.Instance.m_maillist.Count == 7), "mail not received");
 		// the box left and reopened within the list's three-minute refresh: take-all then asks from the oldest (-1)
-		for (int visit = 0; visit < 2; visit++)
-		{
-			if (visit > 0)
-				Open("Inn", "send " + Menu + " OnClick11");
-			Find("Inn").SendMessage("OnClick", Find("Inn/MailboxButton"));
-			Assert.True(Until(() => Page == "MailBox" && Idle()), "MailBox not reached, at " + Page);
-		}
+		Open("MailBox", "send " + Pages + "Inn OnClick " + Pages + "Inn/MailboxButton");
+		Open("Inn", "send " + Menu + " OnClick11");
+		Open("MailBox", "send " + Pages + "Inn OnClick " + Pages + "Inn/MailboxButton");
 		// the gift box lists the newest gift first, its item's icon shown, and a swipe up the list brings the oldest
 		Assert.True(Bar("GM5").m_itemicon.gameObject.activeInHierarchy);
 		EngineHost.Command("swipe " + Pages + "MailBox/MailBundleRootPanel 640 100 640 600");
