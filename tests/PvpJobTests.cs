@@ -283,6 +283,24 @@ public class PvpJobTests : ClientTest
 		Assert.True(support.raidsupportlevelname.gameObject.activeInHierarchy);
 		Assert.False(support.arenaOutOfRank.activeInHierarchy || support.raidresult.gameObject.activeInHierarchy || support.popupMenuViewFree.activeInHierarchy
 			|| support.m_itemicon.gameObject.activeInHierarchy || support.m_peticon.gameObject.activeInHierarchy);
+
+		// at the next start, the finder's gift box shows each raid gift in a row of its own, with its item's icon and the string table's texts,
+		// and one opens by its row
+		StartClient(true, null, Application.persistentDataPath);
+		ToTitle();
+		ToInn();
+		Send(Pages + "Inn OnClick " + Pages + "Inn/MailboxButton");
+		UIFriendBar[] gifts = null;
+		Assert.True(Until(() => Page == "MailBox" && Idle() && (gifts = Find("MailBox").GetComponentsInChildren<UIFriendBar>().Where(b => b.gameObject.activeInHierarchy).ToArray()).Length > 0),
+			"no gift box, at " + Page);
+		Assert.Equal(me.Mails.Select(m => m.MailUID).OrderBy(x => x), gifts.Select(b => b.m_maildata == null ? 0 : b.m_maildata.MailUID).OrderBy(x => x));
+		Assert.All(gifts, b => Assert.True(b.m_itemicon.gameObject.activeInHierarchy));
+		Assert.Equal(new[] { "FIND", "LASTHIT", "JOIN" }.Select(k => DSUtil.OutputString("STR_RAID_MAIL_" + k, StringTableType.NORMAL)).OrderBy(x => x), gifts.Select(b => b.mailText.text).OrderBy(x => x));
+		string sender = DSUtil.OutputString("STR_RAID_MAIL_SENDER", StringTableType.NORMAL);
+		Assert.All(gifts, b => Assert.Contains(sender, b.mailTitle.text));
+		gifts[0].SendMessage("OnModeMailClicked", null);
+		Assert.True(Until(() => UISystemPage.Instance.maildialog.windowReceiveGift.activeInHierarchy), "no gift dialog");
+		Assert.Contains(sender, UISystemPage.Instance.maildialog.sender.text);
 	}
 
 	// the rules under the fights: no duel is left for the day, then a result with rewards goes on to their page (without, back, as above)

@@ -380,8 +380,9 @@ namespace GameServer
 			to.Mails.Add(new MailInfo
 			{
 				MailUID = Store.NextUid++,
-				SenderName = sender,
-				Content = content,
+				SenderName = "@str:" + Tables.Int(Tables.Find("String_JP", "NAME", sender), "ID"),
+				CharId = to.Account.CharId,
+				Content = "@str:" + Tables.Int(Tables.Find("String_JP", "NAME", content), "ID"),
 				ItemType = item.ItemType,
 				ItemId = item.ItemTableId,
 				ItemAmount = item.ItemAmount,
