@@ -380,9 +380,9 @@ namespace GameServer
 			to.Mails.Add(new MailInfo
 			{
 				MailUID = Store.NextUid++,
-				SenderName = "@str:" + Tables.Int(Tables.Find("String_JP", "NAME", sender), "ID"),
+				SenderName = Tables.ServerString(sender),
 				CharId = to.Account.CharId,
-				Content = "@str:" + Tables.Int(Tables.Find("String_JP", "NAME", content), "ID"),
+				Content = Tables.ServerString(content),
 				ItemType = item.ItemType,
 				ItemId = item.ItemTableId,
 				ItemAmount = item.ItemAmount,

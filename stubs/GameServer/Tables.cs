@@ -69,5 +69,13 @@ namespace GameServer
 		{
 			return Str(Find("SharedConfig", "NAME", name), "STRINGVALUE");
 		}
+
+		/// <summary>
+		/// The String table row so named, in the form the client shows as that row's text (DSUtil.GetServerString).
+		/// </summary>
+		public string ServerString(string name)
+		{
+			return "@str:" + Int(Find("String_JP", "NAME", name), "ID");
+		}
 	}
 }
