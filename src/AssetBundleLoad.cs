@@ -127,9 +127,9 @@ public class AssetBundleLoad : MonoBehaviour
 
         for (int i = 1; i < VersionDataStr.Length; i++)
         {
-            if (VersionDataStr[i].Length <= 2) continue;
+            if (VersionDataStr[i].Trim().Length == 0) continue;
 
-            if (i % 2 != 1)
+            if (m_FileList.Count > m_VersionList.Count)
             {
                 int ResourceVersion = int.Parse(VersionDataStr[i]);
                 m_VersionList.Add(ResourceVersion);
