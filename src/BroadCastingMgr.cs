@@ -198,10 +198,10 @@ public class BroadCastingMgr : MonoBehaviour
                                 bShowMessage = true;
                         }
                         break;
-                // NONE still sets the pending message unless a CHANNEL one is waiting, which makes
-                // Dirty false while the text stays. CHANNEL itself never becomes pending.
-                case BroadCastingType.NONE:
-                        if (m_LastMessageType != BroadCastingType.CHANNEL){
+                // CHANNEL becomes the pending message unless a NOTIFY one is waiting; NONE never
+                // becomes pending.
+                case BroadCastingType.CHANNEL:
+                        if (m_LastMessageType != BroadCastingType.NOTIFY){
                                 bShowMessage = true;
                         }
                         break;
@@ -244,7 +244,7 @@ public class BroadCastingMgr : MonoBehaviour
                 GiveMessageTime = Time.time;
 
                 // 受け取りメッセージ出力開始
-                if(ShowMessage == null)
+                ShowMessage -= ShowGiveMessage;
                         ShowMessage += ShowGiveMessage;
         }
 
@@ -311,8 +311,8 @@ public class BroadCastingMgr : MonoBehaviour
 
                 // ロビー画面で表示されたのでここで終了
                 GALRALIX.UI.ShowDialog( UIDialog.Type.OK, CreateGiveMessage(), true );
-                // The unclaimed list is never cleared here, so later pop-ups list earlier items
-                // again.
+                // The unclaimed list is cleared here, so later pop-ups list only newer items.
+                UnreceivedItem.Clear();
                 ShowMessage -= ShowGiveMessage;
         }
         #endregion
