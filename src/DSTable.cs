@@ -335,6 +335,19 @@ public class DSTable : ScriptableObject
         UpdateColumnArrays();
     }
 
+    private static XmlAttribute FindAttributeByUpperName(XmlNode node, string upperName)
+    {
+        foreach (XmlAttribute attribute in node.Attributes)
+        {
+            if (attribute.Name.ToUpper() == upperName)
+            {
+                return attribute;
+            }
+        }
+
+        return null;
+    }
+
     public bool ReloadFromXml(TextAsset textAsset)
     {
         name = textAsset.name;
@@ -422,7 +435,9 @@ public class DSTable : ScriptableObject
         {
             foreach (Column column in columns)
             {
-                if (tableDataNode.Attributes[column.name] == null)
+                XmlAttribute cellAttribute = FindAttributeByUpperName(tableDataNode, column.name);
+
+                if (cellAttribute == null)
                 {
                     // A missing attribute is stored as "0", so every row keeps one cell per
                     // column.
@@ -430,7 +445,7 @@ public class DSTable : ScriptableObject
                 }
                 else
                 {
-                    data.Add(tableDataNode.Attributes[column.name].Value);
+                    data.Add(cellAttribute.Value);
                 }
             }
 
