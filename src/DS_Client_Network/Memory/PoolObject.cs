@@ -107,9 +107,9 @@ namespace DS_Client_Network.Memory
         }
         catch
         {
-          // Any failure while dequeuing or initialising retries with the next item, expanding
-          // again if needed.
-          return Pop ();
+          // Any failure while dequeuing or initialising is passed on to the caller; the item is
+          // not returned to the pool.
+          throw;
         }
       }
     }
