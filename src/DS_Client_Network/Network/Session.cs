@@ -36,10 +36,9 @@ namespace DS_Client_Network.Network
         private Queue<RecvPacket> m_queRecvPacket = new Queue<RecvPacket>();
 
         /// <summary>
-        /// Static, so it is shared by every Session instance: constructing a new session clears it,
-        /// and disconnecting any session marks all of them disconnected.
+        /// Per session, so disconnecting one session does not mark any other session disconnected.
         /// </summary>
-        private static long mDisconnected = 0;
+        private long mDisconnected = 0;
 
         internal User mOwner;
 
@@ -183,8 +182,8 @@ namespace DS_Client_Network.Network
                     string strPacket = Newtonsoft.Json.JsonConvert.SerializeObject(packet);
                     Log.Normal(Log.Category.Network, strPacket);
 
-                    // The pooled buffer is disposed when this block ends, while BeginWrite may
-                    // still be reading from it asynchronously.
+                    // The pooled buffer is disposed when this block ends, so the asynchronous
+                    // write is given its own copy of the bytes.
                     using (var packetBuff = SocketBufferPool.Pop())
                     {
                         int ssSize = 0;
@@ -250,15 +249,18 @@ namespace DS_Client_Network.Network
 
                             packetBuff.TailIndex += 4 + ssSize;
 
+                            byte[] sendBytes = new byte[packetBuff.TailIndex];
+                            Buffer.BlockCopy(packetBuff.ByteBuffer, 0, sendBytes, 0, packetBuff.TailIndex);
+
                             // ReturnPacket sends complete through OnSend_Return, which skips
                             // CallBackFunc_Send; other packets run it.
                             if ((packet is ReturnPacket))
                             {
-                                myTcpClient.GetStream().BeginWrite(packetBuff.ByteBuffer, 0, packetBuff.TailIndex, OnSend_Return, null);
+                                myTcpClient.GetStream().BeginWrite(sendBytes, 0, sendBytes.Length, OnSend_Return, null);
                             }
                             else
                             {
-                                myTcpClient.GetStream().BeginWrite(packetBuff.ByteBuffer, 0, packetBuff.TailIndex, OnSend, null);
+                                myTcpClient.GetStream().BeginWrite(sendBytes, 0, sendBytes.Length, OnSend, null);
                             }
                         }
                     }
