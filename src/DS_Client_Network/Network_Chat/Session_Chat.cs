@@ -38,11 +38,10 @@ namespace DS_Client_Network.Network_Chat
         private SocketBuffer RecvBuffer = null;
         private Queue<RecvPacket> m_queRecvPacket = new Queue<RecvPacket>();
         /// <summary>
-        /// Static, so it is shared by every Session_Chat instance: a new chat session clears it,
-        /// and any disconnect marks all chat sessions disconnected. It is separate from the game
-        /// Session flag.
+        /// Per instance, so each Session_Chat tracks only its own disconnect. It is separate from
+        /// the game Session flag.
         /// </summary>
-        private static long mDisconnected = 0;
+        private long mDisconnected = 0;
 
         internal User_Chat mOwner;
 
@@ -152,8 +151,8 @@ namespace DS_Client_Network.Network_Chat
             {
                 if (Connected == true)
                 {
-                    // The pooled buffer is released when this block ends, while BeginWrite may
-                    // still be reading it asynchronously.
+                    // The pooled buffer is released when this block ends, so BeginWrite is given
+                    // a copy of the bytes.
                     using (var packetBuff = SocketBufferPool.Pop())
                     {
                         int ssSize = 0;
@@ -189,7 +188,9 @@ namespace DS_Client_Network.Network_Chat
 
                             packetBuff.TailIndex += 4 + ssSize;
 
-                            myTcpClient.GetStream().BeginWrite(packetBuff.ByteBuffer, 0, packetBuff.TailIndex, OnSend, null);
+                            byte[] sendBytes = new byte[packetBuff.TailIndex];
+                            Buffer.BlockCopy(packetBuff.ByteBuffer, 0, sendBytes, 0, packetBuff.TailIndex);
+                            myTcpClient.GetStream().BeginWrite(sendBytes, 0, sendBytes.Length, OnSend, null);
                         }
                     }
                 }
