@@ -218,7 +218,9 @@ namespace DS_Client_Network.Network_Raid
                             // 마지막 데이터 포인터 값을 변경 해 준다.
                             sendBuffer.TailIndex += 4 + bodyLength;
 
-                            myTcpClient.GetStream().BeginWrite(sendBuffer.ByteBuffer, 0, sendBuffer.TailIndex, new AsyncCallback(OnSend), null);
+                            byte[] sendBytes = new byte[sendBuffer.TailIndex];
+                            Buffer.BlockCopy(sendBuffer.ByteBuffer, 0, sendBytes, 0, sendBuffer.TailIndex);
+                            myTcpClient.GetStream().BeginWrite(sendBytes, 0, sendBytes.Length, new AsyncCallback(OnSend), null);
                         }
                     }
                 }
@@ -635,7 +637,7 @@ namespace DS_Client_Network.Network_Raid
         private DS_Client_Network.Memory.SocketBuffer RecvBuffer;
 
         //prevent from double-closing socket
-        private static long mDisconnected;
+        private long mDisconnected;
 
         //Packet Recv 시 Packet을 저장 하는 Queue
         private Queue<RecvPacket> m_queRecvPacket = new Queue<RecvPacket>();
