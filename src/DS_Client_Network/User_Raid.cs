@@ -105,9 +105,9 @@ namespace DS_Client_Network
     /// </summary>
     private int CompareRaidBossData (RaidBossData x, RaidBossData y)
     {
-      if (x.FindUserId == ServerMgr.Instance.UserUniqueId)
+      if (x.FindUserId == ServerMgr.Instance.UserUniqueId && y.FindUserId != ServerMgr.Instance.UserUniqueId)
         return -1;
-      if (y.FindUserId == ServerMgr.Instance.UserUniqueId)
+      if (y.FindUserId == ServerMgr.Instance.UserUniqueId && x.FindUserId != ServerMgr.Instance.UserUniqueId)
         return 1;
       if (x.EndTime > y.EndTime)
         return -1;
