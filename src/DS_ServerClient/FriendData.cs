@@ -21,6 +21,7 @@ namespace DS_ServerClient
             EndCoolTime = rhs.EndCoolTime;
             PrimaryItemId = rhs.PrimaryItemId;
             LeaderPet = (PetInfo)rhs.LeaderPet.ShallowCopy();
+            PowerRank = rhs.PowerRank;
         }
 
         public Object Clone()
