@@ -305,7 +305,9 @@ public class DungeonManager : MonoBehaviour
             return;
 
         var enemy = EnemyLayer.Instance.GetEnemy(0);
-        // UpdatePetSet is called before the null check below, so a null enemy throws here.
+        // With no enemy in slot 0 yet, there is no enemy leader skill to set.
+        if (enemy == null)
+            return;
         enemy.UpdatePetSet();
         enemy.ReplacePetSetSkill();
         if (enemy != null && enemy.GetUnitType == UnitType.PCEnemy && enemy.EquipPet[0] != null)
