@@ -818,6 +818,7 @@ public class DungeonMove : iDungeonState
         if (EffectLayer.Instance.IsReady && m_shrineobj == null)
         {
             m_phase = MovePhase.Move;
+            Dungeon.m_waitinginput = false;
         }
     }
     GameObject CreateChest()
