@@ -572,6 +572,10 @@ public class EnemyLayer : MonoBehaviour
 
             // 非睡眠エネミーなし
             Enemy target = GetEnemy(GetWeakestEnemy);
+            if (target == null)
+            {
+                target = GetEnemy(GetSleepTarget);
+            }
             return new Vector2(target.transform.localPosition.x, target.transform.localPosition.x);
         }
     }
