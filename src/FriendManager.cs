@@ -400,9 +400,13 @@ public class FriendManager : MonoBehaviour
 
         AcceptFriendListAnsPacket ans = ansPacket.ToObject<AcceptFriendListAnsPacket>();
 
-        // Replaced as is, with no null guard. If WaitList is null, IsNewAcceptList would fail when
-        // it enumerates the list.
+        // Replaced by the server list. A null list becomes an empty one, so IsNewAcceptList can
+        // enumerate it.
         this.friendAcceptList = ans.WaitList;
+        if (friendAcceptList == null)
+        {
+            friendAcceptList = new List<FriendData>();
+        }
 
         if (UIFriendAccept.Instance)
         {
