@@ -109,6 +109,8 @@ public class GameResolution : MonoBehaviour {
 			fValueY = fResolutionY;
 			
 			m_inputscale = fValueY;
+			m_OffSetX = Screen.width * fValueX;
+			m_OffSetWidth = Screen.width * (1F - 2F * fValueX);
 			
 			foreach( Camera cam in cams)
 			{
@@ -127,6 +129,8 @@ public class GameResolution : MonoBehaviour {
 			fValueY = (fResolutionY - fResolutionX) * 0.5f / fResolutionY;
 			
 			m_inputscale = fValueX;
+			m_OffSetY = Screen.height * fValueY;
+			m_OffSetHeight = Screen.height * (1F - 2F * fValueY);
 			
 			foreach( Camera cam in cams)
 			{
