@@ -585,7 +585,7 @@ public class MonsterEnemy : Enemy
 		int rand = UnityEngine.Random.Range(0, 1000);
 
 		// 設置を優先
-		if (m_castskillindex >= 0 && m_skilllist[m_castskillindex].IsReady && CheckCondition(data.SKILL_CONDITION[m_castskillindex]))
+		if (m_castskillindex >= 0 && m_skillindex[m_castskillindex] >= 0 && m_skilllist[m_skillindex[m_castskillindex]].IsReady && CheckCondition(data.SKILL_CONDITION[m_castskillindex]))
 		{
 			if (rand < m_castskillrate)
 			{
@@ -615,7 +615,7 @@ public class MonsterEnemy : Enemy
 			// and its condition is used.
 			for (int i = 0; i < m_skillindex.Length; ++i)
 			{
-				if (m_skillindex[i] >= 0 && m_skillindex[i] != m_castskillindex)
+				if (m_skillindex[i] >= 0 && i != m_castskillindex)
 				{
 					if (m_skilllist[m_skillindex[i]].CheckSkillType(SkillType.ACTIVE) || m_skilllist[m_skillindex[i]].CheckSkillType(SkillType.CHAIN))
 					{
