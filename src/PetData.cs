@@ -569,7 +569,7 @@ public class PetData  {
 	private int StatGroupCalculation(string statname) {
 		
 		// For example, level 25 gives repeat 2 and mod 5, so the result is LV_BASE1 + LV1*8 +
-		// LV10*9 + LV_BONUS10 + LV20*5. The bonus for i=0 is 0.
+		// LV10*9 + LV_BONUS10 + LV_BONUS20 + LV20*5. Step i adds the bonus for level (i+1)*10.
 		int repeat = m_level / 10;
 		int mod = m_level % 10;
 		
@@ -590,7 +590,7 @@ public class PetData  {
 					stat += GetStat(statdata, i + 1) * 9;
 				}
 				// 보너스 계산
-				stat += GetStatBonus(statdata, i);
+				stat += GetStatBonus(statdata, i + 1);
 			}
 			
 			// 나머지 레벨

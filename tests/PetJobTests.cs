@@ -436,13 +436,13 @@ public class PetJobTests : ClientTest
         LoginToInn();
         DungeonManager.Instance.m_petpoweruplist.Clear();
 
-        // level 25: LV_BASE1 + LV1 x 8 + LV10 x 9 + LV_BONUS10 + LV20 x 5 of each PS_*_G2 row
+        // level 25: LV_BASE1 + LV1 x 8 + LV_BONUS10 + LV10 x 9 + LV_BONUS20 + LV20 x 5 of each PS_*_G2 row
         PetData pet = PetData.Create("PET_G2_AMAZONESS_01", 25);
         UnitBase stat = pet.m_basestat;
-        Assert.Equal((816, 184, 116, 156, 78), ((int)stat.m_maxhp, (int)stat.m_atk, (int)stat.m_def, (int)stat.m_accuracy, (int)stat.m_evade));
-        // below level 10 each level past 1 adds LV1; level 10 has no bonus yet
+        Assert.Equal((864, 196, 124, 164, 82), ((int)stat.m_maxhp, (int)stat.m_atk, (int)stat.m_def, (int)stat.m_accuracy, (int)stat.m_evade));
+        // below level 10 each level past 1 adds LV1; level 10 adds LV_BONUS10
         Assert.Equal((336, 64), ((int)PetData.Create("PET_G2_AMAZONESS_01", 5).m_basestat.m_maxhp, (int)PetData.Create("PET_G2_AMAZONESS_01", 5).m_basestat.m_atk));
-        Assert.Equal(432, (int)PetData.Create("PET_G2_AMAZONESS_01", 10).m_basestat.m_maxhp);
+        Assert.Equal(480, (int)PetData.Create("PET_G2_AMAZONESS_01", 10).m_basestat.m_maxhp);
         // the sell price grows PET_SELL_LEVEL_WEIGHT (5) percent a level
         Assert.Equal(220, (int)pet.SaleRubitPrice);
 
@@ -450,7 +450,7 @@ public class PetJobTests : ClientTest
         DungeonManager.Instance.m_petpoweruplist[3223] = 150;
         pet.UpdateStat();
         stat = pet.m_basestat;
-        Assert.Equal((1224, 276, 116), ((int)stat.m_maxhp, (int)stat.m_atk, (int)stat.m_def));
+        Assert.Equal((1296, 294, 124), ((int)stat.m_maxhp, (int)stat.m_atk, (int)stat.m_def));
         Assert.Equal(100, DungeonManager.Instance.GetPetPowerUp(6251));
     }
 
