@@ -508,8 +508,8 @@ public class ResourceMgr : MonoBehaviour
     private static Dictionary<string, GameObject> m_fxprefabmap = new Dictionary<string, GameObject>();
 
     /// <summary>
-    /// Results are memoized per name for the whole process, including null results, so a name that
-    /// failed once keeps returning null.
+    /// Results are memoized per name until ClearAllData runs, including null results, so a name that
+    /// failed once keeps returning null until then.
     /// </summary>
     public static GameObject GetFxPrefab(string name)
     {
@@ -673,9 +673,9 @@ public class ResourceMgr : MonoBehaviour
 
     public void ClearCachingAll()
     {
-        // Resetting both counters while loads are still pending makes later callbacks push the end
-        // count above the start count.
-        CachingCount = 0;
+        // Only completed requests are dropped from both counters, so loads still pending keep
+        // IsCached false until they call back.
+        CachingCount -= CachingEndCount;
         CachingEndCount = 0;
         foreach (KeyValuePair<ResourceType, Dictionary<String, Object>> data in ResourceCaching)
         {
@@ -922,6 +922,7 @@ public class ResourceMgr : MonoBehaviour
         UnloadAssetBundle(ref hashBundlePath);                      // Resource에 loader할 시점에 Server에 Path는 보관
         UnloadAssetBundle(ref hashDungeonBundlePath);               // Resource에 loader할 시점에 Server에 Path는 보관
         m_BundleInfo = new Dictionary<string, int>();       // Bundle 정보 넣어줌 Clear
+        m_fxprefabmap.Clear();
         Resources.UnloadUnusedAssets();
         System.GC.Collect();
     }
