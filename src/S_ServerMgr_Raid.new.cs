@@ -297,9 +297,9 @@ public class ServerMgr_Raid : MonoBehaviour
 			m_FirstSendTime = Time.time;
 		}
 
-        // The timeout is scaled: at timeScale 2, 15s becomes 30s. Expiry drops all entries and
-        // releases any waiting Send coroutine.
-        if(m_ReturnWaitingTime * Time.timeScale + m_FirstSendTime <= Time.time)
+        // The timeout is scaled: at timeScale 2, 15s becomes 30s, and at timeScale 0 it does not
+        // fire. Expiry drops all entries and releases any waiting Send coroutine.
+        if(Time.timeScale > 0f && m_ReturnWaitingTime * Time.timeScale + m_FirstSendTime <= Time.time)
         {
             m_bSendWaitting = false;
             SendPacketClearNCheck();
@@ -410,7 +410,7 @@ public class ServerMgr_Raid : MonoBehaviour
 
     /// <summary>
     /// Only runs when iterated, for example by StartCoroutine. In this class m_bSendWaitting is
-    /// cleared only by the timeout and overflow paths in CheckReturnPacket.
+    /// cleared by an ack in CallBackFunc_Send or by the timeout and overflow paths in CheckReturnPacket.
     /// </summary>
     public IEnumerator Send(RaidPacketBase packet, System.Action<JObject> ans, delSessionCallBack p_SendCallBack, delSessionCallBack p_ConnectCallBack, delSessionCallBack p_DisConnectCallBack)
     {
@@ -433,9 +433,11 @@ public class ServerMgr_Raid : MonoBehaviour
             yield break;
         }
 
+        // Set before sending: the ack in CallBackFunc_Send can come inside _SendBase when the write
+        // completes at once.
+        this.m_bSendWaitting = true;
         this._SendBase(packet);
 
-        this.m_bSendWaitting = true;
         while (this.m_bSendWaitting == true)
         {
             yield return null;
@@ -509,7 +511,8 @@ public class ServerMgr_Raid : MonoBehaviour
             {
                 string ByPassRaidURL = ResourceMgr.Instance.ByPassRaidURL;
 				string[] split = ByPassRaidURL.Split('.');
-				if (split.Length == 4)
+				IPAddress ParsedIP;
+				if (split.Length == 4 && IPAddress.TryParse(ByPassRaidURL, out ParsedIP))
                 {
                     ServerIP = ByPassRaidURL;
 					HostAdress = string.Empty;
@@ -538,7 +541,8 @@ public class ServerMgr_Raid : MonoBehaviour
                     ServerPort = TableDataMgr.Instance.ServerListTable["RAID_TEST"].PORT;
                 }
                 string[] split = ServerURL.Split('.');
-                if (split.Length == 4)
+                IPAddress ParsedIP;
+                if (split.Length == 4 && IPAddress.TryParse(ServerURL, out ParsedIP))
                 {
                     ServerIP = ServerURL;
                     HostAdress = string.Empty;
@@ -646,6 +650,7 @@ public class ServerMgr_Raid : MonoBehaviour
     public void CallBackFunc_Send()
     {
         Log.Normal(Log.Category.General, string.Format("SesssionRaid : CallBackFunc_Send::ServerState( {0} )", ServerState.ToString()));
+        m_bSendWaitting = false;
         SendPack RetUserdCallBack = null;
         int CurFindPackCount = 0;
         // The nth ack picks the nth queued entry. With 3 entries and two acks before Update, the
