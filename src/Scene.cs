@@ -12,6 +12,9 @@ public class Scene : MonoBehaviour
 	public bool	loaded	= false;
 
 	public Dictionary<string, GameObject> gos = new Dictionary<string, GameObject>();
+
+	private static int loadingCount = 0;
+	private bool countedAsLoading = false;
 	#endregion
 
 	#region Unity	
@@ -25,6 +28,8 @@ public class Scene : MonoBehaviour
 		if (loaded)
 			yield break;
 
+		loadingCount++;
+		countedAsLoading = true;
 		DSSceneManager.Instance.isLoadingScene = true;
 		
 		// Waits while a transition is running, unless the scene manager allows loading during it.
@@ -35,9 +40,22 @@ public class Scene : MonoBehaviour
 
 		yield return Application.LoadLevelAdditiveAsync(gameObject.name);
 
-		DSSceneManager.Instance.isLoadingScene = false;
+		EndLoading();
 
 		loaded = true;
+	}
+
+	/// <summary>
+	/// Takes this scene out of the loading count once, when its load ends or when it is destroyed
+	/// while still loading.
+	/// </summary>
+	void EndLoading()
+	{
+		if (!countedAsLoading)
+			return;
+		countedAsLoading = false;
+		loadingCount--;
+		DSSceneManager.Instance.isLoadingScene = loadingCount > 0;
 	}
 
 	/// <summary>
@@ -46,6 +64,8 @@ public class Scene : MonoBehaviour
 	/// </summary>
 	void OnDestroy()
 	{
+		EndLoading();
+
 		foreach (KeyValuePair<string, GameObject> pair in gos)
 		{
 			if (pair.Value)
