@@ -144,7 +144,8 @@ public class ServerMgr : MonoBehaviour
         if (ResourceMgr.Instance.IsBypass)
         {
             string serverip = ResourceMgr.Instance.ByPassServerURL;
-            if (serverip.Split('.').Length == 4)
+            IPAddress parsedAddress;
+            if (serverip.Split('.').Length == 4 && IPAddress.TryParse(serverip, out parsedAddress))
             {
                 ServerIP = serverip;
                 HostAdress = string.Empty;
@@ -191,10 +192,11 @@ public class ServerMgr : MonoBehaviour
                 ServerPort = TableDataMgr.Instance.ServerListTable["GAME_TEST"].PORT;
             }
 
-            // A dotted string with exactly four parts is treated as an IPv4 address; anything else
-            // goes into HostAdress and is resolved by host name. Only one of ServerIP and
-            // HostAdress is kept non-empty.
-            if (address.Split('.').Length == 4)
+            // A dotted string with exactly four parts that parses as an address is treated as an
+            // IPv4 address; anything else goes into HostAdress and is resolved by host name. Only
+            // one of ServerIP and HostAdress is kept non-empty.
+            IPAddress parsedAddress;
+            if (address.Split('.').Length == 4 && IPAddress.TryParse(address, out parsedAddress))
             {
                 //IP
                 ServerIP = address;
@@ -220,7 +222,8 @@ public class ServerMgr : MonoBehaviour
         if (strIPAddress != null)
         {
             var strTemp = strIPAddress.Split(',');
-            if (strTemp[0].Split('.').Length == 4)
+            IPAddress parsedAddress;
+            if (strTemp[0].Split('.').Length == 4 && IPAddress.TryParse(strTemp[0], out parsedAddress))
             {
                 ServerIP = strTemp[0];
                 HostAdress = string.Empty;
@@ -359,8 +362,8 @@ public class ServerMgr : MonoBehaviour
             if (m_UserSession != null && m_UserSession.MySession.Connected == false)
             {
                 // A placeholder is put at the queue head so the reconnect result reaches
-                // SuccessInitConnected_Callback whether it succeeds or fails.
-                ConnectCallBack(null, DS_ServerClient.ServerCallBackFuncs.SuccessInitConnected_Callback, DS_ServerClient.ServerCallBackFuncs.SuccessInitConnected_Callback);
+                // SuccessInitConnected_Callback on success and FailInitConnected_Callback on failure.
+                ConnectCallBack(null, DS_ServerClient.ServerCallBackFuncs.SuccessInitConnected_Callback, DS_ServerClient.ServerCallBackFuncs.FailInitConnected_Callback);
                 Reconnection();
             }
         }
