@@ -237,6 +237,7 @@ public class ServerMgr_Chat : MonoBehaviour
 		if(m_SendPackets.Count == 0)
 		{
 			m_FirstSendTime = 0;
+			m_bSendWaitting = false;
 			return;
 		}
 
@@ -248,9 +249,9 @@ public class ServerMgr_Chat : MonoBehaviour
 
 		// Timeout is 15 s times Time.timeScale from the first queued send, e.g. first send at 100
 		// s with timeScale 1 expires at 115 s. While a dialog is shown the start is pushed forward
-		// each frame, so the timeout never fires behind a dialog.
+		// each frame, so the timeout never fires behind a dialog. At timeScale 0 it does not fire.
 		float BoundaryTime = (m_ReturnWaitingTime * Time.timeScale) + m_FirstSendTime;
-		if(BoundaryTime <= Time.time)
+		if(Time.timeScale > 0f && BoundaryTime <= Time.time)
 		{
 			// Received Packet isn't returned in Regular Time.
 			m_bSendWaitting = false;
@@ -391,8 +392,8 @@ public class ServerMgr_Chat : MonoBehaviour
 		if (packet != null)
 			_SendBase(packet);
 
-		// The coroutine spins until a timeout or overflow in CheckReturnPacket clears this flag;
-		// nothing here clears it on a reply.
+		// The coroutine spins until CheckReturnPacket clears this flag on an empty queue, a
+		// timeout or an overflow.
 		m_bSendWaitting = true;
 		while (m_bSendWaitting)
 			yield return null;
@@ -442,9 +443,10 @@ public class ServerMgr_Chat : MonoBehaviour
 		{
 			string ServerURL = TableDataMgr.Instance.ServerListTable["CHATTING"].SERVERPATH;
 			
-			// A value with exactly four dot-separated parts is treated as an IPv4 address;
-			// anything else is used as a host name.
-			if(ServerURL.Split('.').Length == 4)
+			// A value with exactly four dot-separated parts that parses as an address is treated
+			// as an IPv4 address; anything else is used as a host name.
+			IPAddress parsedAddress;
+			if(ServerURL.Split('.').Length == 4 && IPAddress.TryParse(ServerURL, out parsedAddress))
 			{
 				ServerIP = ServerURL;
 				HostAdress = string.Empty;
