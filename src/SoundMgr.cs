@@ -18,6 +18,8 @@ public class SoundMgr : MonoBehaviour
 	
 	float m_soundvol = 0.0f;
 
+	bool m_SystemPaused = false;
+
 	[Range(0.0f, 1.0f)]
 	public float volume = 1.0f;	// 볼륨
 	
@@ -51,8 +53,14 @@ public class SoundMgr : MonoBehaviour
 	/// </summary>
 	void OnApplicationPause(bool p_IsPause)
 	{
-		if (!AudioListener.pause) {
-			AudioListener.pause = p_IsPause;
+		if (p_IsPause) {
+			if (!AudioListener.pause) {
+				AudioListener.pause = true;
+				m_SystemPaused = true;
+			}
+		} else if (m_SystemPaused) {
+			AudioListener.pause = false;
+			m_SystemPaused = false;
 		}
 	}
 

@@ -68,6 +68,14 @@ public class GameServerTests : ClientTest
         Assert.True(Until(() => !ServerMgr.Instance.IsConnected, 5f));
         Assert.True(Until(() => ServerMgr.Instance.IsConnected && !GALRALIX.UI.IsShowConnecting(), 60f), "no reconnect");
         Assert.Equal("Inn", Page);
+
+        // sent to the background and back: the connection dropped at the pause comes back, and so does the sound
+        EngineHost.Command("pause");
+        Assert.True(AudioListener.pause);
+        EngineHost.Command("resume");
+        Assert.True(Until(() => ServerMgr.Instance.IsConnected && !GALRALIX.UI.IsShowConnecting(), 60f), "no reconnect after the resume");
+        Assert.False(AudioListener.pause);
+        Assert.Equal("Inn", Page);
     }
 
     [Fact]
