@@ -407,6 +407,7 @@ public class TableDataMgr : MonoBehaviour
 
         XmlTextReader textReader = new XmlTextReader(new System.IO.StringReader(p_ServerList));
         textReader.XmlResolver = null;
+        textReader.ProhibitDtd = true;
         
         XmlDocument doc = new XmlDocument();
         doc.XmlResolver = null;
