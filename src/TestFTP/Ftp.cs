@@ -65,10 +65,23 @@ namespace TestFTP
                 Console.WriteLine(e.Message);
                 return null;
             }
+            finally
+            {
+                if (reader != null)
+                {
+                    reader.Close();
+                }
+                if (response != null)
+                {
+                    response.Close();
+                }
+            }
         }
 
         public void Download(string uri, string file)
         {
+            FtpWebResponse response = null;
+            FileStream fileStream = null;
             try
             {
                 FtpWebRequest request = (FtpWebRequest)WebRequest.Create(uri);
@@ -85,11 +98,11 @@ namespace TestFTP
                 }
 
                 // The request goes out only after the name check passes.
-                FtpWebResponse response = (FtpWebResponse)request.GetResponse();
+                response = (FtpWebResponse)request.GetResponse();
                 Stream responseStream = response.GetResponseStream();
                 string localPath = FileUtility.pathForDocumentsFile(file);
                 // FileMode.Create overwrites an existing local file of the same name.
-                FileStream fileStream = new FileStream(localPath, FileMode.Create);
+                fileStream = new FileStream(localPath, FileMode.Create);
 
                 int bufferSize = 51200;
                 byte[] buffer = new byte[bufferSize];
@@ -99,9 +112,6 @@ namespace TestFTP
                     fileStream.Write(buffer, 0, readCount);
                     readCount = responseStream.Read(buffer, 0, bufferSize);
                 }
-
-                fileStream.Close();
-                response.Close();
             }
             catch (WebException e)
             {
@@ -110,6 +120,17 @@ namespace TestFTP
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+            }
+            finally
+            {
+                if (fileStream != null)
+                {
+                    fileStream.Close();
+                }
+                if (response != null)
+                {
+                    response.Close();
+                }
             }
         }
 	}
