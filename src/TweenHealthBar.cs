@@ -85,6 +85,7 @@ public class TweenHealthBar : UITweener
         // or less snaps to the target.
         if (comp.duration <= 0f)
         {
+            if (comp.mid == null || comp.fore == null) comp.Start();
             comp.Sample(1f, true);
             comp.enabled = false;
         }
