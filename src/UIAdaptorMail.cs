@@ -54,8 +54,8 @@ public class UIAdaptorMail : MonoBehaviour
 			lastMailID = cur.MailUID;
 		}
 
-		// Loops until the received count reaches TotalCount. If the server keeps returning empty
-		// pages while TotalCount stays higher, the cursor never moves and this never ends.
+		// Loops until the received count reaches TotalCount. An empty page ends the loop early and
+		// lowers totalSize to the count actually received.
 		while ( totalSize > allMails.Count )
 		{
 			req.CurrentMailUID = lastMailID;
@@ -71,15 +71,17 @@ public class UIAdaptorMail : MonoBehaviour
 				yield break;
 			}
 
+			int received = allMails.Count;
 			foreach ( var cur in ans.MailList )
 			{
 				allMails.Add( cur );
 				lastMailID = cur.MailUID;
 			}
+			if ( allMails.Count == received ) { totalSize = received; break; }
 		}
 
-		// Count comes from the server's TotalCount rather than allMails.Count; the loop above only
-		// exits once allMails holds at least that many.
+		// Count is the server's TotalCount, lowered to the number received when a page came back
+		// empty; the loop above only exits once allMails holds at least that many.
 		UIData.SetValue( "MailBox/Count", totalSize );
 		UIData.SetValue( "MailBox/CountMax", 100 );
 
