@@ -24,6 +24,7 @@ public class UIArenaResultStats : UIArenaStats {
 			// one event's results.
 			if (data.eventid != DungeonManager.Instance.m_arenaresult.eventid) {
 				data.resultlist.Clear ();
+				data.eventid = DungeonManager.Instance.m_arenaresult.eventid;
 			}
 			foreach(ArenaResultOpponentData eventData in DungeonManager.Instance.m_arenaresult.resultlist) {
 				data.resultlist.Add(eventData);
