@@ -75,7 +75,7 @@ public class UIButtonBattleSlot : MonoBehaviour
 		// Halving deltaTime makes one blink cycle last two seconds.
 		m_elapsedtime += Time.deltaTime / 2f;
 		
-		if(skillicon != null && state != null
+		if(skillicon != null && state != null && state.unit != null
 			&& (state.unit.isWaitingInput || state.unit.isAnimating)
 			&& state.unit.skillicon != null)
 		{
@@ -120,7 +120,7 @@ public class UIButtonBattleSlot : MonoBehaviour
 		if(petbonus != null)
 		{
 			// The bonus shows only when it is above 100, in green, for example "[00ff00]120%".
-			if(state.unit.petbonus > 100)
+			if(state.unit != null && state.unit.petbonus > 100)
 			{
 				petbonus.text = "[00ff00]" + state.unit.petbonus.ToString() + "%";
 			}
@@ -293,7 +293,7 @@ public class UIButtonBattleSlot : MonoBehaviour
 					text.text = string.Empty;
 			}
 
-			if(limit != null)
+			if(limit != null && state.unit != null)
 			{
 				limit.text = state.unit.limit;
 			}
@@ -355,7 +355,7 @@ public class UIButtonBattleSlot : MonoBehaviour
 	void OnPress(bool down)
 	{
 		bool animating = false;
-		if(state != null)
+		if(state != null && state.unit != null)
 			 animating = state.unit.isAnimating || (state.unit.isWaitingInput && 0 == state.unit.curCoolTime);
 		
 		// 애니메이션이 아닐 때 또는 이동중일 때만 적용
@@ -366,7 +366,7 @@ public class UIButtonBattleSlot : MonoBehaviour
 	void OnDrag(Vector2 delta)
 	{
 		bool animating = false;
-		if(state != null)
+		if(state != null && state.unit != null)
 			 animating = state.unit.isAnimating || (state.unit.isWaitingInput && 0 == state.unit.curCoolTime);
 		
 		// 애니메이션이 아닐 때 또는 이동중일 때만 적용
