@@ -238,6 +238,8 @@ public class UICollection : MonoBehaviour
         Collection_Data xData = DSTableDB.Collection.rowsByID[x];
         Collection_Data yData = DSTableDB.Collection.rowsByID[y];
         // The focused ID sorts ahead of everything else; all other entries sort by table INDEX.
+        if (x == y)
+            return 0;
         if (xData.ID == m_focusid)//focus on collect
             return -1;
         if (yData.ID == m_focusid)
