@@ -199,9 +199,9 @@ public class UICollectionBar : UIRecyclingUpdater
 
 		ShowReward(GetRewardCollection(m_CollectionTableID), m_IsSuccess);
 
-		// Rows are recycled for other IDs, so any earlier focus marker on this object is removed
+		// Rows are recycled for other IDs, so any earlier focus marker on the reward collider is removed
 		// first. DestroyImmediate makes the removal visible within the same frame.
-		TutorialFocusObj t = GetComponent<TutorialFocusObj>();
+		TutorialFocusObj t = RewardCollider.GetComponent<TutorialFocusObj>();
 		if(t != null)
 			DestroyImmediate(t);
 
