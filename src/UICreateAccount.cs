@@ -31,6 +31,12 @@ public class UICreateAccount : MonoBehaviour
 	//-------------------------------------------------------------------------------
 	void OnOkButtonClicked(GameObject source)
 	{
+		if (accountPass.value.Replace("\t", string.Empty).Replace("\n", string.Empty) != accountPassRe.value.Replace("\t", string.Empty).Replace("\n", string.Empty))
+		{
+			GALRALIX.UI.ShowSimpleDialog( DSStr.Get(DSStrID.STR_CAUTION_INVALID_PASSWORD) );
+			return;
+		}
+
 		// Tabs and newlines are stripped before saving; the name is saved even when empty, and
 		// only then checked.
 		LoginInfo.Instance.accountName = accountName.value.Replace("\t", string.Empty).Replace("\n", string.Empty);
