@@ -163,7 +163,7 @@ public class UIData : MonoBehaviour
 		{
 		}
 
-		return (T)System.Convert.ChangeType(0, typeof(T));
+		return (T)System.Enum.ToObject(typeof(T), 0);
 	}
 
 	//--------------------------------------------
