@@ -27,8 +27,8 @@ public class UIDataObserver : MonoBehaviour
 			if(parentUIDataObserver == null)
 				return observer.gameObject.name.Replace("(Clone)", string.Empty);
 			
-			// The own name is appended here without removing "(Clone)", unlike the other branches.
-			return GetDataFullPath(parentUIDataObserver)+"/"+observer.gameObject.name;
+			// The own name is appended here with "(Clone)" removed, like the other branches.
+			return GetDataFullPath(parentUIDataObserver)+"/"+observer.gameObject.name.Replace("(Clone)", string.Empty);
 		}
 		
 		return observer.gameObject.name.Replace("(Clone)", string.Empty);
