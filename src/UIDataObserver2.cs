@@ -15,7 +15,7 @@ public class UIDataObserver2 : MonoBehaviour
 	/// </summary>
 	public static string GetDataFullPath(UIDataObserver2 observer, int i)
 	{
-		string[] nameTokens = observer.gameObject.name.Split(new char[]{','} );
+		string[] nameTokens = observer.gameObject.name.Replace("(Clone)", string.Empty).Split(new char[]{','} );
 
 		if(nameTokens.Length != 2)
 		{
