@@ -23,7 +23,7 @@ public class UIDialog_Banner : MonoBehaviour
     {
         // The banner is flagged as shown each time it becomes active, so only non-negative indices
         // may be set.
-        if (DailyIndex >= 0)
+        if (DailyIndex >= 0 && DailyIndex < OptionData.Instance.DailyBannerList.Count)
         {
             OptionData.Instance.DailyBannerList[DailyIndex].ShownBanner = true;
         }
@@ -57,9 +57,9 @@ public class UIDialog_Banner : MonoBehaviour
     {
         mType = p_Type;
 
-        // The index is stored for every type, so review banners also mark list entry p_Index in
-        // OnEnable (0 by default).
-        DailyIndex = p_Index;
+        // The index is cleared first and only daily banners store p_Index, so review banners mark
+        // no list entry in OnEnable.
+        DailyIndex = -1;
         switch (p_Type)
         {
             case Type.DAILY_EVENT:
