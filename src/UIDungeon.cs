@@ -252,8 +252,8 @@ public class UIDungeon : MonoBehaviour
   public static void SetPetUI(int index,bool ready,bool counter,bool chain,bool animate)
   {
     // Pet icons are toggled by index-1 < 6, which is true for every index from 0 to 6. This line
-    // runs before the instance null check further down.
-    instance.m_peticon[index].SetActive((index-1)<6);
+    // is skipped when there is no instance.
+    if(instance) instance.m_peticon[index].SetActive((index-1)<6);
 
     BattleSlotState state = new BattleSlotState();
     state.type = BattleSlotType.PET;
