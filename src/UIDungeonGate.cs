@@ -289,12 +289,14 @@ public class UIDungeonGate : MonoBehaviour
             int n = 0;
             TouchInfo t1 = new TouchInfo();
             TouchInfo t2;
+            Vector2 delta1 = Vector2.zero;
             foreach (KeyValuePair<int, TouchInfo> i in m_touchlist)
             {
                 n++;
                 if (n == 1)
                 {
                     t1 = i.Value;
+                    delta1 = i.Value.delta;
                 }
                 if (GetDrag())
                 {
@@ -307,7 +309,7 @@ public class UIDungeonGate : MonoBehaviour
                     // dist2 rebuilds the spacing from the last frame by taking away this frame's
                     // deltas, and zoom grows by the ratio; fingers going from 100 to 120 apart
                     // multiply zoom by 1.2.
-                    Vector2 dist2 = (t1.pos - t1.delta) - (t2.pos - t2.delta);
+                    Vector2 dist2 = (t1.pos - delta1) - (t2.pos - t2.delta);
                     // A zero distance is skipped so the ratio can't divide by zero or drop zoom to
                     // zero.
                     if (dist1.magnitude > 0 && dist2.magnitude > 0)
