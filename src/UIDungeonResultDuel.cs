@@ -194,6 +194,8 @@ public class UIDungeonResultDuel : MonoBehaviour
 		goDefeat.SetActive(false);
 		goTierupFail.SetActive (false);
 		m_resultinforoot.SetActive (false);
+		m_tierup.SetActive (false);
+		m_rankup.SetActive (false);
 
 		ResourceMgr.Instance.ClearCaching(ResourceType.MONSTER_IMAGE);
     }
