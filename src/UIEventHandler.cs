@@ -40,9 +40,9 @@ public class UIEventHandler : MonoBehaviour
 
     private void Update()
     {
-        // GetKey fires every frame while Escape is held, not once per press.
+        // GetKeyDown fires once per press, not every frame while Escape is held.
         if( uiEvent == UIEvent.ESC &&
-            Input.GetKey(KeyCode.Escape))
+            Input.GetKeyDown(KeyCode.Escape))
         {
             HandleUIEvent();
         }

@@ -121,6 +121,7 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> s_pending = new HashSet<KeyCode>(), s_release = new HashSet<KeyCode>();
 
 		public static bool GetKey(KeyCode key) { return s_held.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
