@@ -58,6 +58,11 @@ public class UIFPSDisplay : MonoBehaviour
 		}
 	}
 	
+	void Update()
+	{
+		Render();
+	}
+	
 	void Render() 
 	{
 	    // Counts calls within one second of level time; the +1 counts the call that closes the
