@@ -37,9 +37,10 @@ public class UIFriendInvite : MonoBehaviour
         m_message = DSTableDB.Social.rowsByNAME["MESSAGE"].DATA;
         m_message = string.Format(m_message, PlayerData.Instance.InviteCode);
 
-        // Only the Android root is shown, so the other root stays hidden.
-        m_androidroot.SetActive(true);
-        m_othersroot.SetActive(false);
+        // Only the root for the running platform is shown, so the other root stays hidden.
+        bool isAndroid = Application.platform == RuntimePlatform.Android;
+        m_androidroot.SetActive(isAndroid);
+        m_othersroot.SetActive(!isAndroid);
     }
 
     void Update()
