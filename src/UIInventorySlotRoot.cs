@@ -46,5 +46,6 @@ public class UIInventorySlotRoot : MonoBehaviour
 	public void Clear()
 	{
 		DSUtil.ClearChildren(this.gameObject);
+		count = 0;
 	}
 }
