@@ -46,8 +46,7 @@ public class UIItemBar : UIItem
 
 	/// <summary>
 	/// The icon is created from the prefab on first use only, so later calls reuse it. A null item
-	/// clears the name, but the level and category checks that follow read data's fields, so null
-	/// only reaches the later null branches if those checks are skipped.
+	/// clears the name, hides the level and blanks the prices and stats.
 	/// </summary>
 	public override void SetItemData( ItemData _data, bool bDisableMaxCount = false )
 	{
@@ -77,7 +76,7 @@ public class UIItemBar : UIItem
 		if( level != null ) {
 			// Only refinable items (max refine level above 1) show "Lv. current / max", for
 			// example "Lv. 3 / 10".
-			if (data.MaxRefineLevel > 1 ) {
+			if (data != null && data.MaxRefineLevel > 1 ) {
 				level.gameObject.SetActive(true);
 				level.text = "Lv. " + data.level.ToString () + " / " + data.maxlevel.ToString ();
 			}
@@ -91,7 +90,7 @@ public class UIItemBar : UIItem
 		// RUBIT, point, MAGICSTONE and the later single-purpose categories each set every stat,
 		// type and description label explicitly, because rows are reused and would otherwise keep
 		// the visibility from the previous item.
-		if (data.ItemCategory == DS_ServerClient.ItemCategory.RUBIT) {
+		if (data != null && data.ItemCategory == DS_ServerClient.ItemCategory.RUBIT) {
 			rubitOnSaleRoot.SetActive(false);
 			stat0.gameObject.SetActive (true);
 			stat1.gameObject.SetActive(false);
@@ -107,7 +106,7 @@ public class UIItemBar : UIItem
 			// would overwrite stat0 with the stat list or with empty text.
 			return;
 		}
-		else if( data.ItemCategory == DS_ServerClient.ItemCategory.A_POINT || data.ItemCategory == DS_ServerClient.ItemCategory.R_POINT ) {
+		else if( data != null && (data.ItemCategory == DS_ServerClient.ItemCategory.A_POINT || data.ItemCategory == DS_ServerClient.ItemCategory.R_POINT) ) {
 			rubitOnSaleRoot.SetActive(false);
 			stat0.gameObject.SetActive (true);
 			stat1.gameObject.SetActive(false);
@@ -119,7 +118,7 @@ public class UIItemBar : UIItem
 			description.gameObject.SetActive(false);
 			return;
 		}
-		else if (data.ItemCategory == DS_ServerClient.ItemCategory.MAGICSTONE) {
+		else if (data != null && data.ItemCategory == DS_ServerClient.ItemCategory.MAGICSTONE) {
 			rubitOnSaleRoot.SetActive(false);
 			stat0.gameObject.SetActive (true);
 			stat1.gameObject.SetActive(false);
@@ -132,7 +131,7 @@ public class UIItemBar : UIItem
 			description.gameObject.SetActive(false);
 			return;
 		}
-		else if (data.ItemCategory == DS_ServerClient.ItemCategory.CASH) {
+		else if (data != null && data.ItemCategory == DS_ServerClient.ItemCategory.CASH) {
 			rubitOnSaleRoot.SetActive(false);
 
 			stat0.gameObject.SetActive(false);
@@ -145,7 +144,7 @@ public class UIItemBar : UIItem
 			description.text = data.GetUsingItemDescription ();
 			itemIcon.count.gameObject.SetActive(false);
 		}
-		else if(  data.ItemCategory == DS_ServerClient.ItemCategory.STAMINA || data.ItemCategory == DS_ServerClient.ItemCategory.STAMINA_POINT ) {
+		else if( data != null && ( data.ItemCategory == DS_ServerClient.ItemCategory.STAMINA || data.ItemCategory == DS_ServerClient.ItemCategory.STAMINA_POINT ) ) {
 			rubitOnSaleRoot.SetActive(false);
 
 			stat0.gameObject.SetActive(false);
@@ -157,7 +156,7 @@ public class UIItemBar : UIItem
 			description.gameObject.SetActive (true);
 			description.text = data.GetUsingItemDescription ();
 		}
-		else if (data.ItemCategory == DS_ServerClient.ItemCategory.CHANGE_FACE) {
+		else if (data != null && data.ItemCategory == DS_ServerClient.ItemCategory.CHANGE_FACE) {
 			rubitOnSaleRoot.SetActive(true);
 
 			stat0.gameObject.SetActive(false);
@@ -169,7 +168,7 @@ public class UIItemBar : UIItem
 			description.gameObject.SetActive (true);
 			description.text = data.GetUsingItemDescription ();
 		}
-		else if ( data.ItemCategory == DS_ServerClient.ItemCategory.GACHA ) {
+		else if ( data != null && data.ItemCategory == DS_ServerClient.ItemCategory.GACHA ) {
 			rubitOnSaleRoot.SetActive(false);
 
 			stat0.gameObject.SetActive(false);
@@ -224,6 +223,8 @@ public class UIItemBar : UIItem
 				}
 			}
 		} else {
+			magicstoneroot.SetActive( false );
+			cashroot.SetActive( false );
 			if ( rubitOnBuy ) {
 				rubitOnBuy.text = string.Format("{0:n0}", data.GetRubitBuy());
 			}
