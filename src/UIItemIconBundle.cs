@@ -93,10 +93,16 @@ public class UIItemIconBundle : UIRecyclingUpdater
 				SelectIcon.SetItemData(Item, false);
 								SelectIcon.GetIconSlot().SetEquip(Item != null ? Item.IsEquiped() : false);
 				// Tags the tutorial dagger so the tutorial can find this slot.
+				TutorialFocusObj obj = SelectIcon.gameObject.GetComponent<TutorialFocusObj>();
 				if (UISystemPage.Instance.m_tutorial.m_type == TutorialType.ITEM_EQUIP && UIItemSelect.Items[Now].Name == "DAGGER_N_01A")
 				{
-					TutorialFocusObj obj = SelectIcon.gameObject.AddComponent<TutorialFocusObj>();
+					if (obj == null)
+						obj = SelectIcon.gameObject.AddComponent<TutorialFocusObj>();
 					obj.m_name = "TUTORIAL_ITEM";
+				}
+				else if (obj != null)
+				{
+					DestroyImmediate(obj);
 				}
 				// Shows the 1-based selection order: an item first in m_selecteditemlist gets the
 				// label "1"; -1 (not selected) becomes 0 and means no check.
