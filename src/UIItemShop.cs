@@ -160,14 +160,17 @@ public class UIItemShop : MonoBehaviour
 		{
 		case "RadioWeapon":
 			filter = Filter.WEAPON;
+			StopAllCoroutines();
 			StartCoroutine(UpdateUI());
 			break;
 		case "RadioArmor":
 			filter = Filter.ARMOR;
+			StopAllCoroutines();
 			StartCoroutine(UpdateUI());
 			break;
 		case "RadioEtc":
 			filter = Filter.ETC;
+			StopAllCoroutines();
 			StartCoroutine(UpdateUI());
 			break;
 		}
