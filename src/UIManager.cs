@@ -228,9 +228,9 @@ public class UIManager : MonoBehaviour {
 	
 	IEnumerator TransitionFadeBlack(UIScene prev, UIScene next)
 	{
-		// prev is dereferenced, so this fade needs a current scene; the first change from null
-		// would throw here. A duration of 1 gives 0.5 s to black and 0.5 s back.
-		float halfDuration = prev.transitionDuration * 0.5f;
+		// The duration comes from prev, or from next on the first change from null.
+		// A duration of 1 gives 0.5 s to black and 0.5 s back.
+		float halfDuration = (prev != null ? prev.transitionDuration : next.transitionDuration) * 0.5f;
 		
 		screenTexture.gameObject.SetActive(true);
 		screenTexture.color = new Color(0f, 0f, 0f, 0f);
