@@ -27,6 +27,7 @@ public class UIPartyFriendBar : MonoBehaviour
     private UIPetIcon m_petIcon;
     private UIPartyPopup m_popup;
     private PetData m_petData;
+    private string m_displayName;
     private GameObject m_basePanel;
     public FriendData m_info { get; set; }
 
@@ -137,6 +138,7 @@ public class UIPartyFriendBar : MonoBehaviour
         Init();
         m_popup = aPopup; 
         m_info = info ;
+        m_displayName = info.Name;
         m_levelname.text = "Lv." + info.Level.ToString() + " " + info.Name;
         // The bonus is hidden during the friend's cooldown or when turned off globally; party
         // members give 20, others 10.
@@ -185,6 +187,7 @@ public class UIPartyFriendBar : MonoBehaviour
         m_popup = aPopup;
         // The indexer throws if the preset is missing from the table.
         Preset_Data presetData = DSTableDB.Preset.rowsByNAME[info.PRESET];
+        m_displayName = DSUtil.OutputString(info.STRING_NAME, StringTableType.NORMAL);
         m_levelname.text = "Lv." + presetData.PC_LEVEL.ToString() + " " + DSUtil.OutputString(info.STRING_NAME, StringTableType.NORMAL);
         m_advpoint.text = string.Empty;
 
@@ -249,7 +252,7 @@ public class UIPartyFriendBar : MonoBehaviour
 
     private void OnPetIconClick()
     {
-        // Uses m_info.Name, which is not set by the mercenary setup.
-        m_popup.OpenLeaderSkillPopup(m_info.Name, m_petData);
+        // Uses the name shown on this row, set by both setups.
+        m_popup.OpenLeaderSkillPopup(m_displayName, m_petData);
     }
 }
