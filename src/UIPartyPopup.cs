@@ -603,19 +603,19 @@ public class UIPartyPopup : MonoBehaviour
 
 	void OnClick0()
 	{
-		DeleteParty(0);
+		DeleteParty(0 - m_mercenaryList.Count);
 	}
 	void OnClick1()
 	{
-		DeleteParty(1);
+		DeleteParty(1 - m_mercenaryList.Count);
 	}
 	void OnClick2()
 	{
-		DeleteParty(2);
+		DeleteParty(2 - m_mercenaryList.Count);
 	}
 	void OnClick3()
 	{
-		DeleteParty(3);
+		DeleteParty(3 - m_mercenaryList.Count);
 	}
 
 	void OnHelp()
