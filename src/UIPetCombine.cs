@@ -67,9 +67,11 @@ public class UIPetCombine : MonoBehaviour {
         GALRALIX.UI.m_buttonsenabled = false;
 
         UIPetCombineIcon cur = gameobject.GetComponent<UIPetCombineIcon>();
-        // Returning here leaves m_buttonsenabled false.
         if (cur == null)
+        {
+            GALRALIX.UI.m_buttonsenabled = true;
             return;
+        }
 
         if(cur.IsAvailable() == false)
         {
@@ -130,9 +132,12 @@ public class UIPetCombine : MonoBehaviour {
             jobj = (JObject)x;
         }));
 
-        // On a failed send, this returns without enabling the buttons again.
+        // On a failed send, this enables the buttons again and returns.
         if (jobj == null)
+        {
+            GALRALIX.UI.m_buttonsenabled = true;
             yield break;
+        }
         
         DS_ServerClient.SCPacket.RewardCollectionRetPacket ans = jobj.ToObject<DS_ServerClient.SCPacket.RewardCollectionRetPacket>();
 
