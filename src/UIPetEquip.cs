@@ -115,6 +115,8 @@ public class UIPetEquip : MonoBehaviour
 		{
 			m_emptyskillbar.SetActive(true);
 			m_leaderSkillBar.gameObject.SetActive(false);
+			if (leader != null)
+				leader.RestorePetSetSkill();
 		}
 
 		// The decide button is enabled only if the active party or any of the 30 entries differs
