@@ -173,8 +173,8 @@ public class UIPetGuide : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Ties on grade or class fall back to index order; the final return never yields 0, even when
-	/// x and y are the same entry.
+	/// Ties on grade or class fall back to index order; entries with equal index compare as 0,
+	/// including when x and y are the same entry.
 	/// </summary>
 	int ComparePetGuide(PetGuideData x, PetGuideData y)
 	{	
@@ -200,6 +200,8 @@ public class UIPetGuide : MonoBehaviour {
 				return 1;
 		}
 		
+		if (x.index == y.index)
+			return 0;
 		if (x.index < y.index)
 			return -1;
 			
