@@ -60,9 +60,9 @@ public class UIPetSetBar : UIRecyclingUpdater
 		m_dfskillroot.SetActive(m_petsetdata.REPLACE_SKILL_SLOT == "CLASS1");
 
 		// A throwaway pet built from the first slot's table data shows the replacement skill. This
-		// needs slot 0 to have resolved table data.
-		PetData petdata = PetData.Create(m_slot[0].m_pettabledata.NAME);
-		if (m_petsetdata.REPLACE_SKILL_SLOT == "LEADER")
+		// is shown only when slot 0 has resolved table data.
+		PetData petdata = m_slot[0].m_pettabledata != null ? PetData.Create(m_slot[0].m_pettabledata.NAME) : null;
+		if (petdata != null && m_petsetdata.REPLACE_SKILL_SLOT == "LEADER")
 		{
 			// Skill index kMaxPetCount + 1 is used here as the leader skill slot.
 			petdata.ReplaceSkill(UIPetEquip.kMaxPetCount + 1, m_petsetdata.REPLACE_SKILL_GROUP);
@@ -70,7 +70,7 @@ public class UIPetSetBar : UIRecyclingUpdater
 				DSUtil.OutputString(petdata.m_skilllist[UIPetEquip.kMaxPetCount + 1].m_skilldata.STRING_NAME, StringTableType.SKILL) + "\n" +
 				UtilPet.GetSkillDescString(petdata, UIPetEquip.kMaxPetCount + 1, petdata.m_skilllist[UIPetEquip.kMaxPetCount + 1].m_skilldata.STRING_DESC2, null, false);
 		}
-		else if (m_petsetdata.REPLACE_SKILL_SLOT == "CLASS1")
+		else if (petdata != null && m_petsetdata.REPLACE_SKILL_SLOT == "CLASS1")
 		{
 			// Skill index 3 is used here as the CLASS1 skill slot.
 			petdata.ReplaceSkill(3, m_petsetdata.REPLACE_SKILL_GROUP);
