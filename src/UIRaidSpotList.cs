@@ -61,7 +61,7 @@ public class UIRaidSpotList : MonoBehaviour
 		DungeonManager.Instance.CheckDate();
 
 		List<int> expiredEvents = new List<int>();
-		// Ends with the event of the last entry in the map, even if that entry has expired.
+		// Ends with the event of the last live entry in the map; expired entries are skipped.
 		// Expired ones are removed afterwards because the map cannot change while it is
 		// enumerated.
 		foreach(var raidEvent in DungeonManager.Instance.m_raideventmap)
@@ -69,6 +69,7 @@ public class UIRaidSpotList : MonoBehaviour
 			if(DateTime.Now > raidEvent.Value.EndTime)
 			{
 				expiredEvents.Add(raidEvent.Value.EventId);
+				continue;
 			}
 
 			DSTableDB.Event.rowsByID.TryGetValue(raidEvent.Value.EventId, out m_selectedevent);
