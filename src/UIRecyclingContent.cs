@@ -285,7 +285,7 @@ public class UIRecyclingContent : MonoBehaviour
         {
             // Index from position: y -300 with itemSize 100 gives row 3. With itemCountPerLine 2,
             // that becomes index 6.
-            realIndex = UnityEngine.Mathf.RoundToInt(-p_pos.x / itemSize);
+            realIndex = UnityEngine.Mathf.RoundToInt(p_pos.x / itemSize);
         }
         else
         {
@@ -302,7 +302,7 @@ public class UIRecyclingContent : MonoBehaviour
         int realIndex = 0;
         if (this.mHorizontal == true)
         {
-            realIndex = UnityEngine.Mathf.RoundToInt(-item.localPosition.x / itemSize);
+            realIndex = UnityEngine.Mathf.RoundToInt(item.localPosition.x / itemSize);
         }
         else
         {
