@@ -158,7 +158,7 @@ public class UIStrangerRequest : MonoBehaviour
 	IEnumerator RequestAllCoroutine()
 	{
 		JObject ansPacket;
-		foreach(UIStrangerBar cur in m_selectedbar)
+		foreach(UIStrangerBar cur in m_selectedbar.ToList())
 		{
 			CSPacket.AddFriendReqPacket req = new CSPacket.AddFriendReqPacket();
 			req.Name = cur.m_data.Name;
