@@ -40,14 +40,27 @@ public class UITopPlayerInfo : MonoBehaviour
 
     private void OnEnable()
     {
-        // Static updaters such as UpdateRechargeText refresh only the most recently enabled bar.
+        // Static updaters such as UpdateRechargeText refresh only the most recently enabled bar,
+        // until it is disabled and another enabled bar takes over.
         activeInstance = this;
 		
         UpdateUI();
     }
 
+    private void OnDisable()
+    {
+        if (activeInstance == this)
+            activeInstance = null;
+    }
+
     private void Update()
     {
+        if (!activeInstance)
+        {
+            activeInstance = this;
+            UpdateUI();
+        }
+
         recharge.text = UITopPlayerInfo.rechargeText;
 
         // An empty recharge text means stamina needs no countdown, so the clock icon and the other
