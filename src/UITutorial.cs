@@ -1939,7 +1939,7 @@ public class UITutorial : MonoBehaviour
 	{
 		if (m_state == State.WaitSkillUse)
 		{
-			UISystemPage.Instance.m_stagechatinputcollider.SetSkill();
+			UISystemPage.Instance.m_tutorialinputcollider.SetSkill();
 			if (m_labelindex.ContainsKey(m_timedskilllabel))
 			{
 				m_curline = m_labelindex[m_timedskilllabel];
