@@ -212,7 +212,7 @@ public class UIUseTokenEnter : MonoBehaviour {
 		if(!res) yield break;
 		// Set only after confirmation, so cancelling leaves the tabs and buttons usable.
 		m_started = true;
-		// The back button stays disabled from here on, including on the early exits below.
+		// The back button stays disabled from here on; the early exits below turn it back on.
 		GALRALIX.UI.m_backbuttonenabled = false;
 		bgWorld.gameObject.SetActive(true);
 		yield return StartCoroutine(bgWorld.PlayUseTokenBGCoroutine());
@@ -225,14 +225,15 @@ public class UIUseTokenEnter : MonoBehaviour {
 		yield return StartCoroutine(GALRALIX.Server.SendAndWait(req, (x) => { ansObject = x; }));
 		// The tutorial id is sent once and cleared whatever the reply is.
 		DungeonManager.Instance.m_tutorialid = 0;
-		if(ansObject == null) yield break;
+		if(ansObject == null) { EndGacha(); yield break; }
 		var ans = ansObject.ToObject<DS_ServerClient.SCPacket.GambleResultPacket>();
 		if(ans.ErrorCode != ContentsErrorCode.SUCCESS) {
 			var msg = DSUtil.OuputShareErrorString(ans.ErrorCode);
 			GALRALIX.UI.ShowDialog(UIDialog.Type.OK, msg, true);
+			EndGacha();
 			yield break;
 		}
-		if(ans.GainItemList.Count <= 0) yield break;
+		if(ans.GainItemList.Count <= 0) { EndGacha(); yield break; }
 		// Pet images are cached before the movie page opens, because that page reads them only
 		// from the cache.
 		resultItemList = ans.GainItemList;
@@ -240,6 +241,12 @@ public class UIUseTokenEnter : MonoBehaviour {
 		bgWorld.gameObject.SetActive(false);
 		GALRALIX.UI.PushPage("UseToken_Movie");
 		SoundMgr.Instance.PlaySound("Sound/UIEffect/B09-SE_UI_RunGacha");
+	}
+
+	private void EndGacha() {
+		m_started = false;
+		GALRALIX.UI.m_backbuttonenabled = true;
+		bgWorld.gameObject.SetActive(false);
 	}
 
 	private void CachingMonsterImage() {

@@ -360,6 +360,18 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		Assert.Equal(1, Stored.Account.GachaTokenMap[900004]);
 		Assert.Equal(1, PlayerData.Instance.GetGachaToken(900004));
 		SkipMovie();
+
+		// a draw the server refuses (the last ticket spent elsewhere meanwhile): after its error the page works again
+		Stored.Account.GachaTokenMap[900004] = 0;
+		enter = Find<UIUseTokenEnter>("UseToken_Enter");
+		enter.m_grid.GetComponentsInChildren<UIGachaUnit>().Single().SendMessage("OnClick1");
+		Answer(true);
+		Answer(true);
+		Assert.Equal("UseToken_Enter", Page);
+		Assert.True(GALRALIX.UI.m_backbuttonenabled);
+		Assert.False(enter.bgWorld.gameObject.activeSelf);
+		Tap("send " + Pages + "UseToken_Enter OnClickPremiem");
+		Assert.False(enter.m_tabpremiem.isEnabled);
 	}
 
 	[Fact]
