@@ -87,11 +87,11 @@ public class Unit : MonoBehaviour
         if (this.GetUnitType != UnitType.Player && this.GetUnitType != UnitType.PCEnemy)
             return;
 
-        var leader = PlayerData.Instance.EquipPet[0];
+        var leader = this.EquipPet[0];
         var list = new PetData[5];
         for (var n = 0; n < 5; ++n)
         {
-            list[n] = PlayerData.Instance.EquipPet[n + 1];
+            list[n] = this.EquipPet[n + 1];
         }
 
         if (leader != null)
@@ -123,7 +123,7 @@ public class Unit : MonoBehaviour
 
         if (this.m_petsetdata != null)
         {
-            var leader = PlayerData.Instance.EquipPet[0];
+            var leader = this.EquipPet[0];
             if (leader != null)
             {
                 if (this.m_petsetdata.REPLACE_SKILL_SLOT == "LEADER")
@@ -1261,17 +1261,17 @@ public class Unit : MonoBehaviour
                 {
                     if (this.m_adjustedstat.m_mainturn > 0)
                         this.m_mainremain += (int)effect.m_effect.m_effectdata.Duration;
-                    // The main counter goes up by the duration and the sub counter goes down by
-                    // it. OnAddBuff does the same, so the two paths stay in step.
+                    // The main and sub counters both go up by the duration. OnAddBuff does the
+                    // same, so the two paths stay in step.
                     if (this.m_adjustedstat.m_subturn > 0)
-                        this.m_subremain -= (int)effect.m_effect.m_effectdata.Duration;
+                        this.m_subremain += (int)effect.m_effect.m_effectdata.Duration;
                 }
                 else if (effect.m_effect.m_effectdata.EffectName == SkillEffectName.SLEEP)
                 {
                     if (this.m_adjustedstat.m_mainturn > 0)
                         this.m_mainremain += (int)effect.m_effect.m_effectdata.Duration;
                     if (this.m_adjustedstat.m_subturn > 0)
-                        this.m_subremain -= (int)effect.m_effect.m_effectdata.Duration;
+                        this.m_subremain += (int)effect.m_effect.m_effectdata.Duration;
                 }
                 else
                 {
@@ -1767,7 +1767,7 @@ public class Unit : MonoBehaviour
                     if (this.m_adjustedstat.m_mainturn > 0)
                         this.m_mainremain += (int)effect.m_effect.m_effectdata.Duration;
                     if (this.m_adjustedstat.m_subturn > 0)
-                        this.m_subremain -= (int)effect.m_effect.m_effectdata.Duration;
+                        this.m_subremain += (int)effect.m_effect.m_effectdata.Duration;
                     this.AddEnlargeTurnUI();
                     break;
 
@@ -1775,7 +1775,7 @@ public class Unit : MonoBehaviour
                     if (this.m_adjustedstat.m_mainturn > 0)
                         this.m_mainremain += (int)effect.m_effect.m_effectdata.Duration;
                     if (this.m_adjustedstat.m_subturn > 0)
-                        this.m_subremain -= (int)effect.m_effect.m_effectdata.Duration;
+                        this.m_subremain += (int)effect.m_effect.m_effectdata.Duration;
                     this.AddEnlargeTurnUI();
                     break;
             }

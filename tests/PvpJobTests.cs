@@ -308,7 +308,10 @@ public class PvpJobTests : ClientTest
 	public void ADuelIsRefusedWithNoneLeftAndARewardedResultGoesOnToTheRewardPage()
 	{
 		StandIn.Player me = LoginToInn("Dueller", 20);
-		Seed("Rival", "rival-machine-0002", 1);
+		StandIn.Player rival = Seed("Rival", "rival-machine-0002", 1);
+		// the rival's deck forms the Amazoness and Ranger pet set, the duellist's does not
+		rival.Pets.Add(new Shared.PetInfo { PetUID = m_server.Store.NextUid, PetTableID = 3202, Lv = 1 });
+		rival.EquipPetIds[1] = m_server.Store.NextUid++;
 		me.Pvp.DuelCount = 0;
 		FriendManager.Instance.RequestBattle("Rival");
 		Assert.True(Until(() => GALRALIX.UI.IsShowDialog()), "no refusal");
@@ -318,6 +321,8 @@ public class PvpJobTests : ClientTest
 		me.Pvp.DuelCount = 1;
 		FriendManager.Instance.RequestBattle("Rival");
 		Fight();
+		Assert.Equal(1, (int)EnemyLayer.Instance.GetEnemy(0).m_petsetdata.ID);
+		Assert.Null(PlayerData.Instance.m_petsetdata);
 		Assert.True(Until(() => Page == "DungeonResult_Duel", 120f), "duel not over, at " + Page);
 		Assert.Equal(0, (int)PlayerData.Instance.duelPoint);
 		Assert.Equal(new[] { 0, 0 }, new[] { UIDungeonResultDuel.m_resultpacket.GainPoint, me.Pvp.Point });
