@@ -1253,6 +1253,8 @@ public class UserData : Unit
         Dictionary<int, string> data1;
         Dictionary<int, string> data2;
         Newtonsoft.Json.Linq.JObject dataobj;
+        try
+        {
         dataobj = Newtonsoft.Json.Linq.JObject.Parse(buf);
         data1 = dataobj.ToObject<Dictionary<int, string>>();
         dataobj = Newtonsoft.Json.Linq.JObject.Parse(data1[0]);
@@ -1268,6 +1270,13 @@ public class UserData : Unit
             UIPartyPopup.m_strangers.Add(FriendFromString(pair.Value));
         }
         UIPartyPopup.m_nextupdate = DateTime.Parse(data1[2]);
+        }
+        catch
+        {
+            UIPartyPopup.m_friends.Clear();
+            UIPartyPopup.m_strangers.Clear();
+            UIPartyPopup.m_nextupdate = DateTime.MinValue;
+        }
     }
 
     public void SaveFriendData()

@@ -197,6 +197,8 @@ public class PvpJobTests : ClientTest
 		StandIn.Player helper = Seed("Helper", "helper-machine-0001", 20);
 		me.Friends[helper.Account.Id] = false;
 		helper.Friends[me.Account.Id] = false;
+		// a stranger with a comma in the name, whom the party popups list and keep on the device
+		Seed("Kim,Jr", "stranger-machine-0001", 20);
 		Assert.True(Until(() => DungeonManager.IsRaidOpen), "the Inn shows no raid");
 		Send(Pages + "Inn OnClickRaid");
 		Assert.True(Until(() => Page == "Raid" && Idle()), "no raid menu, at " + Page);
