@@ -1338,6 +1338,7 @@ public class DungeonBattle : iDungeonState
             if (data.eventid != DungeonManager.Instance.m_arenaresult.eventid)
             {
                 data.resultlist.Clear();
+                data.eventid = DungeonManager.Instance.m_arenaresult.eventid;
             }
             foreach (var r in DungeonManager.Instance.m_arenaresult.resultlist)
             {
