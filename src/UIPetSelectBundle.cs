@@ -105,12 +105,18 @@ public class UIPetSelectBundle : UIRecyclingUpdater
 
                 SelectIcon.GetIconSlot().SetEquip(UIPetSelect.m_mode != PetSelectMode.MULTIEQUIP && PlayerData.Instance.CheckPetInDeck(data));
 
-                // The tutorial marks this pet as its focus target. The component is added each
-                // time the row is refreshed.
+                // The tutorial marks this pet as its focus target; a recycled slot drops the marker
+                // of the pet it showed before.
+                TutorialFocusObj tutorialfocusobj = SelectIcon.gameObject.GetComponent<TutorialFocusObj>();
                 if (UISystemPage.Instance.m_tutorial.m_type == TutorialType.PET_SET && data.m_name == "PET_G1_NEKONYANG_01")
                 {
-                    TutorialFocusObj tutorialfocusobj = SelectIcon.gameObject.AddComponent<TutorialFocusObj>();
+                    if (tutorialfocusobj == null)
+                        tutorialfocusobj = SelectIcon.gameObject.AddComponent<TutorialFocusObj>();
                     tutorialfocusobj.m_name = "TUTORIAL_PET";
+                }
+                else if (tutorialfocusobj != null)
+                {
+                    DestroyImmediate(tutorialfocusobj);
                 }
 
                 SelectIcon.UpdateUI();
