@@ -29,9 +29,9 @@ public class TopAndBottom : MonoBehaviour
         {
             GUI.depth = 50;
             // The top band covers the top 20% of the height. The bottom band starts at 66.5% and
-            // is 33% tall. Its y value leaves out OffSetY.
+            // is 33% tall.
             GUI.DrawTexture(new Rect(x, y, width, height / 10 * 2), Top);
-            GUI.DrawTexture(new Rect(x, height / 10 * 6.65f, width, height / 10 * 3.3f), Bottom);
+            GUI.DrawTexture(new Rect(x, y + height / 10 * 6.65f, width, height / 10 * 3.3f), Bottom);
         }
     }
 
