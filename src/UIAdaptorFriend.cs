@@ -77,6 +77,10 @@ public class UIAdaptorFriend : MonoBehaviour
 	/// </summary>
 	void OnAcceptFriendListAnsPacket(AcceptFriendListAnsPacket ans)
 	{
+		if (ans.WaitList == null)
+		{
+			ans.WaitList = new System.Collections.Generic.List<DS_ServerClient.FriendData>();
+		}
 		UIData list = UIData.Get("Friend_Accept_Page/List");
 		int count = ans.WaitList.Count;
 		int index = 0;
