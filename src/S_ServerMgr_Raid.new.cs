@@ -355,15 +355,15 @@ public class ServerMgr_Raid : MonoBehaviour
             return;
         }
 
-        SendPack Packit = new SendPack();
-        Packit.SendPacket = packet;
-        Packit.SendCallBack = p_SendCallBack;
-        Packit.ConnectCallBack = p_ConnectCallBack;
-        Packit.DisconnectCallBack = p_DisConnectCallBack;
+        SendPack newSend = new SendPack();
+        newSend.SendPacket = packet;
+        newSend.SendCallBack = p_SendCallBack;
+        newSend.ConnectCallBack = p_ConnectCallBack;
+        newSend.DisconnectCallBack = p_DisConnectCallBack;
 
         // The entry is queued before sending, because CallBackFunc_Send maps acks to entries by
         // their queue position.
-        m_SendPackets.Add(Packit);
+        m_SendPackets.Add(newSend);
 
         if (packet == null)
         {
@@ -374,14 +374,14 @@ public class ServerMgr_Raid : MonoBehaviour
 
     public void ConnectCallBack(delSessionCallBack p_SendCallBack, delSessionCallBack p_ConnectCallBack, delSessionCallBack p_DisConnectCallBack)
     {
-        SendPack Packit = new SendPack();
-        Packit.SendCallBack = p_SendCallBack;
-        Packit.ConnectCallBack = p_ConnectCallBack;
-        Packit.DisconnectCallBack = p_DisConnectCallBack;
+        SendPack newSend = new SendPack();
+        newSend.SendCallBack = p_SendCallBack;
+        newSend.ConnectCallBack = p_ConnectCallBack;
+        newSend.DisconnectCallBack = p_DisConnectCallBack;
 
         // Inserted at index 0 because the connect and disconnect handlers read their callbacks
         // from m_SendPackets[0].
-        m_SendPackets.Insert(0 ,Packit);
+        m_SendPackets.Insert(0 ,newSend);
     }
 
     public void Send(RaidPacketBase packet, GameObject p_TargetObj, delSessionCallBack p_SendCallBack, delSessionCallBack p_ConnectCallBack, delSessionCallBack p_DisConnectCallBack)
@@ -391,14 +391,14 @@ public class ServerMgr_Raid : MonoBehaviour
             return;
         }
 
-        SendPack Packit = new SendPack();
-        Packit.SendPacket = packet;
-        Packit.AnsTargetObj = p_TargetObj;
-        Packit.SendCallBack = p_SendCallBack;
-        Packit.ConnectCallBack = p_ConnectCallBack;
-        Packit.DisconnectCallBack = p_DisConnectCallBack;
+        SendPack newSend = new SendPack();
+        newSend.SendPacket = packet;
+        newSend.AnsTargetObj = p_TargetObj;
+        newSend.SendCallBack = p_SendCallBack;
+        newSend.ConnectCallBack = p_ConnectCallBack;
+        newSend.DisconnectCallBack = p_DisConnectCallBack;
 
-        m_SendPackets.Add(Packit);
+        m_SendPackets.Add(newSend);
 
         if (packet == null)
         {
@@ -419,14 +419,14 @@ public class ServerMgr_Raid : MonoBehaviour
             yield break;
         }
 
-        SendPack NewPackit = new SendPack();
-        NewPackit.SendPacket = packet;
-        NewPackit.AnsTargetFunc = ans;
-        NewPackit.SendCallBack = p_SendCallBack;
-        NewPackit.ConnectCallBack = p_ConnectCallBack;
-        NewPackit.DisconnectCallBack = p_DisConnectCallBack;
+        SendPack newSend = new SendPack();
+        newSend.SendPacket = packet;
+        newSend.AnsTargetFunc = ans;
+        newSend.SendCallBack = p_SendCallBack;
+        newSend.ConnectCallBack = p_ConnectCallBack;
+        newSend.DisconnectCallBack = p_DisConnectCallBack;
 
-        m_SendPackets.Add(NewPackit);
+        m_SendPackets.Add(newSend);
 
         if (packet == null)
         {

@@ -638,14 +638,14 @@ public class ServerMgr : MonoBehaviour
         }
 
         //패킷 넣어 놓기.
-        SendPack tempPackit = new SendPack();
-        tempPackit.SendPacket = packet;
+        SendPack newSend = new SendPack();
+        newSend.SendPacket = packet;
 
-        tempPackit.SendCallBack = p_SendCallBack;
-        tempPackit.ConnectCallBack = p_ConnectCallBack;
-        tempPackit.DisconnectCallBack = p_DisConnectCallBack;
+        newSend.SendCallBack = p_SendCallBack;
+        newSend.ConnectCallBack = p_ConnectCallBack;
+        newSend.DisconnectCallBack = p_DisConnectCallBack;
 
-        m_SendPackets.Add(tempPackit);
+        m_SendPackets.Add(newSend);
 
         if (packet != null)
         {
@@ -658,14 +658,14 @@ public class ServerMgr : MonoBehaviour
                     delSessionCallBack p_DisConnectCallBack)
     {
         //패킷 넣어 놓기.
-        SendPack tempPackit = new SendPack();
-        tempPackit.SendCallBack = p_SendCallBack;
-        tempPackit.ConnectCallBack = p_ConnectCallBack;
-        tempPackit.DisconnectCallBack = p_DisConnectCallBack;
+        SendPack newSend = new SendPack();
+        newSend.SendCallBack = p_SendCallBack;
+        newSend.ConnectCallBack = p_ConnectCallBack;
+        newSend.DisconnectCallBack = p_DisConnectCallBack;
 
         // This is put at index 0 rather than appended, because the connect and disconnect handlers
         // read their callbacks from the queue head.
-        m_SendPackets.Insert(0, tempPackit);
+        m_SendPackets.Insert(0, newSend);
     }
 
     public void Send(DS_ServerClient.PacketBase packet, 
@@ -680,14 +680,14 @@ public class ServerMgr : MonoBehaviour
         }
 
         //패킷 넣어 놓기.
-        SendPack tempPackit = new SendPack();
-        tempPackit.SendPacket = packet;
-        tempPackit.AnsTargetObj = p_TargetObj;
-        tempPackit.SendCallBack = p_SendCallBack;
-        tempPackit.ConnectCallBack = p_ConnectCallBack;
-        tempPackit.DisconnectCallBack = p_DisConnectCallBack;
+        SendPack newSend = new SendPack();
+        newSend.SendPacket = packet;
+        newSend.AnsTargetObj = p_TargetObj;
+        newSend.SendCallBack = p_SendCallBack;
+        newSend.ConnectCallBack = p_ConnectCallBack;
+        newSend.DisconnectCallBack = p_DisConnectCallBack;
 
-        m_SendPackets.Add(tempPackit);
+        m_SendPackets.Add(newSend);
 
         if (packet != null)
         {
@@ -707,14 +707,14 @@ public class ServerMgr : MonoBehaviour
         }
 
         //패킷 넣어 놓기.
-        SendPack NewPackit = new SendPack();
-        NewPackit.SendPacket = packet;
-        NewPackit.AnsTargetFunc = ans;
-        NewPackit.SendCallBack = p_SendCallBack;
-        NewPackit.ConnectCallBack = p_ConnectCallBack;
-        NewPackit.DisconnectCallBack = p_DisConnectCallBack;
+        SendPack newSend = new SendPack();
+        newSend.SendPacket = packet;
+        newSend.AnsTargetFunc = ans;
+        newSend.SendCallBack = p_SendCallBack;
+        newSend.ConnectCallBack = p_ConnectCallBack;
+        newSend.DisconnectCallBack = p_DisConnectCallBack;
 
-        m_SendPackets.Add(NewPackit);
+        m_SendPackets.Add(newSend);
 
         if (packet != null)
         {
@@ -723,7 +723,7 @@ public class ServerMgr : MonoBehaviour
 
         // Waits until this packet's own reply has been handled and its entry left the queue; a
         // reply to another packet does not end the wait.
-        while (m_SendPackets.Contains(NewPackit))
+        while (m_SendPackets.Contains(newSend))
         {
             yield return null;
         }

@@ -378,16 +378,16 @@ public class ServerMgr_Chat : MonoBehaviour
 		if(IsPossibleSend(packet.PacketId) == false)
 			yield break;
 
-		SendPack NewPackit = new SendPack();
+		SendPack newSend = new SendPack();
 
-		NewPackit.SendPacket = packet;
-		NewPackit.AnsTargetFunc = ans;
+		newSend.SendPacket = packet;
+		newSend.AnsTargetFunc = ans;
 
-		NewPackit.SendCallBack = p_SendCallBack;
-		NewPackit.ConnectCallBack = p_ConnectCallBack;
-		NewPackit.DisconnectCallBack = p_DisConnectCallBack;
+		newSend.SendCallBack = p_SendCallBack;
+		newSend.ConnectCallBack = p_ConnectCallBack;
+		newSend.DisconnectCallBack = p_DisConnectCallBack;
 		
-		m_SendPackets.Add(NewPackit);
+		m_SendPackets.Add(newSend);
 
 		if (packet != null)
 			_SendBase(packet);

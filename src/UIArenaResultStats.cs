@@ -55,10 +55,10 @@ public class UIArenaResultStats : UIArenaStats {
 
 	// 他上位プレイヤー情報
 	void OnAnsPvpSummaryInfoPacket(Newtonsoft.Json.Linq.JObject p_PvpSummaryInfoPacket) {
-		PvpSummaryInfoPacket sponsePacket = p_PvpSummaryInfoPacket.ToObject<PvpSummaryInfoPacket>();
+		PvpSummaryInfoPacket summaryInfo = p_PvpSummaryInfoPacket.ToObject<PvpSummaryInfoPacket>();
 
-		PlayerData.Instance.m_pvpSummaryInfo.Point		= sponsePacket.Point;
-		PlayerData.Instance.m_pvpSummaryInfo.Rank		= sponsePacket.Rank;
-		PlayerData.Instance.m_pvpSummaryInfo.WinCount	= sponsePacket.WinCount;
+		PlayerData.Instance.m_pvpSummaryInfo.Point		= summaryInfo.Point;
+		PlayerData.Instance.m_pvpSummaryInfo.Rank		= summaryInfo.Rank;
+		PlayerData.Instance.m_pvpSummaryInfo.WinCount	= summaryInfo.WinCount;
 	}
 }

@@ -332,14 +332,14 @@ public class UIItemShopCash : MonoBehaviour
 		}
 		else
 		{
-			CSPacket.RegisterBirthDateReqPacket rBDRP = new CSPacket.RegisterBirthDateReqPacket();
+			CSPacket.RegisterBirthDateReqPacket birthDateReq = new CSPacket.RegisterBirthDateReqPacket();
 			// Builds the first day of the given month from DateTime.MinValue (year 1, January).
 			// Year 1990, month 5 gives 1990-05-01.
 			DateTime dt = DateTime.MinValue;
 			dt = dt.AddYears(this.year - 1);
 			dt = dt.AddMonths(this.month - 1);
-			rBDRP.Date = dt;
-			GALRALIX.Server.Send(rBDRP, null);
+			birthDateReq.Date = dt;
+			GALRALIX.Server.Send(birthDateReq, null);
 			PlayerData.Instance.m_birthdate = dt;
 			// A new birth date resets consent so ShowAgreeDlg asks again when the player is under
 			// 20.

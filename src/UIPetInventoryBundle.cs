@@ -35,15 +35,15 @@ public class UIPetInventoryBundle : UIRecyclingUpdater {
             return true;
         }
 
-        int IndexOqQuaterPanelIndex = 0;
+        int IconIndex = 0;
         int DisableCount = 0;
         for (int i = 0; i < PetIcons.Count; i++) {
-            int NewIndex = Index + IndexOqQuaterPanelIndex;
+            int NewIndex = Index + IconIndex;
             if (NewIndex < 0 || NewIndex >= UIPetInventoryPanel.Pets.Count) {
                 DisableCount++;
-                IndexOqQuaterPanelIndex++;
+                IconIndex++;
             } else {
-                IndexOqQuaterPanelIndex++;
+                IconIndex++;
             }
         }
 
@@ -65,19 +65,19 @@ public class UIPetInventoryBundle : UIRecyclingUpdater {
             return;
         }
 
-        int IndexOqQuaterPanelIndex = 0;
+        int IconIndex = 0;
         int DisableCount = 0;
         foreach (var PetIcon in PetIcons) {
-            int NewIndex = Index + IndexOqQuaterPanelIndex;
+            int NewIndex = Index + IconIndex;
             if (NewIndex < 0 || NewIndex >= UIPetInventoryPanel.Pets.Count) {
-                PetIconBundleRoot[IndexOqQuaterPanelIndex].gameObject.SetActive(false);
+                PetIconBundleRoot[IconIndex].gameObject.SetActive(false);
                 PetIcon.gameObject.SetActive(false);
                 DisableCount++;
-                IndexOqQuaterPanelIndex++;
+                IconIndex++;
 
             } else {
                 PetIcon.gameObject.SetActive(true);
-                PetIconBundleRoot[IndexOqQuaterPanelIndex].gameObject.SetActive(true);
+                PetIconBundleRoot[IconIndex].gameObject.SetActive(true);
                 PetData aPetData = UIPetInventoryPanel.Pets[NewIndex];
                 if (aPetData != null) {
                     // Tutorial markers are removed first because slots are recycled and would
@@ -146,7 +146,7 @@ public class UIPetInventoryBundle : UIRecyclingUpdater {
 				}
 				PetIcon.GetIconSlot().SetGlow(bselect);
 
-                IndexOqQuaterPanelIndex++;
+                IconIndex++;
             }
         }
 

@@ -310,13 +310,13 @@ public class UIWindowBuyItem : MonoBehaviour
 	{
 		switch (ans.ID) {
 			case (int)PacketIdEnum.SC_ChangeUsableItemSlotResultId:
-			var cUISPacket = ans.PacketObject.ToObject<ChangeUsableItemSlotResultPacket> ();
+			var slotResult = ans.PacketObject.ToObject<ChangeUsableItemSlotResultPacket> ();
 			
-			if (cUISPacket.ErrorCode == 0) {
-				PlayerData.Instance.SetEquipConsumeItem (cUISPacket.ItemUniqueId, cUISPacket.Slot);
+			if (slotResult.ErrorCode == 0) {
+				PlayerData.Instance.SetEquipConsumeItem (slotResult.ItemUniqueId, slotResult.Slot);
 				PlayerData.Instance.SaveDataToFile (false);
 			} else {
-				UI.ShowDialog (UIDialog.Type.OK, DSUtil.OuputShareErrorString (cUISPacket.ErrorCode), true, null);
+				UI.ShowDialog (UIDialog.Type.OK, DSUtil.OuputShareErrorString (slotResult.ErrorCode), true, null);
 			}
 				gameObject.SetActive(false);
 				
