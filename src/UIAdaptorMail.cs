@@ -39,9 +39,9 @@ public class UIAdaptorMail : MonoBehaviour
 		ans = ansPacket.ToObject< GetMailListRetPacket >( );
 
 		if ( null == ans ) { yield break; }
-		if ( (ErrorCode) ans.Result != ErrorCode.SUCCESS )
+		if ( ans.Result != ErrorCode.SUCCESS )
 		{
-			string msg = DSUtil.OuputShareErrorString( (ErrorCode) ans.Result );
+			string msg = DSUtil.OuputShareErrorString( ans.Result );
 			UIManager.Instance.ShowDialog( DSDialog.Type.OK, msg, null, true );
 			yield break;
 		}
@@ -64,9 +64,9 @@ public class UIAdaptorMail : MonoBehaviour
 			ans = ansPacket.ToObject< GetMailListRetPacket >( );
 
 			if ( null == ans ) { yield break; }
-			if ( (ErrorCode) ans.Result != ErrorCode.SUCCESS )
+			if ( ans.Result != ErrorCode.SUCCESS )
 			{
-				string msg = DSUtil.OuputShareErrorString( (ErrorCode) ans.Result );
+				string msg = DSUtil.OuputShareErrorString( ans.Result );
 				UIManager.Instance.ShowDialog( DSDialog.Type.OK, msg, null, true);
 				yield break;
 			}
@@ -181,9 +181,9 @@ public class UIAdaptorMail : MonoBehaviour
 	void OnSendMailRetPacket( SCPacket.SendMailRetPacket ans )
 	{
 		// 受け取ったエラーコードを判定
-		if ( (ErrorCode) ans.ErrorCode != ErrorCode.SUCCESS )
+		if ( ans.ErrorCode != ErrorCode.SUCCESS )
 		{
-			string msg = DSUtil.OuputShareErrorString( (ErrorCode) ans.ErrorCode );
+			string msg = DSUtil.OuputShareErrorString( ans.ErrorCode );
 			UIManager.Instance.ShowDialog( DSDialog.Type.OK, msg, null, true );
 			return;
 		}
@@ -236,9 +236,9 @@ public class UIAdaptorMail : MonoBehaviour
 	void OnOpenPresentRetPacket( SCPacket.OpenPresentRetPacket ans )
 	{
 		// 受け取ったエラーコードを判定
-		if ( (ErrorCode) ans.Result != ErrorCode.SUCCESS )
+		if ( ans.Result != ErrorCode.SUCCESS )
 		{
-			string msg = DSUtil.OuputShareErrorString( (ErrorCode) ans.Result );
+			string msg = DSUtil.OuputShareErrorString( ans.Result );
 			UIManager.Instance.ShowDialog( DSDialog.Type.OK, msg, null, true );
 			return;
 		}
@@ -284,9 +284,9 @@ public class UIAdaptorMail : MonoBehaviour
 		ans = ansPacket.ToObject< DeleteMailRetPacket >( );
 
 		if ( null == ans ) { yield break; }
-		if ( (ErrorCode) ans.Result != ErrorCode.SUCCESS )
+		if ( ans.Result != ErrorCode.SUCCESS )
 		{
-			string msg = DSUtil.OuputShareErrorString( (ErrorCode) ans.Result );
+			string msg = DSUtil.OuputShareErrorString( ans.Result );
 			UIManager.Instance.ShowDialog( DSDialog.Type.OK, msg, null, true );
 			yield break;
 		}
@@ -336,9 +336,9 @@ public class UIAdaptorMail : MonoBehaviour
 				ans = ansPacket.ToObject< DeleteMailRetPacket >( );
 
 				if ( null == ans ) { yield break; }
-				if ( (ErrorCode) ans.Result != ErrorCode.SUCCESS )
+				if ( ans.Result != ErrorCode.SUCCESS )
 				{
-					msg = DSUtil.OuputShareErrorString( (ErrorCode) ans.Result );
+					msg = DSUtil.OuputShareErrorString( ans.Result );
 					UIManager.Instance.ShowDialog( DSDialog.Type.OK, msg, null, true );
 					yield break;
 				}

@@ -40,7 +40,7 @@ public class UIArenaReward : MonoBehaviour {
 	public float SetRaidRankingReward(int startrank, Raid_Reward_Ranking_Data data) {
 		m_grid.ClearItemsImmediate ();
 		// When the start rank equals the end rank the title shows a single rank instead of a range.
-		if (startrank == (int) data.RANKING) {
+		if (startrank == data.RANKING) {
 			string format = DSUtil.OutputString("STR_UI_ARENA_INFO_RANKINGREWARD_RANKINGMIN", StringTableType.UI);
 			m_title.text = string.Format(format, startrank);
 		} else {

@@ -47,7 +47,7 @@ public class DataTests
         Assert.True(EngineHost.RunUntil(() => TableDataMgr.Instance.isLoaded, 10f));
 
         Assert.Equal("about:blank", DSTableDB.Url.rowsByID["LOGIN"].URL);
-        Assert.Equal(20100, (int)TableDataMgr.Instance.ServerListTable["GAMESERVER0"].PORT);
+        Assert.Equal(20100, TableDataMgr.Instance.ServerListTable["GAMESERVER0"].PORT);
         Assert.Contains("SKILL_PET_SLASH_01", TableDataMgr.Instance.SkillTable.Keys);
         Assert.NotEqual("LOADING_TEXT", DSUtil.OutputString("LOADING_TEXT", StringTableType.UI));
     }

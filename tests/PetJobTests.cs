@@ -131,7 +131,7 @@ public class PetJobTests : ClientTest
         Answer(true);
         Assert.True(Until(() => m_player.Account.PetSlotCount == 8 && Find("SystemPage/dialog") != null), "no slots bought");
         Answer(true);
-        Assert.Equal(8, (int)PlayerData.Instance.MaxPetInventory);
+        Assert.Equal(8, PlayerData.Instance.MaxPetInventory);
         Assert.Equal(90, m_player.Account.MagicStone + m_player.Account.CashMagicStone);
         Assert.Equal(90, (int)PlayerData.Instance.MagicStoneTotal);
 
@@ -160,7 +160,7 @@ public class PetJobTests : ClientTest
         info.SendMessage("OnClickFavorite");
         Assert.True(PlayerData.Instance.CheckLock(Mine(wizard.PetUID)));
         Assert.False(info.GetComponent<UIPetInfomation>().buttonSell.isEnabled);
-        info.SendMessage("OnCloseButtonClicked", (object)null);
+        info.SendMessage("OnCloseButtonClicked", null);
         select = Shown("Pet_Select");
         SkipInfo(select, true);
         Tap(SlotOf(wizard.PetUID));
@@ -244,7 +244,7 @@ public class PetJobTests : ClientTest
         Tap(SlotOf(feedRogue.PetUID));
         Assert.Equal("80", page.GetComponent<UIPetCompose>().cost.text);
         Assert.Contains("m_expectedlevel : ", EngineHost.ScreenText());
-        page.SendMessage("OnStartButtonClicked", (object)null);
+        page.SendMessage("OnStartButtonClicked", null);
         Answer(true);
         Assert.True(Until(() => Page == "PetCompose_Result" && Find("PetCompose_Result/Skill0") != null, 20f), "no compose result, at " + Page);
         Assert.Equal(2, Find("PetCompose_Result").GetComponentsInChildren<UIPetBar>().Length);
@@ -281,7 +281,7 @@ public class PetJobTests : ClientTest
         Tap(SlotOf(feed.PetUID));
         Tap(SlotOf(feed2.PetUID));
         Assert.Equal("3000", page.GetComponent<UIPetTraining>().cost.text);
-        page.SendMessage("OnStartButtonClicked", (object)null);
+        page.SendMessage("OnStartButtonClicked", null);
         Answer(true);
         Assert.True(Until(() => Page == "PetTraining_Result" && Find("PetTraining_Result") != null, 20f), "no training result, at " + Page);
         Assert.Equal(8, Find("PetTraining_Result").GetComponentsInChildren<UIPetSkillBar>().Length);
@@ -308,7 +308,7 @@ public class PetJobTests : ClientTest
         SkipInfo(page, true);
         Tap(SlotOf(target.PetUID));
         Assert.Equal("1000", page.GetComponent<UIPetBuildUp>().cost.text);
-        page.SendMessage("OnStartButtonClicked", (object)null);
+        page.SendMessage("OnStartButtonClicked", null);
         Answer(true);
         Assert.True(Until(() => Page == "PetBuildUp_Result" && Find("PetBuildUp_Result") != null, 20f), "no build-up result, at " + Page);
         GameObject result = Find("PetBuildUp_Result");

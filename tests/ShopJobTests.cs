@@ -281,7 +281,7 @@ public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 		Answer(true);
 		Settle("UseItemReq");
 		Assert.Equal(10001, Stored.Account.CharId);
-		Assert.Equal(10001, (int)PlayerData.Instance.m_charid);
+		Assert.Equal(10001, PlayerData.Instance.m_charid);
 		Assert.Null(Owned(15));
 		Assert.True(Until(() => Page == "Inn", 5f));
 		AssertSameItems();

@@ -13,7 +13,7 @@ public static class NGUITools
 
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		return Attach(parent, Object.Instantiate(prefab) as GameObject);
+		return Attach(parent, Object.Instantiate(prefab));
 	}
 
 	static GameObject Attach(GameObject parent, GameObject go)
