@@ -319,7 +319,7 @@ public class UIChangeCharacter : MonoBehaviour
 
 		// 아이템 사용 결과
 		DS_ServerClient.SCPacket.UseItemAnsPacket ans = jobj.ToObject<DS_ServerClient.SCPacket.UseItemAnsPacket>();
-		if(ans.ErrorCode != 0) {
+		if(ans.ErrorCode != ContentsErrorCode.SUCCESS) {
 			DSUtil.ShowShareErrorMessage(ans.ErrorCode);
 		} else {
 			// Local character id changes only on a zero error code.

@@ -337,9 +337,9 @@ public class UICollectionBar : UIRecyclingUpdater
 		if (ans.ID != 1068)
 			return;
 
-		// Result 0 is success. Any other value is shown through the shared error message.
+		// Any result other than SUCCESS is shown through the shared error message.
 		RewardCollectionRetPacket p_Packet =  ans.PacketObject.ToObject<RewardCollectionRetPacket>();
-		if (p_Packet.Result == 0)
+		if (p_Packet.Result == DS_ServerClient.ContentsErrorCode.SUCCESS)
 		{
 			// 도감 블록핑 정보 수정
 			PlayerData.Instance.CollectionBitFlag.BitData[p_Packet.TableId]++;

@@ -260,7 +260,7 @@ public class UIItemEquipPanel : MonoBehaviour
 		case PacketIdEnum.SC_ChangeUsableItemSlotResultId:
 			{
 				ChangeUsableItemSlotResultPacket result = ans.PacketObject.ToObject<ChangeUsableItemSlotResultPacket>();
-				if( result.ErrorCode == 0 )
+				if( result.ErrorCode == ContentsErrorCode.SUCCESS )
 				{
 					// ItemUniqueId 0 in a successful answer means the slot was emptied, matching
 					// the 0 sent by the unequip paths.

@@ -257,8 +257,8 @@ public class UIPetBuildUp : MonoBehaviour
     
     private void OnStartButtonClicked(GameObject source)            // BUTTON_BUILD_UP
     {
-        // The currency check is skipped during tutorial 16.
-        if (DungeonManager.Instance.m_tutorialid != 16 &&
+        // The currency check is skipped during the pet rank-up tutorial.
+        if (DungeonManager.Instance.m_tutorialid != (int)TutorialType.PET_RANK_UP &&
             PlayerData.Instance.Rubit < CalculateCost())
         {
             string s = DSUtil.OuputShareErrorString(ContentsErrorCode.NOT_ENOUGH_RUBIT);
@@ -339,7 +339,7 @@ public class UIPetBuildUp : MonoBehaviour
     public void BuildUpPetAnsHandler(JObject p_Packet)
     {
         var packet = p_Packet.ToObject<PetBuildUpAnsPacket>();
-        if (packet.ErrorCode == 0)
+        if (packet.ErrorCode == ContentsErrorCode.SUCCESS)
         {
             // The feed pet is removed locally only after the server reports success.
             PlayerData.Instance.RemovePet(packet.FeedPetUID);

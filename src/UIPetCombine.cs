@@ -141,7 +141,7 @@ public class UIPetCombine : MonoBehaviour {
         
         DS_ServerClient.SCPacket.RewardCollectionRetPacket ans = jobj.ToObject<DS_ServerClient.SCPacket.RewardCollectionRetPacket>();
 
-        if(ans.Result != 0)
+        if(ans.Result != DS_ServerClient.ContentsErrorCode.SUCCESS)
             DSUtil.ShowShareErrorMessage(ans.Result);
         else
         {

@@ -281,8 +281,8 @@ public class UIPetCompose : MonoBehaviour
 
     private void OnStartButtonClicked(GameObject source)
     {
-        // Tutorial 13 skips the Rubit check.
-        if (DungeonManager.Instance.m_tutorialid != 13 && PlayerData.Instance.Rubit < CalculateCost())
+        // The pet level-up tutorial skips the Rubit check.
+        if (DungeonManager.Instance.m_tutorialid != (int)TutorialType.PET_LEVEL_UP && PlayerData.Instance.Rubit < CalculateCost())
         {
             string str = DSUtil.OuputShareErrorString(DS_ServerClient.ContentsErrorCode.NOT_ENOUGH_RUBIT);
             

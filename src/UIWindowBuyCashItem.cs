@@ -71,7 +71,7 @@ public class UIWindowBuyCashItem : MonoBehaviour
 		
 		gameObject.SetActive(false);
 		
-		if (Result.ErrorCode != 0) {
+		if (Result.ErrorCode != ContentsErrorCode.SUCCESS) {
 			// On a shortage of the in-game currency the player is offered the cash shop; any other
 			// error is shown as a shared error message.
 			if("NOT_ENOUGH_MAGICSTONE" == Result.ErrorCode.ToString())

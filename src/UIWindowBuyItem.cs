@@ -141,7 +141,7 @@ public class UIWindowBuyItem : MonoBehaviour
 	{
 		var Result = p_Packet.ToObject<BuyItemResultPacket>();
 		
-		if (Result.ErrorCode != 0) {
+		if (Result.ErrorCode != ContentsErrorCode.SUCCESS) {
 			// Every nonzero error code is reported as a shortage of rubit.
 			string ErrorMessage = DSUtil.OuputShareErrorString(ContentsErrorCode.NOT_ENOUGH_RUBIT);
 			UI.ShowDialog(UIDialog.Type.OK, ErrorMessage, true, null);
@@ -312,7 +312,7 @@ public class UIWindowBuyItem : MonoBehaviour
 			case (int)PacketIdEnum.SC_ChangeUsableItemSlotResultId:
 			var slotResult = ans.PacketObject.ToObject<ChangeUsableItemSlotResultPacket> ();
 			
-			if (slotResult.ErrorCode == 0) {
+			if (slotResult.ErrorCode == ContentsErrorCode.SUCCESS) {
 				PlayerData.Instance.SetEquipConsumeItem (slotResult.ItemUniqueId, slotResult.Slot);
 				PlayerData.Instance.SaveDataToFile (false);
 			} else {

@@ -41,7 +41,7 @@ public class UIWindowItemChoose : MonoBehaviour
 			}
 
 			// Items graded above zero and collectibles ask for confirmation before selling.
-			if(item.ItemGrade > 0 || item.ItemCategory == ItemCategory.COLLECT)
+			if(item.ItemGrade > ItemGrade.COMMON || item.ItemCategory == ItemCategory.COLLECT)
 			{
 				StartCoroutine(ConfirmSellItem(item));
 			}

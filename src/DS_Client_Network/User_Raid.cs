@@ -54,7 +54,7 @@ namespace DS_Client_Network
     {
       var packet = p_JObject.ToObject<SCPacket.RaidLoginAnsPacket>();
 
-      if (packet.ErrorCode == 0)
+      if (packet.ErrorCode == ContentsErrorCode.SUCCESS)
       {
         DungeonManager.m_raidinfo.m_point = packet.RaidPoint;
         // Packets queued while disconnected are flushed only after a successful login.
