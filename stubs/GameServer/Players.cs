@@ -11,8 +11,8 @@ namespace GameServer
 	{
 		public UserFullData Account = new UserFullData();
 		public List<SharedItemData> Items = new List<SharedItemData>();
-		public int[] EquipItemSlot = new int[6];
-		public int[] UsableItemSlot = new int[5];
+		public int[] EquipItemSlot = new int[(int)ItemEquipType.MAXCOUNT];
+		public int[] UsableItemSlot = new int[(int)ConsumeItemEquipType.MAXCOUNT];
 		public List<PetInfo> Pets = new List<PetInfo>();
 		public int[] EquipPetIds = new int[30];
 		public Dictionary<int, int> Spots = new Dictionary<int, int>();
