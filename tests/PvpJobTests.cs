@@ -14,7 +14,7 @@ using Xunit;
 using StandIn = gameserver::GameServer;
 using Shared = DS_ServerClient;
 
-// Issue 14: the arena and duel, and the raid on its own encrypted server, from the Inn the host reaches against the stand-in; then the rules they rest on.
+// The arena and duel, and the raid on its own encrypted server, from the Inn the host reaches against the stand-in; then the rules they rest on.
 public class PvpJobTests : ClientTest
 {
 	// an account past the prologue with a weapon and a pet, as the stand-in keeps it

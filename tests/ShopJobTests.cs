@@ -9,7 +9,7 @@ using StandIn = gameserver::GameServer;
 using Shared = DS_ServerClient;
 using static ClientTest;
 
-// Issue 11: the item, Rubit shop, gacha and cash shop jobs, from the Inn the host reaches against the stand-in server.
+// The item, Rubit shop, gacha and cash shop jobs, from the Inn the host reaches against the stand-in server.
 public class ShopJobTests : IClassFixture<ShopJobTests.Session>
 {
 	const string Dialog = Pages + "SystemPage/dialog";

@@ -13,7 +13,7 @@ using Xunit;
 using StandIn = gameserver::GameServer;
 using Shared = DS_ServerClient;
 
-// Issue 13: friends, mail and chat from the start against the stand-in servers; the second player takes this machine's
+// Friends, mail and chat from the start against the stand-in servers; the second player takes this machine's
 // MachineId in the store between two boots (the client's statics allow one player at a time), or speaks chat on its own socket.
 public class SocialJobTests : ClientTest
 {
