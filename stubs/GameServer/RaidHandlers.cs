@@ -236,9 +236,8 @@ namespace GameServer
 		{
 			Player p = c.Player;
 			var stage = Tables.Find("Stage", "NAME", Tables.Str(Tables.Find("Raid", "ID", o.ToObject<CheckRaidEnterableReqPacket>().RaidId), "STAGE"));
-			int max;
 			ContentsErrorCode error = p == null || stage == null ? ContentsErrorCode.INVALID_TARGET
-				: Stamina(p, out max) < Tables.Int(stage, "STAMINA_COST") ? ContentsErrorCode.NOT_ENOUGH_STAMINA : ContentsErrorCode.SUCCESS;
+				: Stamina(p, out _) < Tables.Int(stage, "STAMINA_COST") ? ContentsErrorCode.NOT_ENOUGH_STAMINA : ContentsErrorCode.SUCCESS;
 			c.Send(new CheckRaidEnterableAnsPacket { ErrorCode = error });
 		}
 

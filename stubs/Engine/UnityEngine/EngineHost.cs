@@ -62,7 +62,7 @@ namespace UnityEngine
 		static void SendAll(string message, object arg)
 		{
 			foreach (MonoBehaviour mb in EngineCore.live.ToArray())
-				if (mb) EngineCore.Call(mb, message, arg, out bool found);
+				if (mb) EngineCore.Call(mb, message, arg, out _);
 		}
 
 		public static void RunScript(string path)
@@ -83,7 +83,7 @@ namespace UnityEngine
 			{
 				case "tap":
 				{
-					GameObject go = Target(w, 1, w.Length, out int used);
+					GameObject go = Target(w, 1, w.Length, out _);
 					if (go == null) return null;
 					go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 					go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
