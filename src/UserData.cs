@@ -1255,21 +1255,21 @@ public class UserData : Unit
         Newtonsoft.Json.Linq.JObject dataobj;
         try
         {
-        dataobj = Newtonsoft.Json.Linq.JObject.Parse(buf);
-        data1 = dataobj.ToObject<Dictionary<int, string>>();
-        dataobj = Newtonsoft.Json.Linq.JObject.Parse(data1[0]);
-        data2 = dataobj.ToObject<Dictionary<int, string>>();
-        foreach (KeyValuePair<int, string> pair in data2)
-        {
-            UIPartyPopup.m_friends.Add(FriendFromString(pair.Value));
-        }
-        dataobj = Newtonsoft.Json.Linq.JObject.Parse(data1[1]);
-        data2 = dataobj.ToObject<Dictionary<int, string>>();
-        foreach (KeyValuePair<int, string> pair in data2)
-        {
-            UIPartyPopup.m_strangers.Add(FriendFromString(pair.Value));
-        }
-        UIPartyPopup.m_nextupdate = DateTime.Parse(data1[2]);
+            dataobj = Newtonsoft.Json.Linq.JObject.Parse(buf);
+            data1 = dataobj.ToObject<Dictionary<int, string>>();
+            dataobj = Newtonsoft.Json.Linq.JObject.Parse(data1[0]);
+            data2 = dataobj.ToObject<Dictionary<int, string>>();
+            foreach (KeyValuePair<int, string> pair in data2)
+            {
+                UIPartyPopup.m_friends.Add(FriendFromString(pair.Value));
+            }
+            dataobj = Newtonsoft.Json.Linq.JObject.Parse(data1[1]);
+            data2 = dataobj.ToObject<Dictionary<int, string>>();
+            foreach (KeyValuePair<int, string> pair in data2)
+            {
+                UIPartyPopup.m_strangers.Add(FriendFromString(pair.Value));
+            }
+            UIPartyPopup.m_nextupdate = DateTime.Parse(data1[2]);
         }
         catch
         {
