@@ -245,7 +245,7 @@ public class BroadCastingMgr : MonoBehaviour
 
                 // 受け取りメッセージ出力開始
                 ShowMessage -= ShowGiveMessage;
-                        ShowMessage += ShowGiveMessage;
+                ShowMessage += ShowGiveMessage;
         }
 
         /// <summary>
