@@ -310,7 +310,7 @@ public class DungeonManager : MonoBehaviour
             return;
         enemy.UpdatePetSet();
         enemy.ReplacePetSetSkill();
-        if (enemy != null && enemy.GetUnitType == UnitType.PCEnemy && enemy.EquipPet[0] != null)
+        if (enemy.GetUnitType == UnitType.PCEnemy && enemy.EquipPet[0] != null)
         {
             var leaderskill = enemy.EquipPet[0].m_skilllist[7];
             if (leaderskill != null)
