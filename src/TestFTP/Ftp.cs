@@ -54,14 +54,6 @@ namespace TestFTP
             }
             catch (Exception e)
             {
-                if (reader != null)
-                {
-                    reader.Close();
-                }
-                if (response != null)
-                {
-                    response.Close();
-                }
                 Console.WriteLine(e.Message);
                 return null;
             }
