@@ -467,9 +467,8 @@ public class SkillInfo
 	}
 
 	/// <summary>
-	/// Returns false once an effect of the same name follows one with equal or longer duration, so
-	/// this only holds when such effects appear in ascending duration order and the given one is
-	/// the last.
+	/// True when the given effect lasts longest of the skill's effects with its name; of equal
+	/// durations the first counts as the longest.
 	/// </summary>
 	public bool IsLongestEffect( SkillEffectInfo effect )
 	{
@@ -481,10 +480,6 @@ public class SkillInfo
 				if ( longest == null || (int)effectinfo.m_effectdata.Duration > (int)longest.m_effectdata.Duration )
 				{
 					longest = effectinfo;
-				}
-				else
-				{
-					return false;
 				}
 			}
 		}
