@@ -887,7 +887,6 @@ public class UIFriendBar : MonoBehaviour
         DS_ServerClient.PetClass petclass = DS_ServerClient.PetClass.WAR;
 
         PCIcon.gameObject.SetActive(true);
-        PCIcon.SetImage(DSTableDB.Character.rowsByID[data.CharId].ICON[(int)petclass]);
         PCIcon.ClassIcon.gameObject.SetActive(false);
 
         if (frienddata != null)
@@ -898,6 +897,7 @@ public class UIFriendBar : MonoBehaviour
         {//Pet情報の時はランダム
             petclass = (DS_ServerClient.PetClass)UnityEngine.Random.Range(0, 3);
         }
+        PCIcon.SetImage(DSTableDB.Character.rowsByID[data.CharId].ICON[(int)petclass]);
 
         UpdatePresentPoint();
 
