@@ -288,11 +288,11 @@ internal static class UtilPet
 		{
 			if (p_IsPet) 
 			{
-				result = Mathf.FloorToInt ((int)PlayerData.Instance.m_adjustedstat.m_maxhp * ((float)rate / 100.0f));
+				result = Mathf.FloorToInt ((int)p_PetData.m_basestat.m_maxhp * ((float)rate / 100.0f));
 			}
 			else
 			{
-				result = Mathf.FloorToInt ((int)p_PetData.m_basestat.m_maxhp * ((float)rate / 100.0f));
+				result = Mathf.FloorToInt ((int)PlayerData.Instance.m_adjustedstat.m_maxhp * ((float)rate / 100.0f));
 			}
 		}
 		else
