@@ -53,6 +53,17 @@ public class UtilsTests
 		Assert.Equal(PetClass.ROG, DSUtil.PrevClass(PetClass.MAG));
 	}
 
+	[Fact]
+	public void ASkillsLongestEffectOfANameIsFoundWhateverFollowsIt()
+	{
+		// a heal for three turns, then a shorter one: the first is the longest (BuffEffectInfo.SetInfo)
+		SkillEffectData lasting = new SkillEffectData { EffectName = SkillEffectName.HEAL, Base = new DSInt[] { 10 }, Duration = 3 };
+		SkillEffectData brief = new SkillEffectData { EffectName = SkillEffectName.HEAL, Base = new DSInt[] { 10 }, Duration = 1 };
+		SkillInfo skill = new SkillInfo(new DSSkillTableData { EFFECT = new[] { lasting, brief } }, null, 100, 1);
+		Assert.True(skill.IsLongestEffect(skill.m_effectlist[0]));
+		Assert.False(skill.IsLongestEffect(skill.m_effectlist[1]));
+	}
+
 	static Pet_Set_Data Set(int id, int index, int rec)
 	{
 		return new Pet_Set_Data { ID = id, INDEX = index, REC_SET = rec };
